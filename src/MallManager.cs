@@ -1,0 +1,43 @@
+using UnityEngine;
+using Schemas;
+
+/// <summary>
+/// Lazy singleton over the shop sections of MallConfig: star, diamond and item offers.
+/// </summary>
+public class MallManager
+{
+    public Schemas.MallConfigMallAttrStar[] mallStarList;
+    public Schemas.MallConfigMallAttrDiamond[] mallDiamondList;
+    public Schemas.MallConfigMallAttrItem[] mallItemList;
+    private bool m_bRemovedOneTimesStars=false;
+    private bool m_bRemovedOneTimesDiamond = false;
+
+    private static MallManager _instance;
+    public MallManager()
+    {
+        init();
+    }
+
+    public static MallManager instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new MallManager();
+            }
+            return _instance;
+        }
+    }
+
+    void init()
+    {
+        // Reloads the config every time an instance is built. The arrays below are the config's
+        // own arrays, not copies.
+        MallConfig.loadFromLocal();
+        mallStarList = MallConfig.config.MallAttr.Star;
+        mallDiamondList = MallConfig.config.MallAttr.Diamond;
+        mallItemList = MallConfig.config.MallAttr.Item;
+    }
+
+}
