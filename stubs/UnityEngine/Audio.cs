@@ -1,0 +1,68 @@
+// Stand-in for the Unity engine: AudioSource, AudioClip, AudioRolloffMode. No sound is made: a source holds its
+// play state, which ends by itself when a clip that does not loop has had its length of (unscaled) time.
+using System;
+
+namespace UnityEngine
+{
+	public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
+
+	public class AudioClip : Object
+	{
+		public float length;
+		public int samples;
+		public int channels = 1;
+		public int frequency = 44100;
+
+		public AudioClip() { }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		public bool mute;
+		public bool playOnAwake = true;
+		public float panLevel = 1f;
+		public float pan;
+		public float minDistance = 1f;
+		public float maxDistance = 500f;
+		public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
+		public bool ignoreListenerVolume;
+
+		[NonSerialized] bool m_Playing, m_Paused;
+		[NonSerialized] float m_Start;
+		[NonSerialized] int m_StartFrame;
+
+		// Playing from Play until Stop, or until the clip's length has passed for a clip that does not loop
+		// (at least for the frame Play was called in).
+		public bool isPlaying
+		{
+			get
+			{
+				if (!m_Playing || m_Paused || clip == null) return false;
+				if (loop || Time.frameCount == m_StartFrame) return true;
+				return Time.realtimeSinceStartup - m_Start < clip.length / Math.Max(Math.Abs(pitch), 0.01f);
+			}
+		}
+
+		public float time
+		{
+			get { return isPlaying ? Time.realtimeSinceStartup - m_Start : 0f; }
+			set { m_Start = Time.realtimeSinceStartup - value; }
+		}
+
+		public void Play()
+		{
+			if (!(m_Paused && m_Playing)) { m_Start = Time.realtimeSinceStartup; m_StartFrame = Time.frameCount; }
+			m_Playing = true;
+			m_Paused = false;
+		}
+		public void Play(ulong delay) { Play(); }
+		public void Stop() { m_Playing = false; m_Paused = false; }
+		public void Pause() { m_Paused = true; }
+		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+	}
+}

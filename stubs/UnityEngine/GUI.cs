@@ -1,0 +1,38 @@
+// Stand-in for the Unity engine: immediate-mode GUI (GUI, GUILayout, GUISkin, GUIStyle); nothing is drawn.
+namespace UnityEngine
+{
+	public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
+
+	public class GUIStyle
+	{
+		public int fontSize { get; set; }
+	}
+
+	public class GUISkin : Object
+	{
+		public GUIStyle label { get; } = new GUIStyle();
+	}
+
+	public sealed class GUILayoutOption
+	{
+		internal GUILayoutOption() { }
+	}
+
+	public static class GUI
+	{
+		public static GUISkin skin { get; } = new GUISkin();
+		public static Color color { get; set; } = Color.white;
+		public static void Label(Rect position, string text) { }
+		public static void DrawTexture(Rect position, Texture image) { }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
+		public static bool Button(Rect position, string text) { return false; }
+	}
+
+	public static class GUILayout
+	{
+		public static void Label(string text, params GUILayoutOption[] options) { }
+		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
+		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
+		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
+	}
+}

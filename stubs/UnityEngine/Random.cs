@@ -1,0 +1,51 @@
+// Stand-in for the Unity engine: UnityEngine.Random (fixed default seed, so runs repeat).
+namespace UnityEngine
+{
+	public static class Random
+	{
+		const int DefaultSeed = 12345;
+		static int s_Seed = DefaultSeed;
+		static System.Random s_Rng = new System.Random(DefaultSeed);
+
+		public static int seed
+		{
+			get { return s_Seed; }
+			set { s_Seed = value; s_Rng = new System.Random(value); }
+		}
+
+		// Upper bound exclusive; min returned when max <= min (as Unity does).
+		public static int Range(int min, int max)
+		{
+			if (max <= min) return min;
+			return s_Rng.Next(min, max);
+		}
+
+		// Both bounds inclusive.
+		public static float Range(float min, float max)
+		{
+			return min + (float)s_Rng.NextDouble() * (max - min);
+		}
+
+		public static float value { get { return (float)s_Rng.NextDouble(); } }
+
+		public static Vector3 insideUnitSphere
+		{
+			get
+			{
+				Vector3 v;
+				do { v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1f);
+				return v;
+			}
+		}
+
+		public static Vector2 insideUnitCircle
+		{
+			get
+			{
+				Vector2 v;
+				do { v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1f);
+				return v;
+			}
+		}
+	}
+}

@@ -1,0 +1,122 @@
+// Stand-in for the Unity engine: UnityEngine.Transform (hierarchy, local pose, world pose from the parent chain).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum Space { World = 0, Self = 1 }
+
+	public class Transform : Component, IEnumerable
+	{
+		internal Transform m_Parent;
+		internal readonly List<Transform> m_Children = new List<Transform>();
+		internal Vector3 m_LocalPosition;
+		internal Quaternion m_LocalRotation = Quaternion.identity;
+		internal Vector3 m_LocalScale = Vector3.one;
+
+		internal Transform() { }
+
+		// Setting the parent keeps the world pose, as in Unity; then activation follows the new parent.
+		public Transform parent
+		{
+			get { return m_Parent; }
+			set { SetParent(value, true); }
+		}
+		internal void SetParent(Transform p, bool worldPositionStays)
+		{
+			if (p == m_Parent) return;
+			for (Transform t = p; t != null; t = t.m_Parent) if (t == this) return;
+			Vector3 pos = position, scale = lossyScale;
+			Quaternion rot = rotation;
+			if (m_Parent != null) m_Parent.m_Children.Remove(this);
+			m_Parent = p;
+			if (p != null) p.m_Children.Add(this);
+			if (worldPositionStays)
+			{
+				position = pos;
+				rotation = rot;
+				Vector3 ps = p != null ? p.lossyScale : Vector3.one;
+				m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+			}
+			EngineLoop.Activate(go);
+		}
+		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
+
+		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
+		public int childCount { get { return m_Children.Count; } }
+		public Transform GetChild(int index) { return m_Children[index]; }
+		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
+		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
+		public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.parent = null; }
+
+		// A path of child names "a/b/c", each looked up among the direct children (inactive ones too).
+		public Transform Find(string name)
+		{
+			Transform t = this;
+			foreach (string part in name.Split('/'))
+			{
+				if (part.Length == 0) continue;
+				Transform next = null;
+				foreach (Transform c in t.m_Children) if (!c.destroyed && c.go.m_Name == part) { next = c; break; }
+				if (next == null) return null;
+				t = next;
+			}
+			return t;
+		}
+		public Transform FindChild(string name) { return Find(name); }
+
+		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
+		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
+		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
+		public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
+
+		public Vector3 position
+		{
+			get { return m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
+			set { m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
+		}
+		public Quaternion rotation
+		{
+			get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
+			set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
+		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
+
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 v = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
+			return m_Parent == null ? v : m_Parent.TransformPoint(v);
+		}
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			if (m_Parent != null) p = m_Parent.InverseTransformPoint(p);
+			Vector3 v = Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition);
+			return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
+		}
+		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+
+		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+		public void Translate(Vector3 translation, Space relativeTo)
+		{
+			position += relativeTo == Space.World ? translation : TransformDirection(translation);
+		}
+		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
+		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
+		public void Rotate(Vector3 eulerAngles, Space relativeTo)
+		{
+			Quaternion q = Quaternion.Euler(eulerAngles);
+			if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
+			else rotation = q * rotation;
+		}
+		public void LookAt(Transform target)
+		{
+			Vector3 d = target.position - position;
+			if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, Vector3.up);
+		}
+	}
+}
