@@ -63,7 +63,7 @@ public class AchievementItem : MonoBehaviour {
 		EventDelegate.Add(btnGet.onClick, BtnGetEvent);
 		// achID indexes both the config table and dataAI.achieveList, so the two must share the
 		// same order and length.
-		achData = Schemas.AchieveConfig.config.AchieveAttr[achID];
+		achData = AchieveConfig.config.AchieveAttr[achID];
 		
 		labExp.text = achData.explain;
 		btn_diamond.text = achData.award.ToString();
@@ -108,7 +108,7 @@ public class AchievementItem : MonoBehaviour {
 		labTitle.fontSize = 16;
 		
 		int nowFinSessionCount = DataManager.instance.dataAI.achieveList[achID].finishScoll;
-		int allCount = Schemas.AchieveConfig.getAll()[achID].require.num;
+		int allCount = AchieveConfig.getAll()[achID].require.num;
 		// Guards against division by zero when the config requires 0; the bar then shows count/1.
 		if (allCount == 0) 
 		{

@@ -90,7 +90,7 @@ public class BossControl : MonoBehaviour {
     /// Only the AnJie front and back bosses spawn waves; any other kind does nothing here.
     /// </summary>
     public void CreateObstacleInvoke() {
-        if (GetBossView ().m_bossKindView == EnBossKind.BossAnJieFornt) {
+        if (GetBossView ().m_bossKindView == EnBossKind.BossAnJieFront) {
             CreateInvokeByStage ();
         } else if (GetBossView ().m_bossKindView == EnBossKind.BossAnJieBack) {
             CreateInvokeBossBack ();

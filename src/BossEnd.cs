@@ -44,7 +44,7 @@ public class BossEnd : MonoBehaviour {
         DataManager.instance.dataAI.m_mainTaskData.winBossNum++;
 
         string str_sceneName = SceneControl.Instance.CurSceneName;
-        SceneInfo o_info = ConfigGenetic.GetInstance().GetScene(str_sceneName);
+        Schemas.SceneConfigStyle o_info = ConfigGenetic.GetInstance().GetScene(str_sceneName);
         // Scene IDs 0, 1 and 2 map to the outer, forest and city daily counters; other IDs count
         // only toward the totals.
         if (o_info.ID == 0)

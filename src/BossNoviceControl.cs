@@ -54,7 +54,7 @@ public class BossNoviceControl {
 		if (m_bNeedNovice == true) {
 			m_nNoviceStep += 1;
 
-			if (m_enBossKind == EnBossKind.BossFrontViewResistance) {
+			if (m_enBossKind == EnBossKind.BossAnJieFront) {
 				OnPlayFrontBossNovice();
 			} else {
 				OnPlayBackBossNovice();

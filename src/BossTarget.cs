@@ -59,7 +59,7 @@ public class BossTarget : MonoBehaviour
 	}
 	void OnCreateObstacle()
 	{
-		if(BossObstacleKind.BOMB == m_obstacleKind)
+		if(BossObstacleKind.BOOM == m_obstacleKind)
 		{
 			BossControl.BC.GetBossItem().CreateOneBoomdan(m_vecPosInfo,this);
 		}

@@ -153,6 +153,8 @@ public enum PropsState
 	PropsEnd = 6,
 	BlinkSuperMan=7,
 	None = 8,
+	Normal,
+	EmPropsStateMax,
 }
 
 public enum EnPackageItemType
@@ -273,6 +275,7 @@ public enum EnBossKind
 	BossAnJieFront = 0,
 	BossAnJieBack = 1,
 	BossNone =2,
+	EnBossKindMax,
 }
 public enum OpState
 {
@@ -297,6 +300,7 @@ public enum FunnyGame
     AbsorbStarsGame = 0,
     SlideGame = 1,
     None = 2,
+    EnPropsKindMax,
 }
 
 public enum PlayerState
@@ -308,6 +312,7 @@ public enum PlayerState
 internal enum CommunicationType
 {
     MOBILE = 0,
+    CALLANDROID_RUNNABLE,
 }
 
 public enum EnPackageViewType

@@ -40,4 +40,26 @@ public class MallManager
         mallItemList = MallConfig.config.MallAttr.Item;
     }
 
+    /// <summary>
+    /// A one-time offer (price between 0 and 1) leaves the list once it is bought. The list is
+    /// replaced, not changed in place, so the shop sprites holding the old array keep their indexes.
+    /// </summary>
+    public void OnBuyOneTimesDiamond()
+    {
+        if (!m_bRemovedOneTimesDiamond)
+        {
+            mallDiamondList = System.Array.FindAll(mallDiamondList, item => !(item.price > 0 && item.price < 1));
+            m_bRemovedOneTimesDiamond = true;
+        }
+    }
+
+    public void OnBuyOneTimesStars()
+    {
+        if (!m_bRemovedOneTimesStars)
+        {
+            mallStarList = System.Array.FindAll(mallStarList, item => !(item.price > 0 && item.price < 1));
+            m_bRemovedOneTimesStars = true;
+        }
+    }
+
 }

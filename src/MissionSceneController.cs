@@ -206,7 +206,7 @@ public class MissionSceneController : MonoBehaviour
                 {
                     n_value = rewardInfo[indexReward].frist_reward_num;
                 }
-                if (en_type != EnRewardType.None)
+                if (en_type != EnRewardType.Nont)
                 {
                     if (!dic_rewardInfo.ContainsKey(en_type))
                     {

@@ -931,7 +931,7 @@ public class PlayerControl : MonoBehaviour
                     m_v2TouchBegin =  Input.GetTouch ( 0 ).position;
                     break;
                 case TouchPhase.Moved:
-                    if ( Game.GetInstance().HandState == HandState.NoHand )
+                    if ( Game.GetInstance().HandState == HandState.None )
                     {
                         return bHave;
                     }
@@ -3378,7 +3378,7 @@ public class PlayerControl : MonoBehaviour
         return val;
     }
 
-    public void InitPlayerPos(Vector3 pos, Vector3 elu)
+    public void InitPlayerPos(Vector3 pos, Vector3 elu = default(Vector3))
     {
         // Gravity is off while the player is placed, so it does not fall during the move.
         heightControl.setIsUseUseGravity(false, true);

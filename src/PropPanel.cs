@@ -156,7 +156,7 @@ public class PropPanel : PanelBase
         if (SceneControl.Instance.curView != null && Game.GetInstance().FnishStartRoad == true &&
             SectionType.Straight == SceneControl.Instance.curView.SectionType &&
             Game.GetInstance().propsState != PropsState.Normal &&
-            PlayerControl.Pc.GetPlayerCurveState() == PlayerCurveState.No)
+            PlayerControl.Pc.GetPlayerCurveState() == PlayerControl.CurveState.None)
         {
             int count = 0;
             if (en_type == PropsState.Resist)

@@ -268,6 +268,6 @@ public class RankListPanel : PanelBase {
 
     public void close()
     {
-        UIManager.getInstance().activePanel(transform.name);
+        UIManager.getInstance().activePanel(transform.name, false);
     }
 }

@@ -23,6 +23,47 @@ public class ResourceGroup
 	}
 
 	/// <summary>
+	/// Runs after any group started with InitializeAndLoad has loaded all its items.
+	/// </summary>
+	public static event onResourceGroupLoadFinish creationCompleteCallback;
+
+	/// <summary>
+	/// The group of this name from ResourceGroupManager, made if it does not exist yet.
+	/// </summary>
+	public static ResourceGroup Create( string grpname )
+	{
+		return ResourceGroupManager.getInstance().createGroup( grpname );
+	}
+
+	/// <summary>
+	/// Adds an item whose name is its url.
+	/// </summary>
+	public void AddResource( string url )
+	{
+		addItem( url, url );
+	}
+
+	/// <summary>
+	/// Loads every item in order, reporting (item, loaded share) after each, then calls cb and
+	/// creationCompleteCallback. An empty group completes at once.
+	/// </summary>
+	public void InitializeAndLoad( onResourceGroupLoadFinish cb, onResourceGroupLoadProgress progress_cb )
+	{
+		onResourceGroupLoadFinish finish = () => {
+			if( cb != null ) cb();
+			if( creationCompleteCallback != null ) creationCompleteCallback();
+		};
+		if( this.items.Count == 0 )
+		{
+			finish();
+			return;
+		}
+		load( 0, finish, (int offset, float total, string current) => {
+			if( progress_cb != null ) progress_cb( current, offset / total );
+		});
+	}
+
+	/// <summary>
 	/// Items are keyed by name: a second add with the same name keeps the first url. Empty urls and
 	/// shader names are never added.
 	/// </summary>

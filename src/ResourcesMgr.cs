@@ -14,3 +14,8 @@ public delegate void onResourceGroupLoadFinish();
 /// item in progress.
 /// </summary>
 public delegate void onResourceGroupLoadUpdate(int offset, float total, string current);
+/// <summary>
+/// Progress callback of ResourceGroup.InitializeAndLoad: current is the item just loaded, progress the
+/// loaded share from 0 to 1.
+/// </summary>
+public delegate void onResourceGroupLoadProgress(string current, float progress);

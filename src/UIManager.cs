@@ -186,7 +186,7 @@ public class UIManager : MonoBehaviour {
 	/// <summary>
 	/// 显示指定UI
 	/// </summary>
-	public void activePanel(string ui,bool act,bool effect=false,bool isResetPanelDepth=false,bool isForcePersisten=false)
+	public void activePanel(string ui,bool act=true,bool effect=false,bool isResetPanelDepth=false,bool isForcePersisten=false)
 	{
 		if(act)
 		{
