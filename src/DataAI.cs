@@ -672,7 +672,7 @@ public class DataAI {
                         m_dayQuestData.attackObstacleNum=int.Parse(m_dayQuestDatalist["attackObstacleNum"].ToString());
                         m_dayQuestData.dinosaurObstacleNum=int.Parse(m_dayQuestDatalist["dinosaurObstacleNum"].ToString());
                         m_dayQuestData.flyDistNum=int.Parse(m_dayQuestDatalist["flyDistNum"].ToString());
-                        m_dayQuestData.shieldDistNum=int.Parse(m_dayQuestDatalist["shieldDistNum"].ToString());
+                        m_dayQuestData.shieldDistNum=float.Parse(m_dayQuestDatalist["shieldDistNum"].ToString());
                         m_dayQuestData.shieldHurtNum=int.Parse(m_dayQuestDatalist["shieldHurtNum"].ToString());
                         m_dayQuestData.doubleStarNum=int.Parse(m_dayQuestDatalist["doubleStarNum"].ToString());
                     }

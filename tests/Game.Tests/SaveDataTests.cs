@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J03 save / restore through gamedb.dat, and the daily quests judged at the end of a run (J24, J34).
+/// Each "start" is what a new launch of the program does up to the save being read.
+/// </summary>
+public class SaveDataTests : IDisposable
+{
+	// The value the game's quest table uses for "stars collected today" (DayQuestManager).
+	const int QuestTypeStar = 16;
+
+	readonly string persistentDir;
+
+	public SaveDataTests()
+	{
+		persistentDir = Path.Combine(Path.GetTempPath(), "savedata-tests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(persistentDir);
+	}
+
+	public void Dispose()
+	{
+		try { Directory.Delete(persistentDir, true); } catch (IOException) { }
+	}
+
+	/// <summary>
+	/// A fresh process over the same persistentDataPath: the game's lazy singletons are gone, the
+	/// MainScene objects the end-of-run path uses are built (SceneControl's Awake loads ConfigGenetic
+	/// before anything makes DataManager), then SceneControl.OnStart's first step reads the save.
+	/// </summary>
+	void StartProgram()
+	{
+		Type[] singletons = { typeof(DataManager), typeof(GameDataManager), typeof(CharacterManager), typeof(PetManager),
+			typeof(ItemMannger), typeof(DayQuestManager), typeof(MainTaskManager), typeof(AchieveManager),
+			typeof(LoginAwardManager), typeof(AchievementData), typeof(Game) };
+		foreach (Type t in singletons)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (f.FieldType == t) f.SetValue(null, null);
+
+		EngineLoop.Reset(EngineLoop.FindRepoAssets());
+		EngineLoop.SetPersistentDataPath(persistentDir);
+		new GameObject("SceneControl").AddComponent<SceneControl>();
+		new GameObject("UIManager").AddComponent<UIManager>();
+		new GameObject("DataEyeSDK").AddComponent<DataEyeSDK>();
+		GameDataManager.getInstance().Load();
+	}
+
+	/// <summary>
+	/// An endless run on the first scene ends with this many stars; the result page's
+	/// DataManager.OnSaveEndPage does the day-quest part of the end-of-run work.
+	/// </summary>
+	void EndRun(int stars)
+	{
+		SceneControl.Instance.CurSceneName = ConfigGenetic.GetInstance().GetSceneNames()[0];
+		Game.GetInstance().CurrantStar = stars;
+		DataManager.instance.OnSaveEndPage();
+	}
+
+	[Fact]
+	public void CharacterLevelUpAndSpentStarsAreRestoredAfterRestart()
+	{
+		StartProgram();
+		DataManager.instance.dataAI.star = 3000;
+		int level = CharacterManager.instance.characterList[0].level;
+		Assert.True(DataManager.instance.upDataMoney(DataManager.MoneyType.star, -1000));
+		CharacterManager.instance.upLevel(0, level + 1);
+		DataManager.instance.SaveData();
+
+		StartProgram();
+		Assert.True(GameDataManager.getInstance().IsJson);
+		CharacterXmlConfigData restored = CharacterManager.instance.characterList[0];
+		Assert.Equal(level + 1, restored.level);
+		Assert.True(restored.isLock);
+		Assert.Equal(level + 1, restored.characterConfigData_Ability.level);
+		Assert.Equal(2000, DataManager.instance.dataAI.star);
+	}
+
+	[Fact]
+	public void SaveWrittenUnderAnotherDeviceIdIsNotTaken()
+	{
+		StartProgram();
+		DataManager.instance.dataAI.star = 777;
+		DataManager.instance.SaveData();
+		string path = GameDataManager.getInstance().GetPathFileName();
+		XmlSaver xs = new XmlSaver();
+		GameData saved = (GameData)xs.DeserializeObject(xs.LoadXML(path), typeof(GameData));
+		saved.key = "another-device";
+		xs.CreateXML(path, xs.SerializeObject(saved, typeof(GameData)));
+
+		StartProgram();
+		Assert.Equal(SystemInfo.deviceUniqueIdentifier, GameDataManager.getInstance().gameData.key);
+		Assert.Equal(0, DataManager.instance.dataAI.star);
+	}
+
+	[Fact]
+	public void NewDayDrawsFreshDailyQuestsAtRunEnd()
+	{
+		StartProgram();
+		DataAI dataAI = DataManager.instance.dataAI;
+		List<DayQuestXmlConfigData> quests = DayQuestManager.GetInstance().dayQuestList;
+		Assert.Equal(6, quests.Count);
+		foreach (DayQuestXmlConfigData quest in quests) quest.state = 2;
+		dataAI.m_dayQuestData.allStarNum = 5000;
+		// The save is left from yesterday.
+		dataAI.dayQuestTime = DateTime.Now.Date.AddDays(-1);
+		DataManager.instance.SaveData();
+
+		StartProgram();
+		dataAI = DataManager.instance.dataAI;
+		Assert.Equal(0, dataAI.m_dayQuestData.allStarNum);
+		EndRun(10);
+		Assert.Equal(DateTime.Now.Date, dataAI.dayQuestTime);
+		Assert.Equal(6, dataAI.dayQuestList.Count);
+		Assert.DoesNotContain(dataAI.dayQuestList, q => q.state == 2);
+		Assert.Equal(10, dataAI.m_dayQuestData.allStarNum);
+	}
+
+	[Fact]
+	public void StarQuestIsFinishedWhenTodaysRunsReachItsNumber()
+	{
+		StartProgram();
+		DataAI dataAI = DataManager.instance.dataAI;
+		Schemas.DayQuestConfigDayQusetAttrDay_quest starQuest = DayQuestConfig.FindByChoiceType(QuestTypeStar)[0];
+		DayQuestXmlConfigData today = new DayQuestXmlConfigData();
+		today.type_id = QuestTypeStar;
+		today.id = starQuest.id;
+		dataAI.dayQuestList.Clear();
+		dataAI.dayQuestList.Add(today);
+		dataAI.dayQuestTime = DateTime.Now.Date;
+
+		EndRun(starQuest.require.num - 1);
+		Assert.Equal(0, today.state);
+		EndRun(1);
+		Assert.Equal(1, today.state);
+		Assert.Equal(1, dataAI.m_achievementData.finishDayQuestNum);
+		Assert.Equal(1, dataAI.taskFinishedNum);
+	}
+}
