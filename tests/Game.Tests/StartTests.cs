@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J01/J02: the start scene's CodeUpdate adds Startup, which checks the update server stand-in, loads
+// ResourceDependencies and loads MainScene, whose SceneControl.Awake reads SceneConfig.
+public class StartTests : IDisposable
+{
+	readonly string persistent = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
+	readonly string server = Path.Combine(Path.GetTempPath(), "start-server-" + Guid.NewGuid().ToString("N"));
+
+	public StartTests()
+	{
+		EngineLoop.Reset(EngineLoop.FindRepoAssets());
+		EngineLoop.SetPersistentDataPath(persistent);
+		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
+	}
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("GAME_RES_URL", null);
+		if (Directory.Exists(persistent)) Directory.Delete(persistent, true);
+		if (Directory.Exists(server)) Directory.Delete(server, true);
+	}
+
+	// A copy of the update server stand-in, with its version.txt set to the newest resource version.
+	void ServeVersion(string version)
+	{
+		Directory.CreateDirectory(server);
+		string standIn = Path.GetFullPath(Path.Combine(Application.dataPath, "..", "stubs", "UpdateServer"));
+		foreach (string f in Directory.GetFiles(standIn)) File.Copy(f, Path.Combine(server, Path.GetFileName(f)));
+		File.WriteAllText(Path.Combine(server, "version.txt"), version);
+		Environment.SetEnvironmentVariable("GAME_RES_URL", "file://" + server);
+	}
+
+	static void RunToMainScene()
+	{
+		HostScenes.BuildStartScene();
+		for (int i = 0; i < 300 && Application.loadedLevelName != "MainScene"; i++) EngineLoop.Step();
+		EngineLoop.Run(5);
+	}
+
+	static void AssertMainSceneStarted()
+	{
+		Assert.Equal("MainScene", Application.loadedLevelName);
+		GameObject sceneControl = GameObject.Find("SceneControl");
+		Assert.NotNull(sceneControl);
+		Assert.Same(sceneControl.GetComponent<SceneControl>(), SceneControl.Instance);
+		Assert.NotEmpty(ConfigGenetic.GetInstance().GetScenes());
+		Assert.NotEmpty(ResourceDependenciesHandler.Entrys);
+	}
+
+	[Fact]
+	public void NewerResourceVersionIsDownloadedUnzippedAndRecordedBeforeMainScene()
+	{
+		ServeVersion("1");
+
+		RunToMainScene();
+
+		Assert.True(File.Exists(Path.Combine(persistent, "StreamingAssets", "dat", "ResourceDependencies.xml")));
+		Assert.Equal("1", File.ReadAllText(Path.Combine(persistent, "AssetBundles - version.txt")).Trim());
+		AssertMainSceneStarted();
+	}
+
+	[Fact]
+	public void NoNewerVersionGoesStraightToMainScene()
+	{
+		RunToMainScene();
+
+		Assert.False(File.Exists(Path.Combine(persistent, "AssetBundles - version.txt")));
+		AssertMainSceneStarted();
+	}
+
+	[Fact]
+	public void UnreachableUpdateServerStillLoadsMainScene()
+	{
+		Environment.SetEnvironmentVariable("GAME_RES_URL", "file://" + server);
+
+		RunToMainScene();
+
+		AssertMainSceneStarted();
+	}
+}
