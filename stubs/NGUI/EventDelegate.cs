@@ -1,19 +1,36 @@
 // Stand-in for NGUI's EventDelegate: a callback kept in a list (UIButton.onClick, UITweener and UIPlayTween onFinished).
+// An entry set in a prefab (the Inspector's target and method name) calls that method on that component.
 using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	Callback mCallback;
+	[System.NonSerialized] Callback mCallback;
+	public MonoBehaviour target;
+	public string methodName;
 
 	public EventDelegate(Callback call)
 	{
 		mCallback = call;
 	}
 
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		this.target = target;
+		this.methodName = methodName;
+	}
+
 	public bool Execute()
 	{
+		if (mCallback == null && target != null && !string.IsNullOrEmpty(methodName))
+		{
+			MethodInfo m = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+			if (m != null) mCallback = (Callback)System.Delegate.CreateDelegate(typeof(Callback), target, m);
+		}
 		if (mCallback == null) return false;
 		mCallback();
 		return true;
