@@ -14,5 +14,7 @@ static class Program
 		HostScenes.BuildStartScene();
 		EngineLoop.Run(args.Length > 0 ? int.Parse(args[0]) : 600);
 		System.Console.WriteLine("loaded level: " + Application.loadedLevelName);
+		System.Console.WriteLine("save: " + GameDataManager.getInstance().GetPathFileName() + (GameDataManager.getInstance().IsJson ? " (loaded)" : " (none yet)"));
+		System.Console.WriteLine("top panel: " + (UIManager.getInstance() == null ? "-" : UIManager.getInstance().GetTopUiName()));
 	}
 }

@@ -42,11 +42,11 @@ public class ButtomBtnBar : MonoBehaviour
 
     void onTaskBtnCallBack()
     {
-        if (CharacterListPanel.accessName != "TasktPanel")
+        if (CharacterListPanel.accessName != "TaskPanel")
         {
             UIManager.getInstance().activePanel(CharacterListPanel.accessName, false);
-            UIManager.getInstance().activePanel("TasktPanel");
-            CharacterListPanel.accessName = "TasktPanel";
+            UIManager.getInstance().activePanel("TaskPanel");
+            CharacterListPanel.accessName = "TaskPanel";
         }
     }
 

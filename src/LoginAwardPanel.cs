@@ -54,8 +54,6 @@ public class LoginAwardPanel : PanelBase
 	{
 		LoginXmlConfigData logindata = DataManager.instance.dataAI.loginAwardList[n];
 
-        DataManager.instance.dataAI.star += LoginAwardConfig.GetAll()[n].award.star;
-        DataManager.instance.dataAI.diamond += LoginAwardConfig.GetAll()[n].award.diamond;
         DataManager.instance.dataAI.NE += LoginAwardConfig.GetAll()[n].award.NE;
 
         if (MoneyPanel.instance != null)

@@ -104,14 +104,14 @@ public class ResourceDependenciesHandler
 
         // Use the Serialize method to write the ResourceDependencies to the XML stream.
         XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
-        ns.Add("xsd", string.Empty);
+        ns.Add(string.Empty, string.Empty);
         ns.Add("xsi", "http://www.w3.org/2001/XMLSchema");
 
         System.Xml.Serialization.XmlSerializer formatter2 = new System.Xml.Serialization.XmlSerializer(typeof(ResourceDependencies));
         formatter2.Serialize(xmlWriter, attribute, ns);
 
-        fs.Close();
         xmlWriter.Close();
+        fs.Close();
 	}
 	
 	public static ResourceDependenciesEntry FindResourceEntry( string url )

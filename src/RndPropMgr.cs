@@ -45,14 +45,12 @@ public class RndPropMgr : MonoBehaviour
 
     void Start()
     {
-        InitRndPropDic();
         if (m_goToolPrefab != null)
         {
-            // The loaded prop is unloaded again straight away in Start, even though it was just
-            // spawned and parented.
             SceneControl.Instance.UnLoadResObject(m_goToolPrefab, m_goToolPrefab.name);
             m_goToolPrefab = null;
         }
+        InitRndPropDic();
     }
 
     private void InitRndPropDic()

@@ -1635,8 +1635,8 @@ void InitSpeedLevels()
         int neDBLevel = DataManager.instance.dataAI.NE_DB;
         for (int i = 0; i < FixedNeManager.instance.attrList.Length; i++)
         {
-            // Finds the first tier, from index 1 on, whose next tier's total is above NE. Only
-            // reaching the last tier writes NE_DB back, and then it is set to NE_DB_max.
+            // Finds the first tier, from index 1 on, whose next tier's total is above NE; past the
+            // last tier the level is NE_DB_max.
             if (i + 1 < FixedNeManager.instance.attrList.Length)
             {
                 if (DataManager.instance.dataAI.NE < FixedNeManager.instance.attrList[i + 1].total && i != 0)
@@ -1648,10 +1648,10 @@ void InitSpeedLevels()
             else
             {
                 neDBLevel = DataManager.instance.dataAI.NE_DB_max;
-                DataManager.instance.dataAI.NE_DB = neDBLevel;
             }
 
         }
+        DataManager.instance.dataAI.NE_DB = neDBLevel;
     }
 
     // add mission mode, when start game, whether use Heart

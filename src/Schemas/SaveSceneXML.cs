@@ -139,7 +139,7 @@ public class SaveSceneXML : MonoBehaviour
     private void SaveBinaryInfoToLocal(string str_saveName, List<GameObject> list_object, string str_pathName)
     {
         float f_accuracy = 10000;
-        string strS = Application.dataPath + "/StreamingAssets/test_sceneInfo/" + str_pathName + "/" + str_saveName + ".txt";
+        string strS = Application.dataPath + "/StreamingAssets/test_sceneInfo/task/" + str_pathName + "/" + str_saveName + ".txt";
         //删除原始文件
         if (System.IO.File.Exists(strS))
         {

@@ -22,6 +22,9 @@ namespace UnityEngine
 		/// <summary>A pay call answers paid only while a test's own call sets this. Default unpaid.</summary>
 		public static bool AnswerPaid;
 
+		/// <summary>The feature ids the channel's Java side lists (GetXxWanOpenId answers this). Default null: every id counts as open.</summary>
+		public static string OpenIds;
+
 		/// <summary>The channel id the app was built for: GAME_CHANNEL_ID, default "Mobile" (Mobile carrier billing).</summary>
 		public static string ChannelId
 		{
@@ -92,8 +95,8 @@ namespace UnityEngine
 					result = ChannelId;
 					break;
 				case "GetXxWanOpenId":
-					// No feature is switched off by the channel: null counts as open.
-					result = null;
+					// Default null: no feature is switched off by the channel, every id counts as open.
+					result = OpenIds;
 					break;
 			}
 			return (ReturnType)result;

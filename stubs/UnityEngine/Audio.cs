@@ -55,6 +55,7 @@ namespace UnityEngine
 
 		public void Play()
 		{
+			if (!enabled || !gameObject.activeInHierarchy) { Debug.LogWarning("Can not play a disabled audio source"); return; }
 			if (!(m_Paused && m_Playing)) { m_Start = Time.realtimeSinceStartup; m_StartFrame = Time.frameCount; }
 			m_Playing = true;
 			m_Paused = false;

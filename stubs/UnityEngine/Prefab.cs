@@ -1,13 +1,14 @@
 // Stand-in for the Unity engine: builds a prefab's GameObject template (not in the scene) from the plain prefab format.
 //
 // One line per GameObject: `path: Comp1 Comp2 Comp.field=value ...` (path from the root, e.g. `Panel/Grid/Item`;
-// parents not listed get a bare object; blank lines and lines starting with # are skipped).
+// parents not listed get a bare object; blank lines and lines starting with # are skipped). A path segment `name#2`
+// names its object `name`: the `#2` only tells same-named siblings apart (as a level layout's many `item_xingxing`).
 // Comp is a component type name (game, NGUI or engine), added if the object lacks it. `Comp.field=value` sets a field
 // or property of it; `active=false`, `tag=X`, `layer=N` set the object itself. A value with spaces is written "in quotes".
 // Values: int, float, bool, string, enum names; Vector2/3/4, Color, Rect as `x,y,z`; a GameObject, Transform or
 // component field takes an object's path in this prefab (the component of the field's type on that object), any other
 // asset field a Resources path; arrays and List<> as `a;b;c`; an element type with a (target, string) constructor
-// (an NGUI EventDelegate) as `path@Comp.method`; an empty value is null.
+// (an NGUI EventDelegate) as `path@Comp.method`; an empty value is null (an empty array or List<>, as Unity serializes one).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -67,7 +68,9 @@ namespace UnityEngine
 			GameObject go;
 			if (objs.TryGetValue(path, out go)) return go;
 			int slash = path.LastIndexOf('/');
-			go = new GameObject(slash < 0 ? path : path.Substring(slash + 1), false);
+			string leaf = slash < 0 ? path : path.Substring(slash + 1);
+			int mark = leaf.IndexOf('#');
+			go = new GameObject(mark > 0 ? leaf.Substring(0, mark) : leaf, false);
 			if (slash >= 0)
 			{
 				Transform p = Get(objs, path.Substring(0, slash), ref root).transform;
@@ -110,6 +113,8 @@ namespace UnityEngine
 		static object Convert(Type t, string v, Dictionary<string, GameObject> objs, GameObject root)
 		{
 			if (t == typeof(string)) return v;
+			if (v.Length == 0 && t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+			if (v.Length == 0 && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
 			if (v.Length == 0) return t.IsValueType ? Activator.CreateInstance(t) : null;
 			if (t.IsEnum) return Enum.Parse(t, v, true);
 			if (t.IsPrimitive) return System.Convert.ChangeType(v, t, CultureInfo.InvariantCulture);

@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -12,8 +10,6 @@ using Xunit;
 /// </summary>
 public static class GameProcess
 {
-	static List<KeyValuePair<FieldInfo, object>> s_statics;
-
 	/// <summary>A fresh temp folder for persistentDataPath.</summary>
 	public static string NewSaveFolder()
 	{
@@ -23,18 +19,29 @@ public static class GameProcess
 	}
 
 	/// <summary>
-	/// A new launch over saveFolder: every static field of the game's own classes back to the value it had
-	/// before the first test touched it (singletons gone, flags and caches as a new process has them), then
-	/// the stand-in engine reset with Application.dataPath on Assets/. The billing stand-in answers unpaid.
+	/// A new launch over saveFolder: the stand-in engine reset with Application.dataPath on Assets/ and saveFolder as
+	/// persistentDataPath, then every static field of the game's own classes as a new process has it (back to its
+	/// default and its class's static initializer run again: singletons gone, flags and caches new). Billing unpaid.
 	/// </summary>
 	public static void Restart(string saveFolder)
 	{
 		EngineLoop.Reset(EngineLoop.FindRepoAssets());
-		if (s_statics == null) s_statics = Snapshot();
-		foreach (var pair in s_statics) pair.Key.SetValue(null, Copy(pair.Value));
 		EngineLoop.SetPersistentDataPath(saveFolder);
+		foreach (Type t in typeof(SceneControl).Assembly.GetTypes())
+		{
+			if (t.IsGenericTypeDefinition) continue;
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			if (t.TypeInitializer != null) RunInitializer(t.TypeInitializer);
+		}
 		AndroidJavaObject.AnswerPaid = false;
 		AndroidJavaObject.Calls.Clear();
+	}
+
+	// The runtime runs a class's static initializer once per process; a new launch runs it again.
+	static unsafe void RunInitializer(ConstructorInfo initializer)
+	{
+		((delegate*<void>)initializer.MethodHandle.GetFunctionPointer())();
 	}
 
 	/// <summary>Restart, then the start scene as host/ builds it, run until the hub (CharacterListPanel) is open.</summary>
@@ -65,32 +72,5 @@ public static class GameProcess
 		Assert.True(go != null, "no object " + path);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		EngineLoop.Step();
-	}
-
-	static List<KeyValuePair<FieldInfo, object>> Snapshot()
-	{
-		var list = new List<KeyValuePair<FieldInfo, object>>();
-		foreach (Type t in typeof(SceneControl).Assembly.GetTypes())
-		{
-			if (t.IsGenericTypeDefinition) continue;
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsLiteral && !f.IsInitOnly) list.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
-		}
-		return list;
-	}
-
-	// Collections are copied, so what one launch adds to them is not there in the next.
-	static object Copy(object v)
-	{
-		if (v is Array) return ((Array)v).Clone();
-		if (v is IList || v is IDictionary)
-		{
-			object copy = Activator.CreateInstance(v.GetType());
-			if (v is IList) foreach (object e in (IList)v) ((IList)copy).Add(e);
-			else foreach (DictionaryEntry e in (IDictionary)v) ((IDictionary)copy).Add(e.Key, e.Value);
-			return copy;
-		}
-		return v;
 	}
 }

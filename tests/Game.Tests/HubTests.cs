@@ -1,0 +1,299 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// J02, J03, J05, J06, J14, J40-J42, J44: from the start to the hub and what the hub offers, through the game's own
+// code as host/ starts it (GameProcess), reading back the screen and the save.
+public class HubTests : IDisposable
+{
+	readonly string m_dir = GameProcess.NewSaveFolder();
+
+	public void Dispose()
+	{
+		try { Directory.Delete(m_dir, true); } catch (IOException) { }
+	}
+
+	static DataAI Data { get { return DataManager.instance.dataAI; } }
+
+	static GameObject Obj(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		Assert.True(go != null, "no object " + path);
+		return go;
+	}
+
+	static string Label(string path)
+	{
+		return Obj(path).GetComponent<UILabel>().text;
+	}
+
+	// The hub on screen, with its money bar and the heart panel started.
+	void ToHub()
+	{
+		GameProcess.StartToHub(m_dir);
+		EngineLoop.Run(3);
+	}
+
+	// J02: the first launch plays the video; a touch skips it and the hub opens with its money bar and hearts.
+	[Fact]
+	public void FirstLaunchPlaysTheVideoThenOpensTheHub()
+	{
+		GameProcess.Restart(m_dir);
+		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
+		HostScenes.BuildStartScene();
+		GameProcess.RunUntil(() => UnityEngine.Object.FindObjectOfType<vedioControl>() != null && UnityEngine.Object.FindObjectOfType<vedioControl>().enabled);
+		EngineLoop.Run(30);
+		Assert.Null(CharacterListPanel.instance);
+
+		Input.EnqueueTouch(Vector2.zero, TouchPhase.Ended);
+		GameProcess.RunUntil(() => CharacterListPanel.instance != null);
+		EngineLoop.Run(3);
+
+		Assert.Equal("CharacterListPanel", UIManager.getInstance().GetTopUiName());
+		Assert.Equal(Data.star.ToString("n0"), Label("CharacterListPanel/MoneyPanel/TopLeftSprite1/MoneyStar"));
+		Assert.Equal(Data.diamond.ToString("n0"), Label("CharacterListPanel/MoneyPanel/TopLeftSprite2/MoneyDiamond"));
+		Assert.Equal("6", Label("CharacterListPanel/MoneyPanel/TopLeftSprite0/MoneyEnergy"));
+		Assert.True(HeartPanel.GetInstance().gameObject.activeInHierarchy);
+		Assert.False(Data.isFirst);
+	}
+
+	// J03 (+J40, J41): sound turned off in the settings is saved; the next launch reads it back, goes straight to
+	// the hub without the video, and starts with Music and Sound silenced.
+	[Fact]
+	public void SecondLaunchKeepsSoundOffAndSkipsTheVideo()
+	{
+		ToHub();
+		GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/SettingButton");
+		GameProcess.Click("SettingPanel/bg/btnList_spr/closeSound_btn");
+		Assert.True(Data.isSoundClose);
+
+		GameProcess.Restart(m_dir);
+		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
+		HostScenes.BuildStartScene();
+		GameProcess.RunUntil(() => CharacterListPanel.instance != null, 300);
+		EngineLoop.Run(3);
+
+		Assert.False(UnityEngine.Object.FindObjectOfType<vedioControl>().enabled);
+		Assert.True(GameDataManager.getInstance().IsJson);
+		Assert.True(Data.isSoundClose);
+		Assert.All(Music.GetInstance().AudioSouces, a => Assert.False(a.enabled));
+		Assert.All(Sound.getInstance().AudioSouces, a => Assert.False(a.enabled));
+		GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/SettingButton");
+		Assert.True(Obj("SettingPanel/bg/btnList_spr/openSound_btn").activeSelf);
+		Assert.Null(GameObject.Find("SettingPanel/bg/btnList_spr/closeSound_btn"));
+	}
+
+	// J06: the money bar's settings button opens the settings; the start view (classic run) stays locked until the
+	// first mission has a star, then opens with the button bar hidden, and its back button returns.
+	[Fact]
+	public void HubOpensSettingsAndTheStartViewOnceTheFirstMissionHasAStar()
+	{
+		ToHub();
+		// No quest finished: the quest count is hidden.
+		Assert.NotNull(GameObject.Find("CharacterListPanel/MoneyPanel/Sprite/QuestButton"));
+		Assert.Null(GameObject.Find("CharacterListPanel/MoneyPanel/Sprite/QuestButton/Sprite/TaskNum"));
+		GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/SettingButton");
+		Assert.True(UIManager.getInstance().isPanelActive("SettingPanel"));
+		GameProcess.Click("SettingPanel/bg/close_btn");
+		Assert.False(UIManager.getInstance().isPanelActive("SettingPanel"));
+
+		// Locked: the click is ignored.
+		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
+		Assert.Null(GameObject.Find("CharacterListPanel/Panel2"));
+
+		// As MissionClearPanel does after the first mission's first star.
+		Data.m_missionData.SetStarsInfo(0, 1);
+		CharacterListPanel.instance.SetJingDianBtnStage();
+		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
+		Assert.NotNull(GameObject.Find("CharacterListPanel/Panel2/btn/StartButton"));
+		Assert.Null(GameObject.Find("CharacterListPanel/Panel1"));
+		Assert.Null(GameObject.Find("CharacterListPanel/MoneyPanel/Sprite"));
+
+		GameProcess.Click("CharacterListPanel/Panel2/btn/BackButton");
+		Assert.NotNull(GameObject.Find("CharacterListPanel/Panel1"));
+		Assert.NotNull(GameObject.Find("CharacterListPanel/MoneyPanel/Sprite/SettingButton"));
+	}
+
+	// J05: after the rank server login (the rank list), back on the hub the day's award opens; GetAward adds its
+	// stars once (a second press on the closing panel does nothing), saves, and does not reopen on the next return.
+	[Fact]
+	public void LoginAwardOpensAfterTheServerLoginAndPaysOnce()
+	{
+		using (var server = new global::RankServer.RankServer(FreePort()))
+		{
+			ToHub();
+			Data.m_uiGuideData.m_bIsGuide = false;    // a player past the guide
+			HttpData.GetInstance().url = server.Url;
+			int stars = Data.star;
+			int award = LoginAwardConfig.GetAll()[0].award.star;
+
+			GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
+			// The login is a real request to the server stand-in: frames wait for its answer.
+			GameProcess.RunUntil(() => { System.Threading.Thread.Sleep(5); return HttpData.GetInstance().isLoginSuccess; });
+			Assert.False(UIManager.getInstance().isPanelActive("LoginAwardPanel"));
+			GameProcess.Click("RankListPanel/MoneyPanel/Btn_Back");
+			Assert.True(UIManager.getInstance().isPanelActive("LoginAwardPanel"));
+			Assert.Equal(award.ToString(), Label("LoginAwardPanel/Day1/Lab_num"));
+			Assert.True(Obj("LoginAwardPanel/GetSpr1").activeSelf);
+
+			GameObject get = Obj("LoginAwardPanel/GetButton");
+			get.SendMessage("OnClick");
+			get.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			EngineLoop.Run(2);
+
+			Assert.Equal(stars + award, Data.star);
+			Assert.Equal((stars + award).ToString("n0"), Label("CharacterListPanel/MoneyPanel/TopLeftSprite1/MoneyStar"));
+			Assert.True(Data.loginAwardList[0].received);
+			Assert.False(UIManager.getInstance().isPanelActive("LoginAwardPanel"));
+			Assert.Contains(DCRecord.Calls, c => c.StartsWith("DCCoin.gain(") && c.Contains(award + ", " + (stars + award)));
+
+			GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
+			GameProcess.Click("RankListPanel/MoneyPanel/Btn_Back");
+			Assert.False(UIManager.getInstance().isPanelActive("LoginAwardPanel"));
+
+			int saved = Data.star;
+			GameProcess.StartToHub(m_dir);
+			Assert.True(Data.loginAwardList[0].islogined);
+			Assert.Equal(stars + award, Data.star);
+		}
+	}
+
+	static int FreePort()
+	{
+		var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	// J14: starting a run from the hub spends a heart (and reports the day's quests as begun, J44); the next launch
+	// shows 5 hearts and the heart panel counting down from 10:00 by the clock.
+	[Fact]
+	public void StartingARunSpendsAHeartAndTheHeartPanelCountsDown()
+	{
+		ToHub();
+		Data.m_missionData.SetStarsInfo(0, 1);
+		CharacterListPanel.instance.SetJingDianBtnStage();
+		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
+		DCRecord.Calls.Clear();
+		GameProcess.Click("CharacterListPanel/Panel2/btn/StartButton");
+		GameProcess.RunUntil(() => Data.m_heartData.GetHeartCount() == 5, 60);
+		Assert.Equal(Data.dayQuestList.Count, DCRecord.Calls.Count(c => c.StartsWith("DCTask.begin(")));
+		DataManager.instance.SaveData();    // as the run's end does
+
+		ToHub();
+		Assert.Equal(5, Data.m_heartData.GetHeartCount());
+		Assert.Equal("5", Label("CharacterListPanel/MoneyPanel/TopLeftSprite0/MoneyEnergy"));
+		Assert.Equal("10:00", Label("HeartPanel/Spr_timeBg/Lab_time"));
+		System.Threading.Thread.Sleep(1100);
+		EngineLoop.Run(31);
+		Assert.Matches("^09:5[89]$", Label("HeartPanel/Spr_timeBg/Lab_time"));    // whole seconds of the clock
+	}
+
+	// J14: hearts come back while the program is closed, ten minutes each, but never above 6.
+	[Fact]
+	public void HeartsRefillWhileClosedUpToSix()
+	{
+		ToHub();
+		Data.m_heartData.UseOneHeart();
+		Data.m_heartData.UseOneHeart();
+		Data.m_heartData.UseOneHeart();
+		Data.m_heartData.m_dbLastTicks -= 25;     // closed 25 minutes ago
+		DataManager.instance.SaveData();
+		ToHub();
+		Assert.Equal(5, Data.m_heartData.GetHeartCount());
+
+		Data.m_heartData.m_dbLastTicks -= 70;
+		DataManager.instance.SaveData();
+		ToHub();
+		Assert.Equal(6, Data.m_heartData.GetHeartCount());
+		Assert.Null(GameObject.Find("HeartPanel/Spr_timeBg/Lab_time"));
+	}
+
+	// J40 (+J41): help and about open and close without saving anything; more games goes to SdkMgr; sound back on
+	// is saved and lets the hub's clicks sound again.
+	[Fact]
+	public void SettingsHelpAboutMoreGamesAndSoundOn()
+	{
+		ToHub();
+		GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/SettingButton");
+		GameProcess.Click("SettingPanel/bg/btnList_spr/closeSound_btn");
+		int version = Data.data_version;
+
+		GameProcess.Click("SettingPanel/bg/btnList_spr/help_btn");
+		Assert.Null(GameObject.Find("SettingPanel/bg/btnList_spr"));
+		GameProcess.Click("SettingPanel/bg/helpDec_spr/return_btn");
+		GameProcess.Click("SettingPanel/bg/btnList_spr/about_btn");
+		Assert.NotNull(GameObject.Find("SettingPanel/bg/aboutDec_lab/wid_dic"));
+		GameProcess.Click("SettingPanel/bg/aboutDec_lab/return_btn");
+		Assert.Null(GameObject.Find("SettingPanel/bg/aboutDec_lab"));
+		Assert.Equal(version, Data.data_version);
+
+		GameProcess.Click("SettingPanel/bg/btnList_spr/moreGame_btn");
+		Assert.Contains(AndroidJavaObject.Calls, c => c.Method == "MoreGame");
+
+		// Silenced: the click sound finds only disabled sources.
+		Sound.getInstance().Play("voice_click");
+		Assert.DoesNotContain(Sound.getInstance().AudioSouces, a => a.isPlaying);
+		GameProcess.Click("SettingPanel/bg/btnList_spr/openSound_btn");
+		Assert.False(Data.isSoundClose);
+		Assert.Equal(version + 1, Data.data_version);
+		Assert.All(Music.GetInstance().AudioSouces, a => Assert.True(a.enabled));
+		Obj("SettingPanel/bg/close_btn").SendMessage("OnClick");
+		Assert.Contains(Sound.getInstance().AudioSouces, a => a.isPlaying && a.clip.name == "voice_click");
+	}
+
+	// J41: each sound takes the first idle source of Sound's four; a fifth at once is dropped without harm.
+	[Fact]
+	public void SoundsTakeIdleSourcesAndDropWhenAllAreBusy()
+	{
+		ToHub();
+		foreach (AudioSource a in Sound.getInstance().AudioSouces) a.Stop();
+		string[] names = { "voice_click", "voice_fanye", "voice_pay", "voice_buy", "voice_lvup" };
+		foreach (string n in names) Sound.getInstance().Play(n);
+
+		Assert.Equal(names.Take(4), Sound.getInstance().AudioSouces.Select(a => a.clip.name));
+		Assert.All(Sound.getInstance().AudioSouces, a => Assert.True(a.isPlaying));
+	}
+
+	// J42 (+J44): Escape on the hub opens the exit dialog; continue closes it; exit goes through SdkMgr.Exit, closes
+	// the DataEye session and quits, writing no save.
+	[Fact]
+	public void EscapeOnTheHubOpensTheExitDialogAndExitQuitsThroughTheSdk()
+	{
+		ToHub();
+		Input.EnqueueKeyDown(KeyCode.Escape);
+		EngineLoop.Run(2);
+		GameProcess.Click("ExitGamePanel/PauseBg/ResureBtn");
+		Assert.False(UIManager.getInstance().isPanelActive("ExitGamePanel"));
+		Assert.False(EngineLoop.QuitRequested);
+
+		Input.EnqueueKeyDown(KeyCode.Escape);
+		EngineLoop.Run(2);
+		Assert.True(UIManager.getInstance().isPanelActive("ExitGamePanel"));
+		int version = Data.data_version;
+		GameProcess.Click("ExitGamePanel/PauseBg/ExitBtn");
+
+		Assert.Contains(AndroidJavaObject.Calls, c => c.Method == "Exit");
+		Assert.Contains("DCAgent.onKillProcessOrExit()", DCRecord.Calls);
+		Assert.True(EngineLoop.QuitRequested);
+		Assert.Equal(version, Data.data_version);
+	}
+
+	// J44: the launch opens the DataEye session with the pay channel; going to the background and back is reported.
+	[Fact]
+	public void LaunchOpensTheDataEyeSessionAndPausesAreReported()
+	{
+		DCRecord.Calls.Clear();
+		ToHub();
+		Assert.Contains(DCRecord.Calls, c => c.StartsWith("DCAgent.initConfig("));
+		Assert.Contains("DCAgent.onResume()", DCRecord.Calls);
+
+		Obj("DataEyeSDK").SendMessage("OnApplicationPause", true);
+		Obj("DataEyeSDK").SendMessage("OnApplicationPause", false);
+		Assert.Equal(new[] { "DCAgent.onPause()", "DCAgent.onResume()" }, DCRecord.Calls.Skip(DCRecord.Calls.Count - 2));
+	}
+}

@@ -1,0 +1,254 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J17, J20, J22, J23, J25, J26, J28, J29: what a run offers beside the running itself, each from the hub's start button
+// through the game's own code, driven by frames, clicks and the Input queue.
+public class RunExtrasTests : IDisposable
+{
+	readonly string m_dir = GameProcess.NewSaveFolder();
+
+	public void Dispose()
+	{
+		Time.timeScale = 1f;
+		try { Directory.Delete(m_dir, true); } catch (IOException) { }
+	}
+
+	static DataAI Data { get { return DataManager.instance.dataAI; } }
+
+	static bool Open(string panel) { return UIManager.getInstance().isPanelActive(panel); }
+
+	static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+	// From the hub's start button until the player runs; before is what the save holds before the press.
+	void StartRun(Action before = null)
+	{
+		GameProcess.StartToHub(m_dir);
+		EngineLoop.Run(3);
+		Data.m_missionData.SetStarsInfo(0, 1);
+		CharacterListPanel.instance.SetJingDianBtnStage();
+		Data.m_bIsPropGuide = false;
+		if (before != null) before();
+		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
+		GameProcess.Click("CharacterListPanel/Panel2/btn/StartButton");
+		GameProcess.RunUntil(() => PlayerControl.Pc != null && PlayerControl.Pc.IsUpdate, 3000);
+	}
+
+	static Game G { get { return Game.GetInstance(); } }
+
+	static bool PayCalled() { return AndroidJavaObject.Calls.Exists(c => c.Method == "MobilePay"); }
+
+	// J17: a score board owned before the run is offered on the start road; using it adds 5 to the multiplier on the
+	// HUD and is spent for good. An item the player has none of is not offered at all.
+	[Fact]
+	public void PreRunBoardRaisesTheMultiplierAndIsSpent()
+	{
+		StartRun(() => Data.toolAutoList[1] = 1);
+		Assert.True(Open("StartUseItemsPanel"));
+		Assert.Equal("1", Label("StartUseItemsPanel/item1/count_lab"));
+		Assert.Null(GameObject.Find("StartUseItemsPanel/item2"));
+		int multiplier = int.Parse(Label("MainScenePanel/ScoreMultiBg/NaeDbLabel"));
+
+		GameProcess.Click("StartUseItemsPanel/item1");
+
+		Assert.True(G.isUseBroad_b);
+		Assert.Equal((multiplier + 5).ToString(), Label("MainScenePanel/ScoreMultiBg/NaeDbLabel"));
+		Assert.Null(GameObject.Find("StartUseItemsPanel/item1"));
+		GameProcess.StartToHub(m_dir);
+		Assert.Equal(0, Data.toolAutoList[1]);
+		Assert.Equal(1, Data.usedAutoList[1]);
+	}
+
+	// J20: the HUD's shield button spends an owned shield; with none left the press freezes the run and opens the buy
+	// panel, which refuses 3 shields for 3000 stars the player hasn't got and closes without spending anything.
+	[Fact]
+	public void HudShieldIsSpentThenTheBuyPanelRefusesWhatTheStarsDontCover()
+	{
+		StartRun(() => { Data.m_nPropShieldCount = 1; Data.star = 100; });
+		GameProcess.RunUntil(() => Open("PropPanel") && G.FnishStartRoad, 400);
+
+		GameProcess.Click("PropPanel/wid_btns/Btn_shield");
+		Assert.Equal(PropsState.Resist, G.propsState);
+		Assert.Equal(0, Data.m_nPropShieldCount);
+		Assert.Equal("0", Label("PropPanel/wid_btns/Btn_shield/Spr_num/Lab_num"));
+
+		GameProcess.Click("PropPanel/wid_btns/Btn_shield");
+		Assert.True(Open("PropBuyPanel"));
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal("X3000", Label("PropBuyPanel/wid_bg/Spr_num/Lab_money"));
+		Assert.NotNull(GameObject.Find("PropBuyPanel/Lab_noMoney"));
+		GameProcess.Click("PropBuyPanel/Btn_buy");
+		Assert.True(Open("PropBuyPanel"));
+		GameProcess.Click("PropBuyPanel/Btn_close");
+		Assert.False(Open("PropBuyPanel"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(100, Data.star);
+		Assert.Equal(0, Data.m_nPropShieldCount);
+	}
+
+	static float Z { get { return PlayerControl.Pc.PlayerBody.position.z; } }
+
+	// Plays the first obstacle section up to its prop spot (z 150, middle lane): jump the low block, dodge the high
+	// ones in the left lane, come back to the middle.
+	static void PlayToThePropSpot()
+	{
+		GameProcess.RunUntil(() => Z > 60, 600);
+		Input.EnqueueKeyDown(KeyCode.W);
+		GameProcess.RunUntil(() => Z > 95, 300);
+		Input.EnqueueKeyDown(KeyCode.A);
+		GameProcess.RunUntil(() => Z > 116, 300);
+		Input.EnqueueKeyDown(KeyCode.D);
+	}
+
+	// J20: a prop on the track, touched for the first time, freezes the run on its tip; continue starts it with its
+	// mount or effect and counts the pickup.
+	[Fact]
+	public void TrackPropShowsItsFirstTipThenStarts()
+	{
+		StartRun();
+		PlayToThePropSpot();
+		GameProcess.RunUntil(() => Time.timeScale == 0f, 300);
+		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.True(GuidePanel.GetInstance().gameObject.activeInHierarchy);
+		Assert.Equal(PropsState.None, G.propsState);
+
+		GameProcess.Click("GuidePanel/Btn_continue");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.NotEqual(PropsState.None, G.propsState);
+		Assert.Equal(1, System.Linq.Enumerable.Sum(Data.ItemGetNum));
+	}
+
+	// J22: a crash opens the death panel; a saved free revive is spent first and the run goes on with one heart and
+	// no pay call. The next crash has no free revive left: the revive asks billing, which answers unpaid, so the
+	// player stays dead and the menu button ends the run on the result screen.
+	[Fact]
+	public void FreeReviveFirstThenAnUnpaidReviveEndsTheRun()
+	{
+		StartRun(() =>
+		{
+			Data.m_nFreeRelive = 1;
+			foreach (PropsState prop in new[] { PropsState.Fly, PropsState.Resist, PropsState.Attack, PropsState.SurperMan, PropsState.AbsorbStars, PropsState.DoubleStars })
+				DataManager.instance.SetToolsNovice(prop, false);
+		});
+		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 900);
+		EngineLoop.Run(2);
+		Assert.Equal(PlayerState.Death, G.playerState);
+
+		GameProcess.Click("PlayerDeathPanel/PauseBg/ResureBtn");
+		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(0, Data.m_nFreeRelive);
+		Assert.Equal(1, Data.resurrectionNum);
+		Assert.Equal(1, G.m_nHp);
+		Assert.True(Open("MainScenePanel"));
+		Assert.False(Open("PlayerDeathPanel"));
+		Assert.False(PayCalled());
+
+		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 3000);
+		EngineLoop.Run(2);
+		GameProcess.Click("PlayerDeathPanel/PauseBg/ResureBtn");
+		EngineLoop.Run(30);
+		Assert.True(PayCalled());
+		Assert.Equal(PlayerState.Death, G.playerState);
+		Assert.Equal(1, Data.resurrectionNum);
+		GameProcess.Click("PlayerDeathPanel/PauseBg/MenuBtn");
+		Assert.True(Open("ClearPagePanel"));
+	}
+
+	// J23: the HUD's pause button freezes the run; the Android back key pressed while paused changes nothing; continue
+	// runs the 3-2-1 countdown (the back key is ignored during it) and the run goes on.
+	[Fact]
+	public void PauseThenBackKeyWhilePausedThenCountdownResumes()
+	{
+		StartRun();
+		EngineLoop.Run(30);
+		GameProcess.Click("MainScenePanel/PauseBtn");
+		Assert.True(Open("InThePausePanel"));
+		Assert.False(Open("MainScenePanel"));
+		Assert.Equal(0f, Time.timeScale);
+		float dist = G.MoveDistance;
+
+		Input.EnqueueKeyDown(KeyCode.Escape);
+		EngineLoop.Run(5);
+		Assert.True(Open("InThePausePanel"));
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(dist, G.MoveDistance);
+
+		GameProcess.Click("InThePausePanel/PauseBg/ContinueBtn");
+		Assert.True(Open("TimerPanel"));
+		Assert.False(Open("InThePausePanel"));
+		Input.EnqueueKeyDown(KeyCode.Escape);
+		EngineLoop.Run(5);
+		Assert.False(Open("InThePausePanel"));
+		GameProcess.RunUntil(() => !Open("TimerPanel"), 150);
+		Assert.True(Open("MainScenePanel"));
+		Assert.Equal(1f, Time.timeScale);
+		EngineLoop.Run(10);
+		Assert.True(G.MoveDistance > dist);
+	}
+
+	// J23: the Android back key pauses a run; the pause panel's menu button saves the run and goes back to the hub.
+	[Fact]
+	public void BackKeyPausesAndMenuGoesBackToTheHubWithTheRunSaved()
+	{
+		StartRun();
+		EngineLoop.Run(30);
+		Input.EnqueueKeyDown(KeyCode.Escape);
+		EngineLoop.Run(2);
+		Assert.True(Open("InThePausePanel"));
+		Assert.Equal(0f, Time.timeScale);
+
+		GameProcess.Click("InThePausePanel/PauseBg/MenuBtn");
+		Assert.False(Open("InThePausePanel"));
+		Assert.True(Open("CharacterListPanel"));
+		Assert.Equal(1f, Time.timeScale);
+		GameProcess.StartToHub(m_dir);
+		Assert.Equal(1, Data.all_runNum);
+	}
+
+	// A track item of the given Prefab/<model>, placed ahead of the player as a layout places it.
+	static void PlaceAhead(string model, float dz)
+	{
+		GameObject item = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/" + model));
+		item.name = model;
+		item.transform.position = PlayerControl.Pc.PlayerBody.position + Vector3.forward * dz;
+	}
+
+	// J26: the mini-game item sends the player up into the star sky (first time with its tip); stars are collected on
+	// the way up and the run goes on afterwards. Touching another entry while up there starts nothing more.
+	[Fact]
+	public void CandyMiniGameFliesUpCollectsStarsAndComesBack()
+	{
+		StartRun();
+		GameProcess.RunUntil(() => G.FnishStartRoad, 400);
+		PlaceAhead("item_minigame", 8);
+		GameProcess.RunUntil(() => PlayerControl.Pc.PlayerRigid.GetComponent<FlyUpGetStarControl>() != null, 200);
+		Assert.Equal(FunnyGame.AbsorbStarsGame, G.funnyGameType);
+		Assert.Equal(1, Data.litGameNum);
+		GameProcess.RunUntil(() => Time.timeScale == 0f, 100);
+		GameProcess.Click("GuidePanel/Btn_continue");
+		float stars = G.CurrantStar;
+
+		PlaceAhead("item_minigame", 0);
+		GameProcess.RunUntil(() => G.funnyGameType == FunnyGame.None, 900);
+		Assert.True(G.CurrantStar > stars);
+		Assert.Equal(1, Data.litGameNum);
+		Assert.Equal(RunState.Run, G.runState);
+		Assert.Equal(PlayerState.Alive, G.playerState);
+	}
+
+	[Fact]
+	public void Probe()
+	{
+		StartRun(() => Data.m_nFreeRelive = 1);
+		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 900);
+		EngineLoop.Run(2);
+		GameProcess.Click("PlayerDeathPanel/PauseBg/ResureBtn");
+		for (int i = 0; i < 1500; i++)
+		{
+			EngineLoop.Step();
+			if (i % 60 == 0)
+				Console.WriteLine(i + " z " + PlayerControl.Pc.PlayerBody.position + " dist " + G.MoveDistance + " state " + G.playerState + " top " + UIManager.getInstance().GetTopUiName() + " props " + G.propsState + " run " + G.runState + " ts " + Time.timeScale + " hp " + G.m_nHp + " spd " + G.moveSpeedState.getSpeed() + " lock " + G.moveSpeedState.isLockForward_b + " over " + G.moveSpeedState.isOver_b);
+		}
+	}
+}

@@ -1,0 +1,224 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// J16, J18, J19, J21, J24: the endless run from the hub's start button to the result screen, through the game's own
+// code, driven by frames and the Input queue (keys W/S/A/D, swipes).
+public class RunTests : IDisposable
+{
+	readonly string m_dir = GameProcess.NewSaveFolder();
+
+	public void Dispose()
+	{
+		Time.timeScale = 1f;
+		try { Directory.Delete(m_dir, true); } catch (IOException) { }
+	}
+
+	static DataAI Data { get { return DataManager.instance.dataAI; } }
+
+	static Game Run { get { return Game.GetInstance(); } }
+
+	static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+	// A player who has won mission 1 (the endless mode opens then) and seen the prop guide presses the hub's start button.
+	void StartRun()
+	{
+		GameProcess.StartToHub(m_dir);
+		EngineLoop.Run(3);
+		Data.m_missionData.SetStarsInfo(0, 1);
+		Data.m_bIsPropGuide = false;
+		CharacterListPanel.instance.SetJingDianBtnStage();
+		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
+		GameProcess.Click("CharacterListPanel/Panel2/btn/StartButton");
+		GameProcess.RunUntil(() => PlayerControl.Pc != null && PlayerControl.Pc.IsUpdate, 3000);
+	}
+
+	static Vector3 Ahead(Transform t) { return PlayerControl.Pc.Player.InverseTransformPoint(t.position); }
+
+	// One frame of a careful player: jumps the low fence, changes lanes around tall blocks; dodge false runs into them.
+	static void Drive(bool dodge)
+	{
+		PlayerControl pc = PlayerControl.Pc;
+		if (dodge && Run.FnishStartRoad && Run.playerState == PlayerState.Alive && pc.GetPlayerCurveState() == PlayerControl.CurveState.None)
+		{
+			float lane = pc.RelativeAxis;
+			bool[] blocked = new bool[3];
+			foreach (GameDeath block in UnityEngine.Object.FindObjectsOfType<GameDeath>())
+			{
+				Vector3 p = Ahead(block.transform);
+				if (block.name == "block_low" && p.z > 0.5f && p.z < 2.5f && Run.ColState == SpecialColState.Ground) Input.EnqueueKeyDown(KeyCode.W);
+				if (block.name == "block_high" && p.z > 0f && p.z < 12f) blocked[Mathf.RoundToInt(p.x) + 1] = true;
+			}
+			if (blocked[Mathf.RoundToInt(lane) + 1])
+			{
+				int free = Array.IndexOf(blocked, false) - 1;
+				Input.EnqueueKeyDown(free < lane ? KeyCode.A : KeyCode.D);
+			}
+		}
+		EngineLoop.Step();
+	}
+
+	// Frames of the careful player until cond holds.
+	static void DriveUntil(Func<bool> cond, int maxFrames, bool dodge = true)
+	{
+		for (int i = 0; i < maxFrames && !cond(); i++) Drive(dodge);
+		Assert.True(cond(), "not reached in " + maxFrames + " frames");
+	}
+
+	static bool Open(string panel) { return UIManager.getInstance().isPanelActive(panel); }
+
+	// J16: the start button spends a heart, loads the scene's sections (from the layout binaries), places the player on the start road.
+	[Fact]
+	public void StartButtonSpendsAHeartLoadsTheTrackAndPlacesThePlayer()
+	{
+		StartRun();
+		Assert.Equal(5, Data.m_heartData.GetHeartCount());
+		Assert.Equal(1, Data.all_runNum);
+		Assert.True(Open("MainScenePanel"));
+		Assert.Equal("Out", SceneControl.Instance.CurSceneName);
+		Assert.NotNull(GameObject.Find("outstart/ReadyRoad"));
+		Assert.NotNull(GameObject.Find("outviewfork").transform.Find("turn_fork/left/p3"));
+		Assert.NotNull(GameObject.Find("outobstacle000").transform.Find("block_low"));
+		Assert.NotNull(GameObject.Find("playerRigid/playerBody/CameraAnchor"));
+		Assert.Equal(-39.5f, PlayerControl.Pc.Player.position.z, 1);
+		Assert.Null(SceneControl.Instance.curView);
+		DriveUntil(() => SceneControl.Instance.curView != null, 600);
+		Assert.StartsWith("outviewstraight30", SceneControl.Instance.curView.Section.name);
+	}
+
+	// J16 mistake: with no heart left the start button opens the heart offer and starts nothing.
+	[Fact]
+	public void NoHeartLeftStartsNoRun()
+	{
+		GameProcess.StartToHub(m_dir);
+		EngineLoop.Run(3);
+		Data.m_missionData.SetStarsInfo(0, 1);
+		CharacterListPanel.instance.SetJingDianBtnStage();
+		while (Data.m_heartData.GetHeartCount() > 0) Data.m_heartData.UseOneHeart();
+		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
+		GameProcess.Click("CharacterListPanel/Panel2/btn/StartButton");
+		EngineLoop.Run(60);
+		Assert.Null(PlayerControl.Pc);
+		Assert.Equal(0, Data.all_runNum);
+		Assert.True(Open("CharacterListPanel"));
+	}
+
+	// J18: keys and swipes move between lanes, jump and roll once the start road is behind.
+	[Fact]
+	public void KeysAndSwipesChangeLanesJumpAndRoll()
+	{
+		StartRun();
+		// mistake: on the start road the controls are still locked
+		Input.EnqueueKeyDown(KeyCode.A);
+		EngineLoop.Run(10);
+		Assert.Equal(0f, PlayerControl.Pc.RelativeAxis);
+		GameProcess.RunUntil(() => Run.FnishStartRoad, 600);
+		Input.EnqueueKeyDown(KeyCode.A);
+		EngineLoop.Run(15);
+		Assert.Equal(-1f, PlayerControl.Pc.PlayerBody.localPosition.x, 2);
+		Input.EnqueueSwipe(new Vector2(100, 300), new Vector2(300, 300));
+		EngineLoop.Run(15);
+		Assert.Equal(0f, PlayerControl.Pc.PlayerBody.localPosition.x, 2);
+		Input.EnqueueKeyDown(KeyCode.W);
+		EngineLoop.Run(8);
+		Assert.Equal(SpecialColState.OverHead, Run.ColState);
+		Assert.True(PlayerControl.Pc.PlayerBody.position.y > 1f);
+		GameProcess.RunUntil(() => Run.ColState == SpecialColState.Ground, 60);
+		Input.EnqueueKeyDown(KeyCode.S);
+		EngineLoop.Step();
+		Assert.True(PlayerControl.Pc.PlayerBody.GetComponent<Animation>().IsPlaying("roll_1"));
+	}
+
+	// J19: stars and candies on the track; the HUD shows stars, score and multiplier. Candies fill the candy bar, not the stars.
+	[Fact]
+	public void StarsAndCandiesShowOnTheHud()
+	{
+		StartRun();
+		DriveUntil(() => Label("MainScenePanel/candyBg/sum_lab/now_lab") == "2", 900);
+		Assert.Equal(5f, Run.CurrantStar);
+		Assert.Equal("5", Label("MainScenePanel/StarBg/StarLabel"));
+		Assert.Equal(Run.CurrantScore.ToString("f0"), Label("MainScenePanel/ScoreLabel"));
+		Assert.True(Run.CurrantScore > 0f);
+		Assert.Equal((Run.FixedNaeDb + Run.CasualNaeDb + Run.FixedNaeDbUp_n + Run.FixedPetDbUp_n).ToString(), Label("MainScenePanel/ScoreMultiBg/NaeDbLabel"));
+	}
+
+	// J21: running into the low fence costs the only life; the death panel comes 3 s later.
+	[Fact]
+	public void AnObstacleHitKillsAndOpensTheDeathPanel()
+	{
+		StartRun();
+		DriveUntil(() => Run.playerState == PlayerState.Death, 1200, false);
+		Assert.Equal(0, Run.m_nHp);
+		Assert.False(GameObject.Find("MainScenePanel/Spr_hpBar/Spr_hp0") != null && GameObject.Find("MainScenePanel/Spr_hpBar/Spr_hp0").activeInHierarchy);
+		EngineLoop.Run(80);
+		Assert.False(Open("PlayerDeathPanel"));
+		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 20);
+	}
+
+	// J21 mistake: under the shield a hit costs no life.
+	[Fact]
+	public void UnderTheShieldAHitCostsNoLife()
+	{
+		StartRun();
+		Data.m_nPropShieldCount = 1;
+		GameProcess.RunUntil(() => Open("PropPanel"), 600);
+		GameProcess.Click("PropPanel/wid_btns/Btn_shield");
+		Assert.Equal(PropsState.Resist, Run.propsState);
+		DriveUntil(() => Run.propsState != PropsState.Resist, 900, false);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
+		Assert.Equal(1, Run.m_nHp);
+	}
+
+	// The run from the start button: a jump, stars, a turn, then an obstacle hit; the result screen shows what was saved.
+	[Fact]
+	public void ARunEndsOnTheResultScreenWithItsTotalsSaved()
+	{
+		StartRun();
+		int starsBefore = Data.star;
+		bool jumped = false;
+		DriveUntil(() =>
+		{
+			jumped |= Run.ColState == SpecialColState.OverHead;
+			return jumped && Run.CurrantStar > 0 && Run.moveAxis != MoveAxis.Forword && PlayerControl.Pc.GetPlayerCurveState() == PlayerControl.CurveState.None;
+		}, 3000);
+		DriveUntil(() => Run.playerState == PlayerState.Death, 1500, false);
+		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 120);
+		EngineLoop.Step();
+		int score = (int)Run.CurrantScore, stars = (int)Run.CurrantStar, dist = (int)Run.MoveDistance;
+		GameProcess.Click("PlayerDeathPanel/PauseBg/MenuBtn");
+		Assert.True(Open("ClearPagePanel"));
+		EngineLoop.Step();
+		Assert.Equal(score.ToString(), Label("CurrentPoint"));
+		Assert.Equal(stars.ToString("n0"), Label("GetStarLabel"));
+		Assert.Equal(Run.MoveDistance.ToString("f0") + "米", Label("RunLabel"));
+		Assert.Null(PlayerControl.Pc);
+
+		GameProcess.StartToHub(m_dir);
+		Assert.Equal(score, Data.score);
+		Assert.Equal(score, Data.topScore);
+		Assert.Equal(score, Data.all_Score);
+		Assert.Equal(starsBefore + stars, Data.star);
+		Assert.Equal(dist, Data.m_achievementData.achieveOutDist);
+		Assert.Equal(dist, Data.m_dayQuestData.outDist);
+		Assert.Equal(dist, Data.m_mainTaskData.runDist);
+		Assert.Equal(1, Data.m_mainTaskData.runNum);
+	}
+
+	// J24 mistake: a shorter run after a better one saves its score but leaves the top score.
+	[Fact]
+	public void AWorseRunKeepsTheTopScore()
+	{
+		StartRun();
+		Data.topScore = 1000000;
+		DriveUntil(() => Run.playerState == PlayerState.Death, 1200, false);
+		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 120);
+		EngineLoop.Step();
+		Assert.Contains("离新纪录还差", Label("PlayerDeathPanel/PauseBg/FromNewRecordLabel"));
+		int score = (int)Run.CurrantScore;
+		GameProcess.Click("PlayerDeathPanel/PauseBg/MenuBtn");
+		GameProcess.StartToHub(m_dir);
+		Assert.Equal(score, Data.score);
+		Assert.Equal(1000000, Data.topScore);
+	}
+}

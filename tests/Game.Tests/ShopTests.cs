@@ -1,0 +1,188 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The shop (ShopMarkPanel) and the gift packs, reached from the hub's money bar and gift button; money prices go
+// through SdkMgr and the billing stand-in, which answers unpaid unless the test itself says paid.
+public class ShopTests : IDisposable
+{
+	const string Stars = "ShopMarkPanel/ShopPanel_Star/StarList/ShopItemLine2/ShopItemSprite";
+	const string Diamonds = "ShopMarkPanel/ShopPanel_Diamond/DiamondList/ShopItemLine2/ShopItemSprite";
+	const string Items = "ShopMarkPanel/ShopPanel_Item/ItemList/ShopItemLine2/ShopItemSprite";
+	const string HubMoney = "CharacterListPanel/MoneyPanel/";
+
+	readonly string m_dir = GameProcess.NewSaveFolder();
+
+	public void Dispose()
+	{
+		AndroidJavaObject.OpenIds = null;
+		try { Directory.Delete(m_dir, true); } catch (IOException) { }
+	}
+
+	static DataAI Data { get { return DataManager.instance.dataAI; } }
+
+	static string Text(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		Assert.True(go != null, "no object " + path);
+		return go.GetComponent<UILabel>().text;
+	}
+
+	static bool Shown(string path) { return GameObject.Find(path) != null; }
+
+	// The hub of a launch over this test's save folder (as the last launch left it), its money bar in place.
+	void ToHub()
+	{
+		GameProcess.StartToHub(m_dir);
+		GameProcess.RunUntil(() => Shown(HubMoney + "Sprite/ShopButton"), 10);
+	}
+
+	// A tap that opens the shop or one of its tabs, then frames until the tab's rows are built.
+	static void Open(string button, string rows)
+	{
+		GameProcess.Click(button);
+		GameProcess.RunUntil(() => Shown(rows + "1"), 10);
+	}
+
+	[Fact]
+	public void StarsAndItemsAreBoughtWithDiamondsAndSaved()
+	{
+		ToHub();
+		Data.diamond = 20;
+		Open(HubMoney + "Sprite/ShopButton", Items);
+		Assert.Equal("三个爱心包", Text(Items + "3/ShopItem/ItemLabel"));
+		Assert.Equal("×3", Text(Items + "3/ShopItem/BuyButton/BuyLabel"));
+
+		Open("ShopMarkPanel/ButtonBar/StarButton", Stars);
+		Assert.False(Shown("ShopMarkPanel/ShopPanel_Item"));
+		Assert.Equal("一箱星星", Text(Stars + "2/ShopItem/ItemLabel"));
+		Assert.Equal("×10", Text(Stars + "2/ShopItem/BuyButton/BuyLabel"));
+		Assert.Equal("6元", Text(Stars + "3/ShopItem/BuyButton/BuyLabel"));
+		GameProcess.Click(Stars + "2/ShopItem/BuyButton");
+		Assert.Equal("5,000", Text(HubMoney + "TopLeftSprite1/MoneyStar"));
+		Assert.Equal("10", Text(HubMoney + "TopLeftSprite2/MoneyDiamond"));
+
+		// The three-heart bag: 3 diamonds, 5 hearts, counted for the main task.
+		Open("ShopMarkPanel/ButtonBar/ItemButton", Items);
+		GameProcess.Click(Items + "3/ShopItem/BuyButton");
+		Assert.Equal("7", Text(HubMoney + "TopLeftSprite2/MoneyDiamond"));
+		Assert.Empty(AndroidJavaObject.Calls.Where(c => c.Method == "MobilePay"));
+
+		ToHub();
+		Assert.Equal(5000, Data.star);
+		Assert.Equal(7, Data.diamond);
+		Assert.Equal(11, Data.m_heartData.GetHeartCount());
+		Assert.Equal(1, Data.m_mainTaskData.buyStarNum);
+		Assert.Equal(1, Data.m_mainTaskData.buyThreeLoveBug);
+	}
+
+	[Fact]
+	public void StarsWithTooFewDiamondsAreRefused()
+	{
+		ToHub();
+		Data.diamond = 9;
+		Open(HubMoney + "TopLeftSprite1/Button1", Stars);
+		GameProcess.Click(Stars + "2/ShopItem/BuyButton");
+
+		Assert.Equal(9, Data.diamond);
+		Assert.Equal(0, Data.star);
+		Assert.Equal(0, Data.m_mainTaskData.buyStarNum);
+		Assert.Equal(EnPackageViewType.ResourcePackage, PackageControl.GetInstance().m_enShowType);
+		ToHub();
+		Assert.Equal(0, Data.star);
+	}
+
+	[Fact]
+	public void DiamondsForMoneyGoThroughBillingAndAnUnpaidAnswerGivesNothing()
+	{
+		ToHub();
+		Open(HubMoney + "TopLeftSprite2/Button2", Diamonds);
+		Assert.True(Shown("ShopMarkPanel/Lab_tips"));
+		Assert.Equal("一小盒钻石", Text(Diamonds + "2/ShopItem/ItemLabel"));
+		Assert.Equal("6元", Text(Diamonds + "2/ShopItem/BuyButton/BuyLabel"));
+
+		GameProcess.Click(Diamonds + "2/ShopItem/BuyButton");
+		AndroidJavaObject.JavaCall pay = AndroidJavaObject.Calls.Single(c => c.Method == "MobilePay");
+		Assert.Equal(new object[] { "<MOBILE_PAYCODE_05>", 600 }, pay.Args);
+		Assert.Equal("0", Text(HubMoney + "TopLeftSprite2/MoneyDiamond"));
+		Assert.Equal("0", Text(HubMoney + "TopLeftSprite1/MoneyStar"));
+
+		ToHub();
+		Assert.Equal(0, Data.diamond);
+		Assert.Equal(0, Data.m_mainTaskData.buyDiamondNum);
+	}
+
+	[Fact]
+	public void OneTimeStarOfferIsGoneOnceBought()
+	{
+		ToHub();
+		Open(HubMoney + "TopLeftSprite1/Button1", Stars);
+		Assert.Equal("0.1元", Text(Stars + "1/ShopItem/BuyButton/BuyLabel"));
+		AndroidJavaObject.AnswerPaid = true;
+		GameProcess.Click(Stars + "1/ShopItem/BuyButton");
+		Assert.Equal(new object[] { "<MOBILE_PAYCODE_12>", 10 }, AndroidJavaObject.Calls.Single(c => c.Method == "MobilePay").Args);
+		Assert.Equal("20,000", Text(HubMoney + "TopLeftSprite1/MoneyStar"));
+		Assert.False(Shown(Stars + "1/ShopItem/BuyButton"));
+
+		// Opened again, the star tab lists the two other offers only.
+		GameProcess.Click("ShopMarkPanel/CloseButton");
+		Open(HubMoney + "TopLeftSprite1/Button1", "ShopMarkPanel/ShopPanel_Star/StarList/ShopItemLine1/ShopItemSprite");
+		Assert.Equal("一箱星星", Text("ShopMarkPanel/ShopPanel_Star/StarList/ShopItemLine1/ShopItemSprite1/ShopItem/ItemLabel"));
+		Assert.False(Shown("ShopMarkPanel/ShopPanel_Star/StarList/ShopItemLine1/ShopItemSprite3"));
+
+		// Next launch: the stars are kept and the offer's row has no buy button.
+		ToHub();
+		Assert.Equal(20000, Data.star);
+		Open(HubMoney + "TopLeftSprite1/Button1", Stars);
+		Assert.Equal("一袋星星", Text(Stars + "1/ShopItem/ItemLabel"));
+		Assert.False(Shown(Stars + "1/ShopItem/BuyButton"));
+	}
+
+	// A player past the UI guide, on a channel that lists the pay tips and the pack buy buttons (1, 31-34) but
+	// not the ids that hide the packs (21-24).
+	void ToHubPastTheGuide()
+	{
+		AndroidJavaObject.OpenIds = "1,31,32,33,34";
+		ToHub();
+		Data.m_uiGuideData.m_bIsGuide = false;
+		DataManager.instance.SaveData();
+		ToHub();
+	}
+
+	[Fact]
+	public void ResourcePackFromTheHubGiftButtonIsPaidThroughBilling()
+	{
+		ToHubPastTheGuide();
+		GameProcess.Click("CharacterListPanel/Panel1/GiftButton/GiftButton");
+		Assert.True(Shown("PackagePanel"));
+
+		// Unpaid: the pack stays on offer and nothing changes.
+		GameProcess.Click("PackagePanel/Btn_bg");
+		Assert.Equal(new object[] { "<MOBILE_PAYCODE_02>", 2900 }, AndroidJavaObject.Calls.Single(c => c.Method == "MobilePay").Args);
+		Assert.True(Shown("PackagePanel"));
+		Assert.False(Data.m_bIsInfiniteResource);
+
+		AndroidJavaObject.AnswerPaid = true;
+		GameProcess.Click("PackagePanel/Btn_bg");
+		Assert.False(Shown("PackagePanel"));
+		Assert.True(Shown(HubMoney + "TopLeftSprite1/MoneyWuXian"));
+		Assert.False(Shown("CharacterListPanel/Panel1/GiftButton"));
+
+		ToHub();
+		Assert.True(Data.m_bIsInfiniteResource);
+		Assert.False(Data.m_packageData.GetPackageViewStage(EnPackageViewType.ResourcePackage));
+	}
+
+	[Fact]
+	public void NoPackOpensDuringTheGuide()
+	{
+		AndroidJavaObject.OpenIds = "1,31,32,33,34";
+		ToHub();
+		Assert.True(Data.m_uiGuideData.GetIsGuide());
+		GameProcess.Click("CharacterListPanel/Panel1/NoviceButton/GiftButton");
+		Assert.False(Shown("PackagePanel"));
+		Assert.NotEqual(EnPackageViewType.NaerPackage, PackageControl.GetInstance().m_enShowType);
+	}
+}
