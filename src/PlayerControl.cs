@@ -2973,8 +2973,8 @@ public class PlayerControl : MonoBehaviour
                 }
             }
         }
-        // Only moves to PropsEnd if no other prop took over during the blink.
-        Game.GetInstance().propsState = (Game.GetInstance().propsState == PropsState.BlinkSuperMan) ? PropsState.PropsEnd : Game.GetInstance().propsState;
+        // Only moves back to None if no other prop took over during the blink.
+        Game.GetInstance().propsState = (Game.GetInstance().propsState == PropsState.BlinkSuperMan) ? PropsState.None : Game.GetInstance().propsState;
     }
 
     /// <summary>

@@ -102,6 +102,13 @@ namespace UnityEngine
 			return (ReturnType)result;
 		}
 
+		// A new launch: unpaid and no calls yet (the channel's OpenIds stay, as the device's app does).
+		internal static void Reset()
+		{
+			AnswerPaid = false;
+			Calls.Clear();
+		}
+
 		public void Dispose() { }
 
 		static void Record(string methodName, object[] args)

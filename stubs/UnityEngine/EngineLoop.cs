@@ -46,6 +46,7 @@ namespace UnityEngine
 			Screen.width = 1280;
 			Screen.height = 720;
 			Resources.ClearCache();
+			AndroidJavaObject.Reset();
 		}
 
 		public static void SetPersistentDataPath(string path) { Application.SetPersistentDataPath(path); }

@@ -34,8 +34,6 @@ public static class GameProcess
 				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 			if (t.TypeInitializer != null) RunInitializer(t.TypeInitializer);
 		}
-		AndroidJavaObject.AnswerPaid = false;
-		AndroidJavaObject.Calls.Clear();
 	}
 
 	// The runtime runs a class's static initializer once per process; a new launch runs it again.

@@ -52,7 +52,7 @@ public class MissionTests : IDisposable
 	}
 
 	// Stage 0's layout: 5 stars in the middle lane, a fence at z 70 to jump, 4 stars in the left lane, tall blocks
-	// in the middle and right lanes at z 110, 4 stars in the right lane from z 170. The route takes the middle
+	// in the middle and right lanes at z 110, 4 stars in the right lane near the end. The route takes the middle
 	// lane's stars unless leftFirst, and the right lane's if takeRight; it runs until the result panel opens.
 	static void PlayStageZero(bool leftFirst, bool takeRight, Action atFence = null, Action pastBlocks = null)
 	{

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J17, J20, J22, J23, J25, J26, J28, J29: what a run offers beside the running itself, each from the hub's start button
+// J17, J20, J22, J23, J26, J29: what a run offers beside the running itself, each from the hub's start button
 // through the game's own code, driven by frames, clicks and the Input queue.
 public class RunExtrasTests : IDisposable
 {
@@ -93,7 +93,7 @@ public class RunExtrasTests : IDisposable
 	// ones in the left lane, come back to the middle.
 	static void PlayToThePropSpot()
 	{
-		GameProcess.RunUntil(() => Z > 60, 600);
+		GameProcess.RunUntil(() => Z > 67.8f, 600);
 		Input.EnqueueKeyDown(KeyCode.W);
 		GameProcess.RunUntil(() => Z > 95, 300);
 		Input.EnqueueKeyDown(KeyCode.A);
@@ -224,8 +224,8 @@ public class RunExtrasTests : IDisposable
 		PlaceAhead("item_minigame", 8);
 		GameProcess.RunUntil(() => PlayerControl.Pc.PlayerRigid.GetComponent<FlyUpGetStarControl>() != null, 200);
 		Assert.Equal(FunnyGame.AbsorbStarsGame, G.funnyGameType);
-		Assert.Equal(1, Data.litGameNum);
 		GameProcess.RunUntil(() => Time.timeScale == 0f, 100);
+		Assert.Equal(1, Data.litGameNum);
 		GameProcess.Click("GuidePanel/Btn_continue");
 		float stars = G.CurrantStar;
 
@@ -237,18 +237,27 @@ public class RunExtrasTests : IDisposable
 		Assert.Equal(PlayerState.Alive, G.playerState);
 	}
 
+	// J29: a gift box on the track flies to the HUD when touched; at the run's end the gift panel lists it and its Get
+	// button pays it out and empties the list.
 	[Fact]
-	public void Probe()
+	public void TrackGiftIsListedAtTheEndAndPaidOutOnce()
 	{
-		StartRun(() => Data.m_nFreeRelive = 1);
+		StartRun();
+		GameProcess.RunUntil(() => G.FnishStartRoad, 400);
+		GameObject box = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefab/item_libao"));
+		box.transform.position = PlayerControl.Pc.PlayerBody.position + Vector3.forward * 8;
+		GameProcess.RunUntil(() => GameGiftControl.GetInstance().GetGameGift().Count == 1, 100);
 		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 900);
 		EngineLoop.Run(2);
-		GameProcess.Click("PlayerDeathPanel/PauseBg/ResureBtn");
-		for (int i = 0; i < 1500; i++)
-		{
-			EngineLoop.Step();
-			if (i % 60 == 0)
-				Console.WriteLine(i + " z " + PlayerControl.Pc.PlayerBody.position + " dist " + G.MoveDistance + " state " + G.playerState + " top " + UIManager.getInstance().GetTopUiName() + " props " + G.propsState + " run " + G.runState + " ts " + Time.timeScale + " hp " + G.m_nHp + " spd " + G.moveSpeedState.getSpeed() + " lock " + G.moveSpeedState.isLockForward_b + " over " + G.moveSpeedState.isOver_b);
-		}
+		GameProcess.Click("PlayerDeathPanel/PauseBg/MenuBtn");
+		EngineLoop.Run(2);
+		Assert.True(Open("GameGiftPanel"));
+		Assert.Equal("1", Label("GameGiftPanel/Spr_bg/Lab_dic/Lab_count"));
+		int wealth = Data.star + Data.diamond + Data.m_nCartCount;
+
+		GameProcess.Click("GameGiftPanel/Spr_bg/Btn_get");
+		Assert.True(Data.star + Data.diamond + Data.m_nCartCount > wealth);
+		Assert.Empty(GameGiftControl.GetInstance().GetGameGift());
+		Assert.False(Open("GameGiftPanel"));
 	}
 }

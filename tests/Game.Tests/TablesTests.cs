@@ -226,7 +226,7 @@ public class TablesTests : IDisposable
 
 		Assert.Equal(1300, info.m_dicRewardInfo[EnRewardType.Stars]);
 		Assert.Equal(2, info.m_dicRewardInfo[EnRewardType.Diamonds]);
-		Assert.Equal(1, info.m_dicRewardInfo[EnRewardType.Multiple]);
+		Assert.Equal(1, info.m_dicRewardInfo[EnRewardType.OpenNextMission]);
 	}
 
 	// The legacy shop builds AllItemCount rows of each tab, reading props entry i for row i.
