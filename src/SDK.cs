@@ -296,6 +296,14 @@ public class SDK : MonoBehaviour
         UIManager.getInstance().activePanel("NoEnoughRMB", true, false, false, false);
     }
 
+    /// <summary>
+    /// The share SdkMgr hands out: the SDK's own text and answer, whatever the caller passes.
+    /// </summary>
+    public void OpenSharePnl(string text, Social.ShareDelegate callBack)
+    {
+        ShareToPlatform();
+    }
+
     public void ShareToPlatform()
     {
         Platform[] platforms = new Platform[]{

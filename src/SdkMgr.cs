@@ -38,7 +38,7 @@ public class SdkMgr : MonoBehaviour
     public static ChannelType enChannelType = ChannelType.Nont;
 
     public PayBase Pay;
-    public SdkShare Share;
+    public SDK Share;
 
     private static SdkMgr m_mgr = null;
     private CallBackEventHandler m_exitCallBack;
@@ -117,7 +117,7 @@ public class SdkMgr : MonoBehaviour
         // 开发包没有分享
         if (en_payType != MbType.Dev)
         {
-            Share = new SdkShare();
+            Share = gameObject.AddComponent<SDK>();
         }
         Debug.Log("SDK:\t\t渠道：" + str_channelId + " 计费：" + Pay.GetPayType());
     }

@@ -273,7 +273,7 @@ public class ExtrasTests : IDisposable
 
 		string log = LogOf(() => GameProcess.Click("ClearPagePanel/ButtonSprite/Button_Share"));
 		Assert.True(File.Exists(Path.Combine(m_dir, "Sceenshot.png")));
-		Assert.Contains("分享失败", log);
+		Assert.Contains("nothing shared", log);
 
 		// A development build has no share: the button only says so.
 		Environment.SetEnvironmentVariable("GAME_CHANNEL_ID", "Dev");
