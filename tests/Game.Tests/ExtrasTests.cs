@@ -4,21 +4,17 @@ using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
+using static GameProcess;
 
 // The small and legacy screens, share, the editor tools and the novice guides that GuideTests leaves.
 public class ExtrasTests : IDisposable
 {
-	readonly string m_dir = GameProcess.NewSaveFolder();
+	readonly string m_dir = NewSaveFolder();
 
 	public void Dispose()
 	{
 		Time.timeScale = 1f;
 		try { Directory.Delete(m_dir, true); } catch (IOException) { }
-	}
-
-	static GameObject Panel(string name)
-	{
-		return UIManager.getInstance().GetUIByName(name);
 	}
 
 	static GameObject Button(string path, Transform parent)
@@ -45,7 +41,7 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void PlaceholderPanelsOpenFromTheirButtonsAndClose()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 
 		new GameObject("MapSoon").AddComponent<NotYetPanelAction>().SendMessage("OnClick");
 		Assert.True(UIManager.getInstance().isPanelActive("NotYetPanel"));
@@ -71,7 +67,7 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void InfosPanelSlidesInShowsItsSpriteAndRemovesItself()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 
 		UIManager.getInstance().activePanel("InfosPanel");
 		InfosPanel.instance.SetInfosPanalSpriteName("info_newmap");
@@ -82,14 +78,14 @@ public class ExtrasTests : IDisposable
 
 		EngineLoop.Run(30);
 		Assert.Equal(0f, sprite.localPosition.x);
-		GameProcess.RunUntil(() => InfosPanel.instance == null, 200);
+		RunUntil(() => InfosPanel.instance == null, 200);
 	}
 
 	// J47: PushListPanel lists pushed items from prefab/ui/push/PushListPanelItem, spaced in a row, and renames them.
 	[Fact]
 	public void PushListPanelListsItemsAndRenamesThem()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		UIManager.getInstance().activePanel("PushListPanel");
 		PushListPanel push = PushListPanel.instance;
 
@@ -115,9 +111,9 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void QuestListPanelShowsTheMoneyAndGoesBackToTheHub()
 	{
-		GameProcess.StartToHub(m_dir);
-		DataManager.instance.dataAI.star = 12345;
-		DataManager.instance.dataAI.diamond = 67;
+		StartToHub(m_dir);
+		Data.star = 12345;
+		Data.diamond = 67;
 
 		UIManager.getInstance().activePanel("QuestListPanel");
 		EngineLoop.Step();
@@ -134,7 +130,7 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void BottomBarSwitchesBetweenTheHubAndItsScreens()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		GameObject bar = new GameObject("ButtomBtnBar");
 		bar.SetActive(false);
 		foreach (string name in new[] { "BtnBack", "BtnMap", "BtnTask", "BtnAchievement", "BtnBaby" })
@@ -144,20 +140,20 @@ public class ExtrasTests : IDisposable
 		EngineLoop.Step();
 		CharacterListPanel.accessName = "CharacterListPanel";
 
-		GameProcess.Click("ButtomBtnBar/SprBarBg/BtnTask");
+		Click("ButtomBtnBar/SprBarBg/BtnTask");
 		Assert.True(UIManager.getInstance().isPanelActive("TaskPanel"));
 		Assert.False(CharacterListPanel.instance.gameObject.activeSelf);
 		Assert.Equal("TaskPanel", CharacterListPanel.accessName);
 		// The task button on the task list does nothing more.
 		GameObject task = Panel("TaskPanel");
-		GameProcess.Click("ButtomBtnBar/SprBarBg/BtnTask");
+		Click("ButtomBtnBar/SprBarBg/BtnTask");
 		Assert.Same(task, Panel("TaskPanel"));
 
-		GameProcess.Click("ButtomBtnBar/SprBarBg/BtnBack");
+		Click("ButtomBtnBar/SprBarBg/BtnBack");
 		Assert.False(UIManager.getInstance().isPanelActive("TaskPanel"));
 		Assert.True(CharacterListPanel.instance.gameObject.activeSelf);
 
-		GameProcess.Click("ButtomBtnBar/SprBarBg/BtnMap");
+		Click("ButtomBtnBar/SprBarBg/BtnMap");
 		Assert.True(UIManager.getInstance().isPanelActive("NotYetPanel"));
 	}
 
@@ -165,7 +161,7 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void ScrollBarButtonsStepTheSmallCarouselWithinItsEnds()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		CharacterListPanel hub = CharacterListPanel.instance;
 		Transform grid = new GameObject("UIGrid").transform;
 		grid.gameObject.SetActive(false);
@@ -207,7 +203,7 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void CenteredCamerasAndViewportFitTheirMarkers()
 	{
-		GameProcess.Restart(m_dir);
+		Restart(m_dir);
 		GameObject main = new GameObject("Camera");
 		main.tag = "MainCamera";
 		Camera cam = main.AddComponent<Camera>();
@@ -268,10 +264,10 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void ShareButtonSharesAScreenshotAndHearsThatNothingWasShared()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		ShowResultScreen();
 
-		string log = LogOf(() => GameProcess.Click("ClearPagePanel/ButtonSprite/Button_Share"));
+		string log = LogOf(() => Click("ClearPagePanel/ButtonSprite/Button_Share"));
 		Assert.True(File.Exists(Path.Combine(m_dir, "Sceenshot.png")));
 		Assert.Contains("nothing shared", log);
 
@@ -280,9 +276,9 @@ public class ExtrasTests : IDisposable
 		try
 		{
 			File.Delete(Path.Combine(m_dir, "Sceenshot.png"));
-			GameProcess.StartToHub(m_dir);
+			StartToHub(m_dir);
 			ShowResultScreen();
-			log = LogOf(() => GameProcess.Click("ClearPagePanel/ButtonSprite/Button_Share"));
+			log = LogOf(() => Click("ClearPagePanel/ButtonSprite/Button_Share"));
 		}
 		finally { Environment.SetEnvironmentVariable("GAME_CHANNEL_ID", null); }
 		Assert.Contains("Share为空", log);
@@ -293,7 +289,7 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void ResourceDependenciesToolWritesTheTableTheGameReads()
 	{
-		GameProcess.Restart(m_dir);
+		Restart(m_dir);
 		string assets = Path.Combine(m_dir, "Assets");
 		Directory.CreateDirectory(Path.Combine(assets, "StreamingAssets", "dat"));
 		File.Copy(Path.Combine(EngineLoop.FindRepoAssets(), "StreamingAssets", "dat", "ResourceDependencies.xml"),
@@ -320,7 +316,7 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void SaveConfigWritesTheSceneTableAsBinary()
 	{
-		GameProcess.Restart(m_dir);
+		Restart(m_dir);
 		// Its file path is fixed when the class is first used: as in a new process on this save folder.
 		typeof(ConfigGenetic).GetField("filePath", BindingFlags.NonPublic | BindingFlags.Static)
 			.SetValue(null, Application.persistentDataPath + "/dat/SceneConfig.bin");
@@ -342,7 +338,7 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void SaveSceneXmlWritesTheShippedLayouts()
 	{
-		GameProcess.Restart(m_dir);
+		Restart(m_dir);
 		string repo = EngineLoop.FindRepoAssets();
 		string assets = Path.Combine(m_dir, "Assets");
 		foreach (string dir in Directory.GetDirectories(repo, "*", SearchOption.AllDirectories))
@@ -364,60 +360,42 @@ public class ExtrasTests : IDisposable
 
 	// ---- J43, the novice guides (GuideTests has a prop's first-use tip and the boss tip) ----
 
-	static GameObject Guide(string child)
-	{
-		return GuidePanel.GetInstance().transform.Find(child).gameObject;
-	}
-
-	// A new player's endless run from the hub's start button (endless mode opens once mission 0 has a star).
-	void StartRun(bool propGuide)
-	{
-		GameProcess.StartToHub(m_dir);
-		EngineLoop.Run(3);
-		DataManager.instance.dataAI.m_missionData.SetStarsInfo(0, 1);
-		CharacterListPanel.instance.SetJingDianBtnStage();
-		DataManager.instance.dataAI.m_bIsPropGuide = propGuide;
-		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
-		GameProcess.Click("CharacterListPanel/Panel2/btn/StartButton");
-		GameProcess.RunUntil(() => PlayerControl.Pc != null && PlayerControl.Pc.IsUpdate, 3000);
-	}
-
 	// The prop-button guide: on a new player's first run the prop buttons come up with a finger on the shield, time
 	// stands still, and only the shield button goes on.
 	[Fact]
 	public void PropButtonGuideHoldsTheRunUntilTheShieldIsPressed()
 	{
-		StartRun(true);
-		GameProcess.RunUntil(() => UIManager.getInstance().isPanelActive("PropPanel") && Time.timeScale == 0f, 1000);
+		RunDriver.StartRun(m_dir, () => Data.m_bIsPropGuide = true);
+		RunUntil(() => UIManager.getInstance().isPanelActive("PropPanel") && Time.timeScale == 0f, 1000);
 		GameObject finger = GameObject.Find("PropPanel/wid_btns/Btn_shield/Spr_GuideFindger");
 		Assert.NotNull(finger);
 		Assert.NotNull(GameObject.Find("PropPanel/Spr_tipsBg"));
 
-		int doubles = DataManager.instance.dataAI.m_nPropDoubleCount;
-		GameProcess.Click("PropPanel/wid_btns/Btn_double");
+		int doubles = Data.m_nPropDoubleCount;
+		Click("PropPanel/wid_btns/Btn_double");
 		Assert.Equal(0f, Time.timeScale);
-		Assert.Equal(doubles, DataManager.instance.dataAI.m_nPropDoubleCount);
-		Assert.True(DataManager.instance.dataAI.m_bIsPropGuide);
+		Assert.Equal(doubles, Data.m_nPropDoubleCount);
+		Assert.True(Data.m_bIsPropGuide);
 
-		int shields = DataManager.instance.dataAI.m_nPropShieldCount;
-		GameProcess.Click("PropPanel/wid_btns/Btn_shield");
-		Assert.False(DataManager.instance.dataAI.m_bIsPropGuide);
+		int shields = Data.m_nPropShieldCount;
+		Click("PropPanel/wid_btns/Btn_shield");
+		Assert.False(Data.m_bIsPropGuide);
 		Assert.False(finger.activeSelf);
-		Assert.Equal(shields - 1, DataManager.instance.dataAI.m_nPropShieldCount);
+		Assert.Equal(shields - 1, Data.m_nPropShieldCount);
 	}
 
 	// The fly prop's first use stops the run on its tip until the player taps on; the flag is spent.
 	[Fact]
 	public void FirstFlightShowsTheFlyTipOnce()
 	{
-		StartRun(false);
-		GameProcess.RunUntil(() => Game.GetInstance().FnishStartRoad, 1000);
+		RunDriver.StartRun(m_dir);
+		RunUntil(() => Game.GetInstance().FnishStartRoad, 1000);
 		Assert.True(DataManager.instance.GetToolsNovice(PropsState.Fly));
-		DataManager.instance.dataAI.m_nPropFlyCount = 1;
+		Data.m_nPropFlyCount = 1;
 		MainScenePanel.Msp.OnShowFlyBtn();
-		GameProcess.Click("MainScenePanel/Btn_fly");
+		Click("MainScenePanel/Btn_fly");
 
-		GameProcess.RunUntil(() => GuidePanel.m_bHaveInstance && Guide("Spr_fly").activeSelf, 600);
+		RunUntil(() => GuidePanel.m_bHaveInstance && Guide("Spr_fly").activeSelf, 600);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(DataManager.instance.GetToolsNovice(PropsState.Fly));
 		Guide("Btn_continue").SendMessage("OnClick");
@@ -429,11 +407,11 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void FirstStarMiniGameWaitsOnItsTip()
 	{
-		StartRun(false);
-		GameProcess.RunUntil(() => Game.GetInstance().FnishStartRoad, 1000);
+		RunDriver.StartRun(m_dir);
+		RunUntil(() => Game.GetInstance().FnishStartRoad, 1000);
 		SceneControl.Instance.FlyUpGetStarEnter();
 
-		GameProcess.RunUntil(() => GuidePanel.m_bHaveInstance && Guide("Spr_small").activeSelf, 600);
+		RunUntil(() => GuidePanel.m_bHaveInstance && Guide("Spr_small").activeSelf, 600);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(FunnyGame.AbsorbStarsGame, GuidePanel.GetInstance().SmallGameType);
 		Assert.True(DataManager.instance.GetSmallGameNovice(FunnyGame.AbsorbStarsGame));
@@ -465,17 +443,17 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void LevelHintShowsItsArrowWhileThePlayerPassesIt()
 	{
-		StartRun(false);
-		GameProcess.RunUntil(() => Game.GetInstance().FnishStartRoad, 1000);
+		RunDriver.StartRun(m_dir);
+		RunUntil(() => Game.GetInstance().FnishStartRoad, 1000);
 		PlaceHint(2);
-		GameProcess.RunUntil(() => GuidePanel.m_bHaveInstance && Guide("Spr_left").activeSelf, 300);
+		RunUntil(() => GuidePanel.m_bHaveInstance && Guide("Spr_left").activeSelf, 300);
 		Assert.Equal(1f, Time.timeScale);
-		GameProcess.RunUntil(() => !Guide("Spr_left").activeSelf, 300);
+		RunUntil(() => !Guide("Spr_left").activeSelf, 300);
 
-		DataManager.instance.dataAI.m_missionData.SetStarsInfo(2, 1);
+		Data.m_missionData.SetStarsInfo(2, 1);
 		OpGuideItem quiet = PlaceHint(0);
 		Vector3 at = quiet.transform.position;
-		GameProcess.RunUntil(() => Vector3.Dot(PlayerControl.Pc.Player.position - at, PlayerControl.Pc.Player.forward) > 3f, 300);
+		RunUntil(() => Vector3.Dot(PlayerControl.Pc.Player.position - at, PlayerControl.Pc.Player.forward) > 3f, 300);
 		Assert.False(Guide("Spr_up").activeSelf);
 	}
 
@@ -484,9 +462,9 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void UiGuideLeadsANewPlayerThroughTheMapAndEnds()
 	{
-		GameProcess.StartToHub(m_dir);
-		Assert.True(DataManager.instance.dataAI.m_uiGuideData.GetIsGuide());
-		GameProcess.Click("CharacterListPanel/Panel1/MapButton");
+		StartToHub(m_dir);
+		Assert.True(Data.m_uiGuideData.GetIsGuide());
+		Click("CharacterListPanel/Panel1/MapButton");
 		EngineLoop.Step();
 		GameObject finger = GameObject.Find("Spr_GuideFindger");
 		Assert.NotNull(finger);
@@ -502,14 +480,14 @@ public class ExtrasTests : IDisposable
 		Assert.True(finger.activeSelf);
 
 		unlock.SendMessage("OnClick");
-		Assert.Equal(1, DataManager.instance.dataAI.m_uiGuideData.m_nStepIndex);
+		Assert.Equal(1, Data.m_uiGuideData.m_nStepIndex);
 		Assert.Equal("MoneyPanel", finger.transform.parent.name);
 		Assert.True(finger.activeSelf);
 		finger.transform.parent.SendMessage("OnClick");
-		Assert.False(DataManager.instance.dataAI.m_uiGuideData.GetIsGuide());
+		Assert.False(Data.m_uiGuideData.GetIsGuide());
 		Assert.False(finger.activeSelf);
 
-		GameProcess.StartToHub(m_dir);
-		Assert.False(DataManager.instance.dataAI.m_uiGuideData.GetIsGuide());
+		StartToHub(m_dir);
+		Assert.False(Data.m_uiGuideData.GetIsGuide());
 	}
 }

@@ -71,4 +71,55 @@ public static class GameProcess
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		EngineLoop.Step();
 	}
+
+	/// <summary>StartToHub, then the hub's first frames, until its money bar (AddMoneyPanel adds it on its first frame) and the centred character's details are in.</summary>
+	public static void ToHub(string saveFolder)
+	{
+		StartToHub(saveFolder);
+		EngineLoop.Run(3);
+		RunUntil(() => Shown("CharacterListPanel/MoneyPanel/Sprite") && Text("CharacterListPanel/Panel1/CharacterSprite/CharacterMsg/Sprite/CName") != "", 30);
+	}
+
+	/// <summary>Restart, then the launch up to the save being read (SceneControl's Awake loads the scene table the save needs).</summary>
+	public static DataAI Relaunch(string saveFolder)
+	{
+		Restart(saveFolder);
+		new GameObject("SceneControl").AddComponent<SceneControl>();
+		GameDataManager.getInstance().Load();
+		return Data;
+	}
+
+	public static DataAI Data { get { return DataManager.instance.dataAI; } }
+
+	/// <summary>The active object at path (a GameObject.Find path); fails the test when there is none.</summary>
+	public static GameObject Obj(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		Assert.True(go != null, "no object " + path);
+		return go;
+	}
+
+	public static string Text(string path) { return Obj(path).GetComponent<UILabel>().text; }
+
+	public static bool Shown(string path) { return GameObject.Find(path) != null; }
+
+	public static GameObject Panel(string name) { return UIManager.getInstance().GetUIByName(name); }
+
+	public static GameObject Guide(string child) { return GuidePanel.GetInstance().transform.Find(child).gameObject; }
+
+	/// <summary>Frames with a little wall-clock time between them, for the answers of the rank server stand-in.</summary>
+	public static void WaitFor(Func<bool> done)
+	{
+		RunUntil(() => { System.Threading.Thread.Sleep(2); return done(); }, 1500);
+	}
+
+	/// <summary>A free local port for the rank server stand-in.</summary>
+	public static int FreePort()
+	{
+		var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
 }

@@ -3,58 +3,38 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameProcess;
 
 // J02, J03, J05, J06, J14, J40-J42, J44: from the start to the hub and what the hub offers, through the game's own
 // code as host/ starts it (GameProcess), reading back the screen and the save.
 public class HubTests : IDisposable
 {
-	readonly string m_dir = GameProcess.NewSaveFolder();
+	readonly string m_dir = NewSaveFolder();
 
 	public void Dispose()
 	{
 		try { Directory.Delete(m_dir, true); } catch (IOException) { }
 	}
 
-	static DataAI Data { get { return DataManager.instance.dataAI; } }
-
-	static GameObject Obj(string path)
-	{
-		GameObject go = GameObject.Find(path);
-		Assert.True(go != null, "no object " + path);
-		return go;
-	}
-
-	static string Label(string path)
-	{
-		return Obj(path).GetComponent<UILabel>().text;
-	}
-
-	// The hub on screen, with its money bar and the heart panel started.
-	void ToHub()
-	{
-		GameProcess.StartToHub(m_dir);
-		EngineLoop.Run(3);
-	}
-
 	// J02: the first launch plays the video; a touch skips it and the hub opens with its money bar and hearts.
 	[Fact]
 	public void FirstLaunchPlaysTheVideoThenOpensTheHub()
 	{
-		GameProcess.Restart(m_dir);
+		Restart(m_dir);
 		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
 		HostScenes.BuildStartScene();
-		GameProcess.RunUntil(() => UnityEngine.Object.FindObjectOfType<vedioControl>() != null && UnityEngine.Object.FindObjectOfType<vedioControl>().enabled);
+		RunUntil(() => UnityEngine.Object.FindObjectOfType<vedioControl>() != null && UnityEngine.Object.FindObjectOfType<vedioControl>().enabled);
 		EngineLoop.Run(30);
 		Assert.Null(CharacterListPanel.instance);
 
 		Input.EnqueueTouch(Vector2.zero, TouchPhase.Ended);
-		GameProcess.RunUntil(() => CharacterListPanel.instance != null);
+		RunUntil(() => CharacterListPanel.instance != null);
 		EngineLoop.Run(3);
 
 		Assert.Equal("CharacterListPanel", UIManager.getInstance().GetTopUiName());
-		Assert.Equal(Data.star.ToString("n0"), Label("CharacterListPanel/MoneyPanel/TopLeftSprite1/MoneyStar"));
-		Assert.Equal(Data.diamond.ToString("n0"), Label("CharacterListPanel/MoneyPanel/TopLeftSprite2/MoneyDiamond"));
-		Assert.Equal("6", Label("CharacterListPanel/MoneyPanel/TopLeftSprite0/MoneyEnergy"));
+		Assert.Equal(Data.star.ToString("n0"), Text("CharacterListPanel/MoneyPanel/TopLeftSprite1/MoneyStar"));
+		Assert.Equal(Data.diamond.ToString("n0"), Text("CharacterListPanel/MoneyPanel/TopLeftSprite2/MoneyDiamond"));
+		Assert.Equal("6", Text("CharacterListPanel/MoneyPanel/TopLeftSprite0/MoneyEnergy"));
 		Assert.True(HeartPanel.GetInstance().gameObject.activeInHierarchy);
 		Assert.False(Data.isFirst);
 	}
@@ -64,15 +44,15 @@ public class HubTests : IDisposable
 	[Fact]
 	public void SecondLaunchKeepsSoundOffAndSkipsTheVideo()
 	{
-		ToHub();
-		GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/SettingButton");
-		GameProcess.Click("SettingPanel/bg/btnList_spr/closeSound_btn");
+		ToHub(m_dir);
+		Click("CharacterListPanel/MoneyPanel/Sprite/SettingButton");
+		Click("SettingPanel/bg/btnList_spr/closeSound_btn");
 		Assert.True(Data.isSoundClose);
 
-		GameProcess.Restart(m_dir);
+		Restart(m_dir);
 		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
 		HostScenes.BuildStartScene();
-		GameProcess.RunUntil(() => CharacterListPanel.instance != null, 300);
+		RunUntil(() => CharacterListPanel.instance != null, 300);
 		EngineLoop.Run(3);
 
 		Assert.False(UnityEngine.Object.FindObjectOfType<vedioControl>().enabled);
@@ -80,7 +60,7 @@ public class HubTests : IDisposable
 		Assert.True(Data.isSoundClose);
 		Assert.All(Music.GetInstance().AudioSouces, a => Assert.False(a.enabled));
 		Assert.All(Sound.getInstance().AudioSouces, a => Assert.False(a.enabled));
-		GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/SettingButton");
+		Click("CharacterListPanel/MoneyPanel/Sprite/SettingButton");
 		Assert.True(Obj("SettingPanel/bg/btnList_spr/openSound_btn").activeSelf);
 		Assert.Null(GameObject.Find("SettingPanel/bg/btnList_spr/closeSound_btn"));
 	}
@@ -90,28 +70,28 @@ public class HubTests : IDisposable
 	[Fact]
 	public void HubOpensSettingsAndTheStartViewOnceTheFirstMissionHasAStar()
 	{
-		ToHub();
+		ToHub(m_dir);
 		// No quest finished: the quest count is hidden.
 		Assert.NotNull(GameObject.Find("CharacterListPanel/MoneyPanel/Sprite/QuestButton"));
 		Assert.Null(GameObject.Find("CharacterListPanel/MoneyPanel/Sprite/QuestButton/Sprite/TaskNum"));
-		GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/SettingButton");
+		Click("CharacterListPanel/MoneyPanel/Sprite/SettingButton");
 		Assert.True(UIManager.getInstance().isPanelActive("SettingPanel"));
-		GameProcess.Click("SettingPanel/bg/close_btn");
+		Click("SettingPanel/bg/close_btn");
 		Assert.False(UIManager.getInstance().isPanelActive("SettingPanel"));
 
 		// Locked: the click is ignored.
-		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
+		Click("CharacterListPanel/Panel1/NextButton");
 		Assert.Null(GameObject.Find("CharacterListPanel/Panel2"));
 
 		// As MissionClearPanel does after the first mission's first star.
 		Data.m_missionData.SetStarsInfo(0, 1);
 		CharacterListPanel.instance.SetJingDianBtnStage();
-		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
+		Click("CharacterListPanel/Panel1/NextButton");
 		Assert.NotNull(GameObject.Find("CharacterListPanel/Panel2/btn/StartButton"));
 		Assert.Null(GameObject.Find("CharacterListPanel/Panel1"));
 		Assert.Null(GameObject.Find("CharacterListPanel/MoneyPanel/Sprite"));
 
-		GameProcess.Click("CharacterListPanel/Panel2/btn/BackButton");
+		Click("CharacterListPanel/Panel2/btn/BackButton");
 		Assert.NotNull(GameObject.Find("CharacterListPanel/Panel1"));
 		Assert.NotNull(GameObject.Find("CharacterListPanel/MoneyPanel/Sprite/SettingButton"));
 	}
@@ -123,19 +103,19 @@ public class HubTests : IDisposable
 	{
 		using (var server = new global::RankServer.RankServer(FreePort()))
 		{
-			ToHub();
+			ToHub(m_dir);
 			Data.m_uiGuideData.m_bIsGuide = false;    // a player past the guide
 			HttpData.GetInstance().url = server.Url;
 			int stars = Data.star;
 			int award = LoginAwardConfig.GetAll()[0].award.star;
 
-			GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
+			Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
 			// The login is a real request to the server stand-in: frames wait for its answer.
-			GameProcess.RunUntil(() => { System.Threading.Thread.Sleep(5); return HttpData.GetInstance().isLoginSuccess; });
+			WaitFor(() => HttpData.GetInstance().isLoginSuccess);
 			Assert.False(UIManager.getInstance().isPanelActive("LoginAwardPanel"));
-			GameProcess.Click("RankListPanel/MoneyPanel/Btn_Back");
+			Click("RankListPanel/MoneyPanel/Btn_Back");
 			Assert.True(UIManager.getInstance().isPanelActive("LoginAwardPanel"));
-			Assert.Equal(award.ToString(), Label("LoginAwardPanel/Day1/Lab_num"));
+			Assert.Equal(award.ToString(), Text("LoginAwardPanel/Day1/Lab_num"));
 			Assert.True(Obj("LoginAwardPanel/GetSpr1").activeSelf);
 
 			GameObject get = Obj("LoginAwardPanel/GetButton");
@@ -144,29 +124,20 @@ public class HubTests : IDisposable
 			EngineLoop.Run(2);
 
 			Assert.Equal(stars + award, Data.star);
-			Assert.Equal((stars + award).ToString("n0"), Label("CharacterListPanel/MoneyPanel/TopLeftSprite1/MoneyStar"));
+			Assert.Equal((stars + award).ToString("n0"), Text("CharacterListPanel/MoneyPanel/TopLeftSprite1/MoneyStar"));
 			Assert.True(Data.loginAwardList[0].received);
 			Assert.False(UIManager.getInstance().isPanelActive("LoginAwardPanel"));
 			Assert.Contains(DCRecord.Calls, c => c.StartsWith("DCCoin.gain(") && c.Contains(award + ", " + (stars + award)));
 
-			GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
-			GameProcess.Click("RankListPanel/MoneyPanel/Btn_Back");
+			Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
+			Click("RankListPanel/MoneyPanel/Btn_Back");
 			Assert.False(UIManager.getInstance().isPanelActive("LoginAwardPanel"));
 
 			int saved = Data.star;
-			GameProcess.StartToHub(m_dir);
+			StartToHub(m_dir);
 			Assert.True(Data.loginAwardList[0].islogined);
 			Assert.Equal(stars + award, Data.star);
 		}
-	}
-
-	static int FreePort()
-	{
-		var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
 	}
 
 	// J14: starting a run from the hub spends a heart (and reports the day's quests as begun, J44); the next launch
@@ -174,41 +145,41 @@ public class HubTests : IDisposable
 	[Fact]
 	public void StartingARunSpendsAHeartAndTheHeartPanelCountsDown()
 	{
-		ToHub();
+		ToHub(m_dir);
 		Data.m_missionData.SetStarsInfo(0, 1);
 		CharacterListPanel.instance.SetJingDianBtnStage();
-		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
+		Click("CharacterListPanel/Panel1/NextButton");
 		DCRecord.Calls.Clear();
-		GameProcess.Click("CharacterListPanel/Panel2/btn/StartButton");
-		GameProcess.RunUntil(() => Data.m_heartData.GetHeartCount() == 5, 60);
+		Click("CharacterListPanel/Panel2/btn/StartButton");
+		RunUntil(() => Data.m_heartData.GetHeartCount() == 5, 60);
 		Assert.Equal(Data.dayQuestList.Count, DCRecord.Calls.Count(c => c.StartsWith("DCTask.begin(")));
 		DataManager.instance.SaveData();    // as the run's end does
 
-		ToHub();
+		ToHub(m_dir);
 		Assert.Equal(5, Data.m_heartData.GetHeartCount());
-		Assert.Equal("5", Label("CharacterListPanel/MoneyPanel/TopLeftSprite0/MoneyEnergy"));
-		Assert.Equal("10:00", Label("HeartPanel/Spr_timeBg/Lab_time"));
+		Assert.Equal("5", Text("CharacterListPanel/MoneyPanel/TopLeftSprite0/MoneyEnergy"));
+		Assert.Equal("10:00", Text("HeartPanel/Spr_timeBg/Lab_time"));
 		System.Threading.Thread.Sleep(1100);
 		EngineLoop.Run(31);
-		Assert.Matches("^09:5[89]$", Label("HeartPanel/Spr_timeBg/Lab_time"));    // whole seconds of the clock
+		Assert.Matches("^09:5[89]$", Text("HeartPanel/Spr_timeBg/Lab_time"));    // whole seconds of the clock
 	}
 
 	// J14: hearts come back while the program is closed, ten minutes each, but never above 6.
 	[Fact]
 	public void HeartsRefillWhileClosedUpToSix()
 	{
-		ToHub();
+		ToHub(m_dir);
 		Data.m_heartData.UseOneHeart();
 		Data.m_heartData.UseOneHeart();
 		Data.m_heartData.UseOneHeart();
 		Data.m_heartData.m_dbLastTicks -= 25;     // closed 25 minutes ago
 		DataManager.instance.SaveData();
-		ToHub();
+		ToHub(m_dir);
 		Assert.Equal(5, Data.m_heartData.GetHeartCount());
 
 		Data.m_heartData.m_dbLastTicks -= 70;
 		DataManager.instance.SaveData();
-		ToHub();
+		ToHub(m_dir);
 		Assert.Equal(6, Data.m_heartData.GetHeartCount());
 		Assert.Null(GameObject.Find("HeartPanel/Spr_timeBg/Lab_time"));
 	}
@@ -218,27 +189,27 @@ public class HubTests : IDisposable
 	[Fact]
 	public void SettingsHelpAboutMoreGamesAndSoundOn()
 	{
-		ToHub();
-		GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/SettingButton");
-		GameProcess.Click("SettingPanel/bg/btnList_spr/closeSound_btn");
+		ToHub(m_dir);
+		Click("CharacterListPanel/MoneyPanel/Sprite/SettingButton");
+		Click("SettingPanel/bg/btnList_spr/closeSound_btn");
 		int version = Data.data_version;
 
-		GameProcess.Click("SettingPanel/bg/btnList_spr/help_btn");
+		Click("SettingPanel/bg/btnList_spr/help_btn");
 		Assert.Null(GameObject.Find("SettingPanel/bg/btnList_spr"));
-		GameProcess.Click("SettingPanel/bg/helpDec_spr/return_btn");
-		GameProcess.Click("SettingPanel/bg/btnList_spr/about_btn");
+		Click("SettingPanel/bg/helpDec_spr/return_btn");
+		Click("SettingPanel/bg/btnList_spr/about_btn");
 		Assert.NotNull(GameObject.Find("SettingPanel/bg/aboutDec_lab/wid_dic"));
-		GameProcess.Click("SettingPanel/bg/aboutDec_lab/return_btn");
+		Click("SettingPanel/bg/aboutDec_lab/return_btn");
 		Assert.Null(GameObject.Find("SettingPanel/bg/aboutDec_lab"));
 		Assert.Equal(version, Data.data_version);
 
-		GameProcess.Click("SettingPanel/bg/btnList_spr/moreGame_btn");
+		Click("SettingPanel/bg/btnList_spr/moreGame_btn");
 		Assert.Contains(AndroidJavaObject.Calls, c => c.Method == "MoreGame");
 
 		// Silenced: the click sound finds only disabled sources.
 		Sound.getInstance().Play("voice_click");
 		Assert.DoesNotContain(Sound.getInstance().AudioSouces, a => a.isPlaying);
-		GameProcess.Click("SettingPanel/bg/btnList_spr/openSound_btn");
+		Click("SettingPanel/bg/btnList_spr/openSound_btn");
 		Assert.False(Data.isSoundClose);
 		Assert.Equal(version + 1, Data.data_version);
 		Assert.All(Music.GetInstance().AudioSouces, a => Assert.True(a.enabled));
@@ -250,7 +221,7 @@ public class HubTests : IDisposable
 	[Fact]
 	public void SoundsTakeIdleSourcesAndDropWhenAllAreBusy()
 	{
-		ToHub();
+		ToHub(m_dir);
 		foreach (AudioSource a in Sound.getInstance().AudioSouces) a.Stop();
 		string[] names = { "voice_click", "voice_fanye", "voice_pay", "voice_buy", "voice_lvup" };
 		foreach (string n in names) Sound.getInstance().Play(n);
@@ -264,10 +235,10 @@ public class HubTests : IDisposable
 	[Fact]
 	public void EscapeOnTheHubOpensTheExitDialogAndExitQuitsThroughTheSdk()
 	{
-		ToHub();
+		ToHub(m_dir);
 		Input.EnqueueKeyDown(KeyCode.Escape);
 		EngineLoop.Run(2);
-		GameProcess.Click("ExitGamePanel/PauseBg/ResureBtn");
+		Click("ExitGamePanel/PauseBg/ResureBtn");
 		Assert.False(UIManager.getInstance().isPanelActive("ExitGamePanel"));
 		Assert.False(EngineLoop.QuitRequested);
 
@@ -275,7 +246,7 @@ public class HubTests : IDisposable
 		EngineLoop.Run(2);
 		Assert.True(UIManager.getInstance().isPanelActive("ExitGamePanel"));
 		int version = Data.data_version;
-		GameProcess.Click("ExitGamePanel/PauseBg/ExitBtn");
+		Click("ExitGamePanel/PauseBg/ExitBtn");
 
 		Assert.Contains(AndroidJavaObject.Calls, c => c.Method == "Exit");
 		Assert.Contains("DCAgent.onKillProcessOrExit()", DCRecord.Calls);
@@ -288,7 +259,7 @@ public class HubTests : IDisposable
 	public void LaunchOpensTheDataEyeSessionAndPausesAreReported()
 	{
 		DCRecord.Calls.Clear();
-		ToHub();
+		ToHub(m_dir);
 		Assert.Contains(DCRecord.Calls, c => c.StartsWith("DCAgent.initConfig("));
 		Assert.Contains("DCAgent.onResume()", DCRecord.Calls);
 

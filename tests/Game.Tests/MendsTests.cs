@@ -1,36 +1,22 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // Rules of the mended callers and callees: the shop's one-time offer leaving MallManager's list once bought.
 public class MendsTests : IDisposable
 {
-	readonly string m_dir;
+	readonly string m_dir = GameProcess.NewSaveFolder();
 
 	public MendsTests()
 	{
-		EngineLoop.Reset(EngineLoop.FindRepoAssets());
-		m_dir = Path.Combine(Path.GetTempPath(), "mends-tests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(m_dir);
-		EngineLoop.SetPersistentDataPath(m_dir);
-		AndroidJavaObject.AnswerPaid = false;
-		ClearStatic(typeof(DataManager), "_instance");
-		ClearStatic(typeof(GameDataManager), "instance");
-		ClearStatic(typeof(MallManager), "_instance");
+		GameProcess.Restart(m_dir);
 		ConfigGenetic.GetInstance().LoadConfig();
 	}
 
 	public void Dispose()
 	{
-		AndroidJavaObject.AnswerPaid = false;
 		try { Directory.Delete(m_dir, true); } catch (IOException) { }
-	}
-
-	static void ClearStatic(Type type, string field)
-	{
-		type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	[Fact]

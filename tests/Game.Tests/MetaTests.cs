@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
+using static GameProcess;
 
 // The screens that spend and earn, each reached from the hub's own buttons: characters, pets, maps, the luck draw, the rank list.
 public class MetaTests : IDisposable
 {
-	readonly string m_dir = GameProcess.NewSaveFolder();
+	readonly string m_dir = NewSaveFolder();
 
 	public void Dispose()
 	{
@@ -18,75 +16,49 @@ public class MetaTests : IDisposable
 		try { Directory.Delete(m_dir, true); } catch (IOException) { }
 	}
 
-	static DataAI Data { get { return DataManager.instance.dataAI; } }
-
-	static string Text(string path)
-	{
-		GameObject go = GameObject.Find(path);
-		Assert.True(go != null, "no object " + path);
-		return go.GetComponent<UILabel>().text;
-	}
-
-	static bool Shown(string path) { return GameObject.Find(path) != null; }
-
-	// The start to the hub, until its money bar and the centred character's details are in.
-	void ToHub()
-	{
-		GameProcess.StartToHub(m_dir);
-		GameProcess.RunUntil(() => Shown("CharacterListPanel/MoneyPanel/Sprite") && Text(CName) != "", 30);
-	}
-
 	const string CName = "CharacterListPanel/Panel1/CharacterSprite/CharacterMsg/Sprite/CName";
-
-	// A launch that finds the save folder as this one left it.
-	void Relaunch()
-	{
-		GameProcess.Restart(m_dir);
-		ConfigGenetic.GetInstance().LoadConfig();
-		GameDataManager.getInstance().Load();
-	}
 
 	[Fact]
 	public void CharacterIsUnlockedThroughTheTipsAndLevelledUpWithStars()
 	{
 		// A player with a mission star, so the hub's classic-mode button is open.
-		ToHub();
+		ToHub(m_dir);
 		Data.m_missionData.SetStarsInfo(0, 1);
 		DataManager.instance.SaveData();
-		ToHub();
+		ToHub(m_dir);
 		Assert.Equal("哪鹅去去", Text(CName));
 
-		GameProcess.Click("CharacterListPanel/Panel1/BtnRight");
-		GameProcess.RunUntil(() => Text(CName) == "哪鹅飞行员", 10);
+		Click("CharacterListPanel/Panel1/BtnRight");
+		RunUntil(() => Text(CName) == "哪鹅飞行员", 10);
 		Assert.Equal("10,000", Text("CharacterListPanel/Panel1/LevelButton/LevelLabel"));
 		Assert.Equal("icoStar", GameObject.Find("MsgIco").GetComponent<UISprite>().spriteName);
 
 		// A locked character can't start a run: the unlock tips open, and too few stars are refused.
-		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
+		Click("CharacterListPanel/Panel1/NextButton");
 		Assert.True(UIManager.getInstance().isPanelActive("UnLockTipsPanel"));
 		Data.star = 9999;
-		GameProcess.Click("UnLockTipsPanel/Btn_unlock");
+		Click("UnLockTipsPanel/Btn_unlock");
 		Assert.Equal(-1, CharacterManager.instance.characterList[1].level);
 		Assert.Equal(9999, Data.star);
 		Assert.Equal(EnPackageViewType.ResourcePackage, PackageControl.GetInstance().m_enShowType);
 
 		Data.star = 13000;
-		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
-		GameProcess.Click("UnLockTipsPanel/Btn_unlock");
+		Click("CharacterListPanel/Panel1/NextButton");
+		Click("UnLockTipsPanel/Btn_unlock");
 		Assert.True(CharacterManager.instance.characterList[1].isLock);
 		Assert.Equal(1, CharacterManager.instance.nowID);
 		Assert.Equal("3,000", Text("CharacterListPanel/MoneyPanel/TopLeftSprite1/MoneyStar"));
 		Assert.Equal("0", Text("CharacterListPanel/Panel1/Spr_roldLv/Lab_lv"));
 
 		// Owned: the level button opens LevelUpPanel, whose button pays the next level.
-		GameProcess.Click("CharacterListPanel/Panel1/LevelButton");
+		Click("CharacterListPanel/Panel1/LevelButton");
 		Assert.Equal("Lv.1", Text("LevelUpPanel/bg/LevelStar_after/Lab_lv"));
 		Assert.Equal("2000", Text("LevelUpPanel/bg/label_spr/cost_lab"));
-		GameProcess.Click("LevelUpPanel/bg/Btn_levelUp");
-		GameProcess.RunUntil(() => Text("LevelUpPanel/bg/LevelStar_before/Lab_lv") == "Lv.1", 10);
+		Click("LevelUpPanel/bg/Btn_levelUp");
+		RunUntil(() => Text("LevelUpPanel/bg/LevelStar_before/Lab_lv") == "Lv.1", 10);
 		Assert.Equal(1000, Data.star);
 
-		Relaunch();
+		Relaunch(m_dir);
 		Assert.Equal(1, Data.characterList[1].level);
 		Assert.Equal(1, Data.character_id);
 		Assert.Equal(1000, Data.star);
@@ -95,38 +67,38 @@ public class MetaTests : IDisposable
 	[Fact]
 	public void PetIsBoughtTakenAlongAndLevelledUp()
 	{
-		ToHub();
-		GameProcess.Click("CharacterListPanel/Panel1/PetButton");
-		GameProcess.RunUntil(() => Shown("PetPanel/CenterWindow/PetName") && Text("PetPanel/CenterWindow/PetName") == "石头", 10);
+		ToHub(m_dir);
+		Click("CharacterListPanel/Panel1/PetButton");
+		RunUntil(() => Shown("PetPanel/CenterWindow/PetName") && Text("PetPanel/CenterWindow/PetName") == "石头", 10);
 
-		GameProcess.Click("PetPanel/CenterWindow/Button_R");
-		GameProcess.RunUntil(() => Text("PetPanel/CenterWindow/PetName") == "嗨米", 10);
+		Click("PetPanel/CenterWindow/Button_R");
+		RunUntil(() => Text("PetPanel/CenterWindow/PetName") == "嗨米", 10);
 		Assert.Equal("20000", Text("PetPanel/CenterWindow/UnLockButton/UnLockLabel"));
 		Assert.False(Shown("PetPanel/CenterWindow/BringSpr_btn"));
 
 		// Too few stars: refused, the pet stays locked.
 		Data.star = 19999;
-		GameProcess.Click("PetPanel/CenterWindow/UnLockButton");
+		Click("PetPanel/CenterWindow/UnLockButton");
 		Assert.False(PetManager.instance.petList[2].isLock);
 		Assert.Equal(19999, Data.star);
 
 		Data.star = 25000;
-		GameProcess.Click("PetPanel/CenterWindow/UnLockButton");
+		Click("PetPanel/CenterWindow/UnLockButton");
 		Assert.True(PetManager.instance.petList[2].isLock);
 		Assert.Equal(0, PetManager.instance.petList[2].level);
 		Assert.Equal("1500", Text("PetPanel/CenterWindow/UnLockButton/UnLockLabel"));
 
-		GameProcess.Click("PetPanel/CenterWindow/BringSpr_btn");
+		Click("PetPanel/CenterWindow/BringSpr_btn");
 		Assert.True(Shown("PetPanel/CenterWindow/BringSpr_btn/IsBring_spr"));
 		Assert.Equal(2, PetManager.instance.nowID);
 
-		GameProcess.Click("PetPanel/CenterWindow/UnLockButton");
+		Click("PetPanel/CenterWindow/UnLockButton");
 		Assert.Equal("Lv.1", Text("LevelUpPanel/bg/LevelStar_after/Lab_lv"));
-		GameProcess.Click("LevelUpPanel/bg/Btn_levelUp");
+		Click("LevelUpPanel/bg/Btn_levelUp");
 		Assert.Equal(1, PetManager.instance.petList[2].level);
 		Assert.Equal(25000 - 20000 - 1500, Data.star);
 
-		Relaunch();
+		Relaunch(m_dir);
 		Assert.Equal(1, Data.petList[2].level);
 		Assert.Equal(2, Data.pet_id);
 		Assert.Equal(3500, Data.star);
@@ -135,9 +107,9 @@ public class MetaTests : IDisposable
 	[Fact]
 	public void MapIsUnlockedWithDiamondsAndChosenForTheNextRun()
 	{
-		ToHub();
-		GameProcess.Click("CharacterListPanel/Panel1/MapButton");
-		GameProcess.RunUntil(() => Shown("MapGrid/MapBar2"), 10);
+		ToHub(m_dir);
+		Click("CharacterListPanel/Panel1/MapButton");
+		RunUntil(() => Shown("MapGrid/MapBar2"), 10);
 		string forest = "MapGrid/MapBar1/MapSprite/";
 		Assert.True(Shown("MapGrid/MapBar0/MapSprite/GotIt"));
 		Assert.Equal("×30", Text(forest + "BarBtn_UnLock/BarNum"));
@@ -145,22 +117,22 @@ public class MetaTests : IDisposable
 
 		// Too few diamonds: refused, the map stays locked.
 		Data.diamond = 29;
-		GameProcess.Click(forest + "BarBtn_UnLock");
+		Click(forest + "BarBtn_UnLock");
 		Assert.False(Data.unLock[1]);
 		Assert.Equal(29, Data.diamond);
 
 		Data.diamond = 40;
-		GameProcess.Click(forest + "BarBtn_UnLock");
+		Click(forest + "BarBtn_UnLock");
 		Assert.True(Data.unLock[1]);
 		Assert.False(Shown(forest + "LockSprite"));
 		Assert.Equal("×1", Text(forest + "BarBtn_Start/BarNum"));
 
-		GameProcess.Click(forest + "BarBtn_Start");
+		Click(forest + "BarBtn_Start");
 		Assert.True(Shown(forest + "GotIt"));
 		Assert.True(Shown("MapGrid/MapBar0/MapSprite/BarBtn_Start"));
 		Assert.Equal("Forest", SceneControl.Instance.CurSceneName);
 
-		Relaunch();
+		Relaunch(m_dir);
 		Assert.True(Data.unLock[1]);
 		Assert.Equal(1, Data.SceneID);
 		Assert.Equal(9, Data.diamond);
@@ -183,52 +155,37 @@ public class MetaTests : IDisposable
 	[Fact]
 	public void LuckDrawTakesItsStarsAndAddsThePrizesItShows()
 	{
-		ToHub();
-		GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/BoxButton");
+		ToHub(m_dir);
+		Click("CharacterListPanel/MoneyPanel/Sprite/BoxButton");
 		Assert.Equal("所需星星2000", Text("LuckDrawPanel/Btn_open/Lab_money"));
 
 		// Too few stars: refused, nothing drawn, the single draw still waits.
 		Data.star = 1999;
-		GameProcess.Click("LuckDrawPanel/Btn_open");
+		Click("LuckDrawPanel/Btn_open");
 		Assert.Equal(1999, Data.star);
 		Assert.False(Shown("LuckDrawPanel/Spr_con/Spr_Item_0"));
 		Assert.True(Data.m_bOpenOnceBox);
 
 		Data.star = 2000;
-		GameProcess.Click("LuckDrawPanel/Btn_open");
-		GameProcess.RunUntil(() => Text("LuckDrawPanel/Btn_open/Lab_money") == "所需星星20000", 200);
+		Click("LuckDrawPanel/Btn_open");
+		RunUntil(() => Text("LuckDrawPanel/Btn_open/Lab_money") == "所需星星20000", 200);
 		Dictionary<string, int> one = Prizes(1);
 		Assert.Equal(Prize(one, "星星"), Data.star);
 		Assert.False(Data.m_bOpenOnceBox);
 
 		Data.star = 20000;
 		int diamonds = Data.diamond, cards = Data.m_nCartCount;
-		GameProcess.Click("LuckDrawPanel/Btn_open");
-		GameProcess.RunUntil(() => Shown("LuckDrawPanel/Spr_con/Spr_Item_9") && GameObject.Find("LuckDrawPanel/Btn_open").GetComponent<UIButton>().enabled, 200);
+		Click("LuckDrawPanel/Btn_open");
+		RunUntil(() => Shown("LuckDrawPanel/Spr_con/Spr_Item_9") && GameObject.Find("LuckDrawPanel/Btn_open").GetComponent<UIButton>().enabled, 200);
 		Dictionary<string, int> ten = Prizes(10);
 		Assert.Equal(Prize(ten, "星星"), Data.star);
 		Assert.Equal(diamonds + Prize(ten, "钻石"), Data.diamond);
 		Assert.Equal(cards + Prize(ten, "卡牌"), Data.m_nCartCount);
 
-		Relaunch();
+		Relaunch(m_dir);
 		Assert.False(Data.m_bOpenOnceBox);
 		Assert.Equal(Prize(ten, "星星"), Data.star);
 		Assert.Equal(cards + Prize(ten, "卡牌"), Data.m_nCartCount);
-	}
-
-	static int FreePort()
-	{
-		var l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
-	}
-
-	// Frames with a little wall-clock time for the rank server's answers.
-	static void WaitFor(Func<bool> done)
-	{
-		GameProcess.RunUntil(() => { System.Threading.Thread.Sleep(2); return done(); }, 1500);
 	}
 
 	[Fact]
@@ -239,14 +196,16 @@ public class MetaTests : IDisposable
 		{
 			Environment.SetEnvironmentVariable("RANK_SERVER_URL", server.Url);
 			http.GetStringAsync(server.Url + "/GetPlayerRank?uuid=other&uname=高手&score=5000&star=300").Wait();
-			ToHub();
+			ToHub(m_dir);
 			// The player's top score reaches the server as the end of a run sends it.
 			Data.topScore = 1234;
 			Data.star = 80;
 			HttpData.GetInstance().GetHttpPlayerRank();
 			WaitFor(() => Data.scoreRank != 999);
+			Assert.Equal(2, Data.scoreRank);
+			Assert.Equal(2, Data.starRank);
 
-			GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
+			Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
 			WaitFor(() => Shown("ScoreView/ScoreGrid/RankSprite1") && Shown("StarView/StarGrid/RankSprite1"));
 			Assert.Equal("高手", Text("ScoreView/ScoreGrid/RankSprite0/RankItem/PlayerName"));
 			Assert.Equal("5000", Text("ScoreView/ScoreGrid/RankSprite0/RankItem/TopScore"));
@@ -261,7 +220,7 @@ public class MetaTests : IDisposable
 			input.Submit();
 			Assert.Equal("新名字", Text("ScoreView/ScoreGrid/RankSprite1/RankItem/PlayerName"));
 
-			Relaunch();
+			Relaunch(m_dir);
 			Assert.Equal("新名字", Data.name);
 			Assert.Equal(2, Data.ScoreRankList.Count);
 		}
@@ -271,8 +230,8 @@ public class MetaTests : IDisposable
 	public void RankListWithTheServerUnreachableShowsConnectOff()
 	{
 		Environment.SetEnvironmentVariable("RANK_SERVER_URL", "http://127.0.0.1:" + FreePort());
-		ToHub();
-		GameProcess.Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
+		ToHub(m_dir);
+		Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
 		WaitFor(() => Shown("RankListPanel/ConnectState/Windows/ConnectOff"));
 		Assert.False(Shown("RankListPanel/ConnectState/Windows/InConnect"));
 		Assert.Empty(Data.ScoreRankList);

@@ -3,23 +3,17 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameProcess;
 
 // J30-J33: the 30-stage mission mode from the hub's mission button, through the game's own panels and run.
 public class MissionTests : IDisposable
 {
 	const string Buttons = "MainMissionPanel/Container/Scroll View/Spr_Item/Spr_CharacterBtn";
-	readonly string m_dir = GameProcess.NewSaveFolder();
+	readonly string m_dir = NewSaveFolder();
 
 	public void Dispose()
 	{
 		try { Directory.Delete(m_dir, true); } catch (IOException) { }
-	}
-
-	static DataAI Data { get { return DataManager.instance.dataAI; } }
-
-	static string Label(string path)
-	{
-		return GameObject.Find(path).GetComponent<UILabel>().text;
 	}
 
 	static string Top { get { return UIManager.getInstance().GetTopUiName(); } }
@@ -28,27 +22,22 @@ public class MissionTests : IDisposable
 	static void OpenMap()
 	{
 		EngineLoop.Run(3);
-		GameProcess.Click("CharacterListPanel/Panel1/MissionButton");
+		Click("CharacterListPanel/Panel1/MissionButton");
 		EngineLoop.Step();
-	}
-
-	static GameObject Panel(string name)
-	{
-		return UIManager.getInstance().GetUIByName(name);
 	}
 
 	// Map -> stage 0's explanation -> begin, until the player leaves the start road and takes the controls.
 	static void BeginStageZero()
 	{
 		OpenMap();
-		GameProcess.Click(Buttons + "/Btn_point_0");
-		GameProcess.Click("MissionExplainPanel/Btn_begin");
-		GameProcess.RunUntil(() => PlayerControl.Pc != null && Game.GetInstance().FnishStartRoad, 1200);
+		Click(Buttons + "/Btn_point_0");
+		Click("MissionExplainPanel/Btn_begin");
+		RunUntil(() => PlayerControl.Pc != null && Game.GetInstance().FnishStartRoad, 1200);
 	}
 
 	static void RunTo(float z)
 	{
-		GameProcess.RunUntil(() => PlayerControl.Pc.PlayerBody.position.z >= z, 600);
+		RunUntil(() => PlayerControl.Pc.PlayerBody.position.z >= z, 600);
 	}
 
 	// Stage 0's layout: 5 stars in the middle lane, a fence at z 70 to jump, 4 stars in the left lane, tall blocks
@@ -70,7 +59,7 @@ public class MissionTests : IDisposable
 			EngineLoop.Run(10);
 			Input.EnqueueKeyDown(KeyCode.D);
 		}
-		GameProcess.RunUntil(() => Panel("MissionClearPanel") != null || Panel("MissionFailPanel") != null, 1200);
+		RunUntil(() => Panel("MissionClearPanel") != null || Panel("MissionFailPanel") != null, 1200);
 		EngineLoop.Run(40);
 	}
 
@@ -79,7 +68,7 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void MapShowsWonStarsAndAChosenStageOpensItsExplanation()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		Data.m_missionData.SetStarsInfo(0, 2);
 		OpenMap();
 
@@ -91,21 +80,21 @@ public class MissionTests : IDisposable
 		Assert.False(btns.Find("Btn_point_2").collider.enabled);
 		Assert.Equal("Btn_point_1", GameObject.Find("eff_zuobiao_A").transform.parent.name);
 
-		GameProcess.Click(Buttons + "/Btn_point_1");
+		Click(Buttons + "/Btn_point_1");
 
 		Assert.Equal("MissionExplainPanel", Top);
 		Assert.Equal(1, SceneControl.Instance.GetSelectMissionIndex());
-		Assert.Equal("2", Label("MissionExplainPanel/Lab_level"));
+		Assert.Equal("2", Text("MissionExplainPanel/Lab_level"));
 	}
 
 	// J30: a stage whose previous stage has no star yet is locked: a tap on it opens nothing.
 	[Fact]
 	public void ALockedStageIgnoresATap()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		OpenMap();
 
-		GameProcess.Click(Buttons + "/Btn_point_1");
+		Click(Buttons + "/Btn_point_1");
 
 		Assert.Equal("MainMissionPanel", Top);
 		Assert.Null(UIManager.getInstance().GetUIByName("MissionExplainPanel"));
@@ -117,19 +106,19 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void ExplainShowsTargetAndRewardsAndBeginSpendsAHeartAndBuildsTheStage()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		Data.m_missionData.SetStarsInfo(0, 1);
 		OpenMap();
-		GameProcess.Click(Buttons + "/Btn_point_0");
+		Click(Buttons + "/Btn_point_0");
 
-		Assert.Equal("收集星星13个", Label("MissionExplainPanel/Spr_target_1/Lab_target"));
-		Assert.Equal("1300", Label("MissionExplainPanel/Spr_stars/Lab_count"));
-		Assert.Equal("2", Label("MissionExplainPanel/Spr_diamonds/Lab_count"));
+		Assert.Equal("收集星星13个", Text("MissionExplainPanel/Spr_target_1/Lab_target"));
+		Assert.Equal("1300", Text("MissionExplainPanel/Spr_stars/Lab_count"));
+		Assert.Equal("2", Text("MissionExplainPanel/Spr_diamonds/Lab_count"));
 		Assert.False(GameObject.Find("MissionExplainPanel").transform.Find("Spr_multiple").gameObject.activeSelf);
 		int hearts = Data.m_heartData.GetHeartCount();
 
-		GameProcess.Click("MissionExplainPanel/Btn_begin");
-		GameProcess.RunUntil(() => UIManager.getInstance().GetUIByName("MissionProgressPanel") != null, 600);
+		Click("MissionExplainPanel/Btn_begin");
+		RunUntil(() => UIManager.getInstance().GetUIByName("MissionProgressPanel") != null, 600);
 		EngineLoop.Step();
 
 		Assert.Equal(hearts - 1, Data.m_heartData.GetHeartCount());
@@ -137,8 +126,8 @@ public class MissionTests : IDisposable
 		Assert.Equal(0, mission.GetCurSectionIndex());
 		Assert.Equal(Vector3.zero, SceneControl.Instance.GetSectionFromDic("outviewstraight300").Section.transform.position);
 		Assert.True(SceneControl.Instance.GetSectionFromDic("stageobstacle0").Section.transform.Find("item_xingxing") != null);
-		Assert.Equal("收集星星", Label("MissionProgressPanel/Progress Bar/Lab_explain"));
-		Assert.Equal("0/13", Label("MissionProgressPanel/Progress Bar/Lab_num"));
+		Assert.Equal("收集星星", Text("MissionProgressPanel/Progress Bar/Lab_explain"));
+		Assert.Equal("0/13", Text("MissionProgressPanel/Progress Bar/Lab_num"));
 		Assert.NotNull(PlayerControl.Pc);
 	}
 
@@ -147,12 +136,12 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void BeginWithNoHeartStartsNothingAndOffersHearts()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		Data.m_heartData.m_nHeartCount = 0;
 		OpenMap();
-		GameProcess.Click(Buttons + "/Btn_point_0");
+		Click(Buttons + "/Btn_point_0");
 
-		GameProcess.Click("MissionExplainPanel/Btn_begin");
+		Click("MissionExplainPanel/Btn_begin");
 		EngineLoop.Run(30);
 
 		Assert.Null(SceneControl.Instance.m_missionControl);
@@ -168,7 +157,7 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void PlayingAStageCountsItsTargetAgainstTheMarksAndTheEndBoxEndsIt()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		BeginStageZero();
 		Transform bar = GameObject.Find("MissionProgressPanel/Progress Bar").transform;
 
@@ -196,13 +185,13 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void TooFewStarsAtTheEndFailTheStage()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		BeginStageZero();
 
 		PlayStageZero(true, false);
 
 		Assert.Equal("MissionFailPanel", Top);
-		Assert.Equal("1", Label("MissionFailPanel/Lab_level"));
+		Assert.Equal("1", Text("MissionFailPanel/Lab_level"));
 		Assert.Null(Panel("MissionClearPanel"));
 		Assert.Equal(0, Data.m_missionData.GetStarsInfo(0));
 	}
@@ -212,18 +201,18 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void AClearAddsItsRewardsAndSavesTheStars()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		int star = Data.star, diamond = Data.diamond;
 		BeginStageZero();
 		PlayStageZero(false, true);
-		Assert.Equal("1300", Label("MissionClearPanel/Spr_bg/Spr_content/Spr_reward_star/Lab_count"));
-		Assert.Equal("2", Label("MissionClearPanel/Spr_bg/Spr_content/Spr_reward_diamond/Lab_count"));
+		Assert.Equal("1300", Text("MissionClearPanel/Spr_bg/Spr_content/Spr_reward_star/Lab_count"));
+		Assert.Equal("2", Text("MissionClearPanel/Spr_bg/Spr_content/Spr_reward_diamond/Lab_count"));
 
-		GameProcess.Click("MissionClearPanel/Btn_close");
+		Click("MissionClearPanel/Btn_close");
 		Assert.Equal("MainMissionPanel", Top);
 		Assert.Null(SceneControl.Instance.m_missionControl);
 
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		Assert.Equal(3, Data.m_missionData.GetStarsInfo(0));
 		Assert.False(Data.m_missionData.GetIsFristReward(0));
 		Assert.Equal(star + 13 + 1300, Data.star);
@@ -238,7 +227,7 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void AClearWithFewerStarsKeepsTheBestAndPaysThePlainReward()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		Data.m_missionData.SetStarsInfo(0, 3);
 		Data.m_missionData.SetIsFristReward(0, false);
 		int star = Data.star;
@@ -248,9 +237,9 @@ public class MissionTests : IDisposable
 		Assert.True(GameObject.Find("MissionClearPanel").transform.Find("Spr_bg/Spr_starBG_0").gameObject.activeSelf);
 		Assert.False(GameObject.Find("MissionClearPanel").transform.Find("Spr_bg/Spr_starBG_1").gameObject.activeSelf);
 
-		GameProcess.Click("MissionClearPanel/Btn_close");
+		Click("MissionClearPanel/Btn_close");
 
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		Assert.Equal(3, Data.m_missionData.GetStarsInfo(0));
 		Assert.Equal(star + 9 + 200, Data.star);
 	}
@@ -260,15 +249,15 @@ public class MissionTests : IDisposable
 	[Fact]
 	public void ACrashFailsTheStageAndTheFailPanelGoesBackToTheMap()
 	{
-		GameProcess.StartToHub(m_dir);
+		StartToHub(m_dir);
 		BeginStageZero();
-		GameProcess.RunUntil(() => Panel("PlayerDeathPanel") != null && Panel("PlayerDeathPanel").activeSelf, 900);
+		RunUntil(() => Panel("PlayerDeathPanel") != null && Panel("PlayerDeathPanel").activeSelf, 900);
 		EngineLoop.Run(3);
 
-		GameProcess.Click("PlayerDeathPanel/PauseBg/MenuBtn");
+		Click("PlayerDeathPanel/PauseBg/MenuBtn");
 		Assert.Equal("MissionFailPanel", Top);
 
-		GameProcess.Click("MissionFailPanel/Btn_again");
+		Click("MissionFailPanel/Btn_again");
 		Assert.Equal("MainMissionPanel", Top);
 		Assert.Null(Panel("MissionFailPanel"));
 		Assert.Null(SceneControl.Instance.m_missionControl);

@@ -7,12 +7,11 @@ using Xunit;
 // and a played tween runs its onFinished callbacks once it has run its duration.
 public class NguiTests : IDisposable
 {
-	readonly string persistent = Path.Combine(Path.GetTempPath(), "ngui-tests-" + Guid.NewGuid().ToString("N"));
+	readonly string persistent = GameProcess.NewSaveFolder();
 
 	public NguiTests()
 	{
-		EngineLoop.Reset(EngineLoop.FindRepoAssets());
-		EngineLoop.SetPersistentDataPath(persistent);
+		GameProcess.Restart(persistent);
 	}
 
 	public void Dispose()

@@ -7,12 +7,11 @@ using Xunit;
 // Rigidbody) passes them; the run's animations (standby, then the queued run) keep time.
 public class PhysicsTests : IDisposable
 {
-	readonly string persistent = Path.Combine(Path.GetTempPath(), "physics-tests-" + Guid.NewGuid().ToString("N"));
+	readonly string persistent = GameProcess.NewSaveFolder();
 
 	public PhysicsTests()
 	{
-		EngineLoop.Reset(EngineLoop.FindRepoAssets());
-		EngineLoop.SetPersistentDataPath(persistent);
+		GameProcess.Restart(persistent);
 	}
 
 	public void Dispose()

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,34 +7,17 @@ using Xunit;
 // GameDataManager.Load reads it back with MiniJSON into DataAI.initData.
 public class PluginsTests : IDisposable
 {
-	readonly string m_dir;
-
-	public PluginsTests()
-	{
-		EngineLoop.Reset(EngineLoop.FindRepoAssets());
-		m_dir = Path.Combine(Path.GetTempPath(), "plugins-tests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(m_dir);
-		EngineLoop.SetPersistentDataPath(m_dir);
-		ClearStatic(typeof(DataManager), "_instance");
-		ClearStatic(typeof(GameDataManager), "instance");
-		ConfigGenetic.GetInstance().LoadConfig();
-	}
+	readonly string m_dir = GameProcess.NewSaveFolder();
 
 	public void Dispose()
 	{
 		try { Directory.Delete(m_dir, true); } catch (IOException) { }
 	}
 
-	static void ClearStatic(Type type, string field)
-	{
-		type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-	}
-
 	[Fact]
 	public void SavedProfileIsReadBackWholeAfterARestart()
 	{
-		GameDataManager.getInstance().Load();
-		DataAI data = DataManager.instance.dataAI;
+		DataAI data = GameProcess.Relaunch(m_dir);
 		data.star = 1234;
 		data.name = "玩家_7";
 		data.isFirstPay = true;
@@ -56,10 +38,7 @@ public class PluginsTests : IDisposable
 		DataManager.instance.SaveData();
 
 		// A restart: new singletons read the save file again.
-		ClearStatic(typeof(DataManager), "_instance");
-		ClearStatic(typeof(GameDataManager), "instance");
-		GameDataManager.getInstance().Load();
-		DataAI loaded = DataManager.instance.dataAI;
+		DataAI loaded = GameProcess.Relaunch(m_dir);
 
 		Assert.NotSame(data, loaded);
 		Assert.True(GameDataManager.getInstance().IsJson);

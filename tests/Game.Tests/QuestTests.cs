@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameProcess;
 
 /// <summary>
 /// J34 daily quests, J35 main quest line, J36 achievements, J37 the NE multiplier level: each from the hub's own
@@ -15,7 +16,7 @@ public class QuestTests : IDisposable
 	const string HubQuestButton = Container + "CharacterListPanel/MoneyPanel/Sprite/QuestButton";
 	const string HubBookButton = Container + "CharacterListPanel/Panel1/BookButton";
 
-	readonly string folder = GameProcess.NewSaveFolder();
+	readonly string folder = NewSaveFolder();
 
 	public void Dispose()
 	{
@@ -33,33 +34,10 @@ public class QuestTests : IDisposable
 		DataManager.instance.OnSaveEndGameData();
 	}
 
-	// The hub as a launch reaches it, its money bar (a piece AddMoneyPanel adds on its first frame) in place.
-	void StartToHub()
-	{
-		GameProcess.StartToHub(folder);
-		GameProcess.RunUntil(() => GameObject.Find(HubQuestButton) != null, 10);
-	}
-
-	// The next launch up to the save being read (SceneControl's Awake loads the scene table the save needs).
-	DataAI SavedData()
-	{
-		GameProcess.Restart(folder);
-		new GameObject("SceneControl").AddComponent<SceneControl>();
-		GameDataManager.getInstance().Load();
-		return DataManager.instance.dataAI;
-	}
-
-	static string Text(string path)
-	{
-		GameObject go = GameObject.Find(path);
-		Assert.True(go != null, "no object " + path);
-		return go.GetComponent<UILabel>().text;
-	}
-
 	// A list row or bar fills its labels in its Start, a frame or a few after the panel opens.
 	static void WaitForText(string path)
 	{
-		GameProcess.RunUntil(() => GameObject.Find(path) != null && Text(path) != "", 10);
+		RunUntil(() => GameObject.Find(path) != null && Text(path) != "", 10);
 	}
 
 	// TaskPanel lists today's six quests; a run that reaches the distance, Naer, score and star goals finishes
@@ -68,14 +46,14 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void DailyQuestFinishedByARunIsClaimedOnceFromTaskPanel()
 	{
-		StartToHub();
+		ToHub(folder);
 		int[] runTypes = { 3, 12, 15, 16 };
 		EndRun(g => { g.AddMoveDistance(3000); g.AddCasualNae(20); g.AddCurrantScore(20000); g.CurrantStar = 1000; });
-		List<DayQuestXmlConfigData> quests = DataManager.instance.dataAI.dayQuestList;
+		List<DayQuestXmlConfigData> quests = Data.dayQuestList;
 		Assert.Equal(6, quests.Count);
 		Assert.All(quests, q => Assert.Equal(runTypes.Contains(q.type_id) ? 1 : 0, q.state));
 
-		GameProcess.Click(HubQuestButton);
+		Click(HubQuestButton);
 		string items = Container + "TaskPanel/TaskContent/ScrollView/ScrollGrid/TaskItem";
 		WaitForText(items + "5/TaskSprite/LabTitle");
 		for (int i = 0; i < 6; i++)
@@ -88,13 +66,13 @@ public class QuestTests : IDisposable
 		int done = quests.FindIndex(q => q.state == 1);
 		int open = quests.FindIndex(q => q.state == 0);
 		int[] rewards = { 2000, 3000, 1, 2, 2, 5 };
-		DataAI dataAI = DataManager.instance.dataAI;
+		DataAI dataAI = Data;
 		int star = dataAI.star, diamond = dataAI.diamond, ne = dataAI.NE;
-		GameProcess.Click(items + done + "/TaskSprite/BtnGet");
+		Click(items + done + "/TaskSprite/BtnGet");
 		Assert.Null(GameObject.Find(items + done + "/TaskSprite/BtnGet"));
 		Assert.Null(GameObject.Find(items + open + "/TaskSprite/BtnGet"));
 
-		DataAI saved = SavedData();
+		DataAI saved = Relaunch(folder);
 		Assert.Equal(2, saved.dayQuestList[done].state);
 		Assert.Equal(0, saved.dayQuestList[open].state);
 		Assert.Equal(star + (done < 2 ? rewards[done] : 0), saved.star);
@@ -109,42 +87,42 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void MainTaskIsClaimedFromTheBookButtonThenTheGiftAndGoForward()
 	{
-		StartToHub();
-		DataAI dataAI = DataManager.instance.dataAI;
+		ToHub(folder);
+		DataAI dataAI = Data;
 		dataAI.m_mainTaskData.runNum = 3;
 		EndRun(g => { });
 		Assert.Equal(1, dataAI.mainTaskList[0].complete);
 		Assert.NotNull(GameObject.Find(HubBookButton + "/questTips_spr"));
 
 		string bg = Container + "MainQuestPanel/bg/";
-		GameProcess.Click(HubBookButton);
+		Click(HubBookButton);
 		Assert.Equal(DayQuestConfig.FindById(0).explain, Text(bg + "dec_lab"));
 		Assert.Equal("3/3", Text(bg + "progress/Thumb/Label"));
 		Assert.Equal("500", Text(bg + "reward_spr/star_spr/Label"));
 		Assert.Null(GameObject.Find(bg + "go_btn"));
 		int star = dataAI.star, relive = dataAI.m_nFreeRelive;
 
-		GameProcess.Click(bg + "get_btn");
+		Click(bg + "get_btn");
 		Assert.NotNull(GameObject.Find(Container + "QuestGiftPanel"));
 		Assert.Equal(star + 500, dataAI.star);
 		Assert.Equal(DayQuestConfig.FindById(1).explain, Text(bg + "dec_lab"));
 		Assert.Equal("2", Text(bg + "reward_spr/diamond_spr/Label"));
 		Assert.Null(GameObject.Find(bg + "get_btn"));
 
-		GameProcess.Click(bg + "close_btn");
-		GameProcess.Click(Container + "GiftPanel/wid_con/Btn_Get");
+		Click(bg + "close_btn");
+		Click(Container + "GiftPanel/wid_con/Btn_Get");
 		Assert.Null(GameObject.Find(Container + "GiftPanel"));
 		Assert.True(dataAI.m_bIsGetGift);
 		Assert.Equal(relive + 3, dataAI.m_nFreeRelive);
 		Assert.Equal(0, CharacterManager.instance.characterList[1].level);
 
-		GameProcess.Click(HubBookButton);
-		GameProcess.Click(bg + "go_btn");
+		Click(HubBookButton);
+		Click(bg + "go_btn");
 		Assert.Null(GameObject.Find(Container + "MainQuestPanel"));
 		Assert.Null(GameObject.Find(Container + "GiftPanel"));
 		Assert.NotNull(GameObject.Find(Container + "MainMissionPanel"));
 
-		DataAI saved = SavedData();
+		DataAI saved = Relaunch(folder);
 		Assert.Equal(2, saved.mainTaskList[0].complete);
 		Assert.Equal(0, saved.mainTaskList[1].complete);
 		Assert.Equal(star + 500, saved.star);
@@ -156,36 +134,36 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void AchievementFinishedByARunIsClaimedOnceFromTheTaskPanelTab()
 	{
-		StartToHub();
+		ToHub(folder);
 		EndRun(g => g.AddCasualNae(50));
-		List<AchieveXmlConfigData> achieves = DataManager.instance.dataAI.achieveList;
+		List<AchieveXmlConfigData> achieves = Data.achieveList;
 		Assert.Equal(1, achieves[0].state);
 		Assert.Equal(1, achieves.Count(a => a.state != 0));
 
 		string tabs = Container + "AchievementPanel/UIViewBox/SprBrid/";
 		string items = Container + "AchievementPanel/AchievementContent/ScrollView/ScrollGrid/AchievementItem";
-		GameProcess.Click(HubQuestButton);
-		GameProcess.Click(Container + "TaskPanel/UIViewBox/SprBrid/AchieButton");
+		Click(HubQuestButton);
+		Click(Container + "TaskPanel/UIViewBox/SprBrid/AchieButton");
 		WaitForText(items + "9/AchievementSprite/LabTitle");
 		Assert.Equal(AchieveConfig.getAll()[0].explain, Text(items + "0/AchievementSprite/LabExp"));
 		Assert.NotNull(GameObject.Find(items + "0/AchievementSprite/BtnGet"));
 		Assert.Null(GameObject.Find(items + "1/AchievementSprite/BtnGet"));
 		Assert.Equal("0/" + AchieveConfig.getAll()[1].require.num, Text(items + "1/AchievementSprite/Progress/Thumb/Label"));
 		Assert.Equal("1", Text(Container + "AchievementPanel/AchievementContent/LabPerc"));
-		int diamond = DataManager.instance.dataAI.diamond;
+		int diamond = Data.diamond;
 
-		GameProcess.Click(items + "0/AchievementSprite/BtnGet");
+		Click(items + "0/AchievementSprite/BtnGet");
 		Assert.Null(GameObject.Find(items + "0/AchievementSprite/BtnGet"));
-		Assert.Equal(diamond + AchieveConfig.getAll()[0].award, DataManager.instance.dataAI.diamond);
+		Assert.Equal(diamond + AchieveConfig.getAll()[0].award, Data.diamond);
 		Assert.Equal(2, achieves[0].state);
 
-		GameProcess.Click(tabs + "TaskButton");
-		GameProcess.Click(Container + "TaskPanel/UIViewBox/SprBrid/AchieButton");
+		Click(tabs + "TaskButton");
+		Click(Container + "TaskPanel/UIViewBox/SprBrid/AchieButton");
 		WaitForText(items + "9/AchievementSprite/LabTitle");
 		Assert.Equal(AchieveConfig.getAll()[0].explain, Text(items + "9/AchievementSprite/LabExp"));
 		Assert.Equal(AchieveConfig.getAll()[1].explain, Text(items + "0/AchievementSprite/LabTitle"));
 
-		DataAI saved = SavedData();
+		DataAI saved = Relaunch(folder);
 		Assert.Equal(2, saved.achieveList[0].state);
 		Assert.Equal(diamond + AchieveConfig.getAll()[0].award, saved.diamond);
 	}
@@ -196,22 +174,22 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void NaerEarnedRaisesTheMultiplierLevelShownByTheBarAndUsedByTheNextRun()
 	{
-		StartToHub();
-		DataAI dataAI = DataManager.instance.dataAI;
+		ToHub(folder);
+		DataAI dataAI = Data;
 		Assert.Equal(1, dataAI.NE_DB);
 		dataAI.NE = 14;
 		EndRun(g => { });
 		Assert.Equal(2, dataAI.NE_DB);
 
 		string bar = Container + "TaskPanel/TaskContent/SprOther/";
-		GameProcess.Click(HubQuestButton);
+		Click(HubQuestButton);
 		WaitForText(bar + "SprCurLv/LabCurLv");
 		Assert.Equal("×2", Text(bar + "SprCurLv/LabCurLv"));
 		Assert.Equal("×3", Text(bar + "SprNextLv/LabNextLv"));
-		GameProcess.RunUntil(() => GameObject.Find(bar + "BarExp").GetComponent<UISlider>().value > 0.5f, 120);
+		RunUntil(() => GameObject.Find(bar + "BarExp").GetComponent<UISlider>().value > 0.5f, 120);
 
 		Game.GetInstance().InitDataOnlyOne();
 		Assert.Equal(2, Game.GetInstance().FixedNaeDb);
-		Assert.Equal(2, SavedData().NE_DB);
+		Assert.Equal(2, Relaunch(folder).NE_DB);
 	}
 }

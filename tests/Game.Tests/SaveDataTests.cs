@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,13 +13,7 @@ public class SaveDataTests : IDisposable
 	// The value the game's quest table uses for "stars collected today" (DayQuestManager).
 	const int QuestTypeStar = 16;
 
-	readonly string persistentDir;
-
-	public SaveDataTests()
-	{
-		persistentDir = Path.Combine(Path.GetTempPath(), "savedata-tests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(persistentDir);
-	}
+	readonly string persistentDir = GameProcess.NewSaveFolder();
 
 	public void Dispose()
 	{
@@ -28,21 +21,13 @@ public class SaveDataTests : IDisposable
 	}
 
 	/// <summary>
-	/// A fresh process over the same persistentDataPath: the game's lazy singletons are gone, the
-	/// MainScene objects the end-of-run path uses are built (SceneControl's Awake loads ConfigGenetic
-	/// before anything makes DataManager), then SceneControl.OnStart's first step reads the save.
+	/// A fresh process over the same persistentDataPath: the MainScene objects the end-of-run path uses are
+	/// built (SceneControl's Awake loads ConfigGenetic before anything makes DataManager), then
+	/// SceneControl.OnStart's first step reads the save.
 	/// </summary>
 	void StartProgram()
 	{
-		Type[] singletons = { typeof(DataManager), typeof(GameDataManager), typeof(CharacterManager), typeof(PetManager),
-			typeof(ItemMannger), typeof(DayQuestManager), typeof(MainTaskManager), typeof(AchieveManager),
-			typeof(LoginAwardManager), typeof(AchievementData), typeof(Game) };
-		foreach (Type t in singletons)
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (f.FieldType == t) f.SetValue(null, null);
-
-		EngineLoop.Reset(EngineLoop.FindRepoAssets());
-		EngineLoop.SetPersistentDataPath(persistentDir);
+		GameProcess.Restart(persistentDir);
 		new GameObject("SceneControl").AddComponent<SceneControl>();
 		new GameObject("UIManager").AddComponent<UIManager>();
 		new GameObject("DataEyeSDK").AddComponent<DataEyeSDK>();

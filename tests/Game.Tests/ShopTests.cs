@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameProcess;
 
 // The shop (ShopMarkPanel) and the gift packs, reached from the hub's money bar and gift button; money prices go
 // through SdkMgr and the billing stand-in, which answers unpaid unless the test itself says paid.
@@ -13,7 +14,7 @@ public class ShopTests : IDisposable
 	const string Items = "ShopMarkPanel/ShopPanel_Item/ItemList/ShopItemLine2/ShopItemSprite";
 	const string HubMoney = "CharacterListPanel/MoneyPanel/";
 
-	readonly string m_dir = GameProcess.NewSaveFolder();
+	readonly string m_dir = NewSaveFolder();
 
 	public void Dispose()
 	{
@@ -21,35 +22,17 @@ public class ShopTests : IDisposable
 		try { Directory.Delete(m_dir, true); } catch (IOException) { }
 	}
 
-	static DataAI Data { get { return DataManager.instance.dataAI; } }
-
-	static string Text(string path)
-	{
-		GameObject go = GameObject.Find(path);
-		Assert.True(go != null, "no object " + path);
-		return go.GetComponent<UILabel>().text;
-	}
-
-	static bool Shown(string path) { return GameObject.Find(path) != null; }
-
-	// The hub of a launch over this test's save folder (as the last launch left it), its money bar in place.
-	void ToHub()
-	{
-		GameProcess.StartToHub(m_dir);
-		GameProcess.RunUntil(() => Shown(HubMoney + "Sprite/ShopButton"), 10);
-	}
-
 	// A tap that opens the shop or one of its tabs, then frames until the tab's rows are built.
 	static void Open(string button, string rows)
 	{
-		GameProcess.Click(button);
-		GameProcess.RunUntil(() => Shown(rows + "1"), 10);
+		Click(button);
+		RunUntil(() => Shown(rows + "1"), 10);
 	}
 
 	[Fact]
 	public void StarsAndItemsAreBoughtWithDiamondsAndSaved()
 	{
-		ToHub();
+		ToHub(m_dir);
 		Data.diamond = 20;
 		Open(HubMoney + "Sprite/ShopButton", Items);
 		Assert.Equal("三个爱心包", Text(Items + "3/ShopItem/ItemLabel"));
@@ -60,17 +43,17 @@ public class ShopTests : IDisposable
 		Assert.Equal("一箱星星", Text(Stars + "2/ShopItem/ItemLabel"));
 		Assert.Equal("×10", Text(Stars + "2/ShopItem/BuyButton/BuyLabel"));
 		Assert.Equal("6元", Text(Stars + "3/ShopItem/BuyButton/BuyLabel"));
-		GameProcess.Click(Stars + "2/ShopItem/BuyButton");
+		Click(Stars + "2/ShopItem/BuyButton");
 		Assert.Equal("5,000", Text(HubMoney + "TopLeftSprite1/MoneyStar"));
 		Assert.Equal("10", Text(HubMoney + "TopLeftSprite2/MoneyDiamond"));
 
 		// The three-heart bag: 3 diamonds, 5 hearts, counted for the main task.
 		Open("ShopMarkPanel/ButtonBar/ItemButton", Items);
-		GameProcess.Click(Items + "3/ShopItem/BuyButton");
+		Click(Items + "3/ShopItem/BuyButton");
 		Assert.Equal("7", Text(HubMoney + "TopLeftSprite2/MoneyDiamond"));
 		Assert.Empty(AndroidJavaObject.Calls.Where(c => c.Method == "MobilePay"));
 
-		ToHub();
+		ToHub(m_dir);
 		Assert.Equal(5000, Data.star);
 		Assert.Equal(7, Data.diamond);
 		Assert.Equal(11, Data.m_heartData.GetHeartCount());
@@ -81,59 +64,74 @@ public class ShopTests : IDisposable
 	[Fact]
 	public void StarsWithTooFewDiamondsAreRefused()
 	{
-		ToHub();
+		ToHub(m_dir);
 		Data.diamond = 9;
 		Open(HubMoney + "TopLeftSprite1/Button1", Stars);
-		GameProcess.Click(Stars + "2/ShopItem/BuyButton");
+		Click(Stars + "2/ShopItem/BuyButton");
 
 		Assert.Equal(9, Data.diamond);
 		Assert.Equal(0, Data.star);
 		Assert.Equal(0, Data.m_mainTaskData.buyStarNum);
 		Assert.Equal(EnPackageViewType.ResourcePackage, PackageControl.GetInstance().m_enShowType);
-		ToHub();
+		ToHub(m_dir);
 		Assert.Equal(0, Data.star);
 	}
 
 	[Fact]
-	public void DiamondsForMoneyGoThroughBillingAndAnUnpaidAnswerGivesNothing()
+	public void DiamondsForMoneyAreGrantedAndSavedOnlyWhenTheBillingAnswersPaid()
 	{
-		ToHub();
+		ToHub(m_dir);
 		Open(HubMoney + "TopLeftSprite2/Button2", Diamonds);
 		Assert.True(Shown("ShopMarkPanel/Lab_tips"));
 		Assert.Equal("一小盒钻石", Text(Diamonds + "2/ShopItem/ItemLabel"));
 		Assert.Equal("6元", Text(Diamonds + "2/ShopItem/BuyButton/BuyLabel"));
 
-		GameProcess.Click(Diamonds + "2/ShopItem/BuyButton");
+		// Unpaid: the Java side answers PayFailed; nothing is granted or saved, and time runs again.
+		Time.timeScale = 0f;
+		Click(Diamonds + "2/ShopItem/BuyButton");
 		AndroidJavaObject.JavaCall pay = AndroidJavaObject.Calls.Single(c => c.Method == "MobilePay");
 		Assert.Equal(new object[] { "<MOBILE_PAYCODE_05>", 600 }, pay.Args);
 		Assert.Equal("0", Text(HubMoney + "TopLeftSprite2/MoneyDiamond"));
 		Assert.Equal("0", Text(HubMoney + "TopLeftSprite1/MoneyStar"));
+		Assert.Equal(1f, Time.timeScale);
 
-		ToHub();
+		ToHub(m_dir);
 		Assert.Equal(0, Data.diamond);
 		Assert.Equal(0, Data.m_mainTaskData.buyDiamondNum);
+
+		// The test's own call makes the billing answer paid: one pack (num diamonds, GiftStarNum stars) arrives and is saved.
+		Schemas.MallConfigMallAttrDiamond pack = MallManager.instance.mallDiamondList[1];
+		Open(HubMoney + "TopLeftSprite2/Button2", Diamonds);
+		AndroidJavaObject.AnswerPaid = true;
+		Click(Diamonds + "2/ShopItem/BuyButton");
+		Assert.Equal(pack.num, Data.diamond);
+		Assert.Equal(pack.GiftStarNum, Data.star);
+		Assert.Equal(1, Data.m_mainTaskData.buyDiamondNum);
+
+		ToHub(m_dir);
+		Assert.Equal(pack.num, Data.diamond);
 	}
 
 	[Fact]
 	public void OneTimeStarOfferIsGoneOnceBought()
 	{
-		ToHub();
+		ToHub(m_dir);
 		Open(HubMoney + "TopLeftSprite1/Button1", Stars);
 		Assert.Equal("0.1元", Text(Stars + "1/ShopItem/BuyButton/BuyLabel"));
 		AndroidJavaObject.AnswerPaid = true;
-		GameProcess.Click(Stars + "1/ShopItem/BuyButton");
+		Click(Stars + "1/ShopItem/BuyButton");
 		Assert.Equal(new object[] { "<MOBILE_PAYCODE_12>", 10 }, AndroidJavaObject.Calls.Single(c => c.Method == "MobilePay").Args);
 		Assert.Equal("20,000", Text(HubMoney + "TopLeftSprite1/MoneyStar"));
 		Assert.False(Shown(Stars + "1/ShopItem/BuyButton"));
 
 		// Opened again, the star tab lists the two other offers only.
-		GameProcess.Click("ShopMarkPanel/CloseButton");
+		Click("ShopMarkPanel/CloseButton");
 		Open(HubMoney + "TopLeftSprite1/Button1", "ShopMarkPanel/ShopPanel_Star/StarList/ShopItemLine1/ShopItemSprite");
 		Assert.Equal("一箱星星", Text("ShopMarkPanel/ShopPanel_Star/StarList/ShopItemLine1/ShopItemSprite1/ShopItem/ItemLabel"));
 		Assert.False(Shown("ShopMarkPanel/ShopPanel_Star/StarList/ShopItemLine1/ShopItemSprite3"));
 
 		// Next launch: the stars are kept and the offer's row has no buy button.
-		ToHub();
+		ToHub(m_dir);
 		Assert.Equal(20000, Data.star);
 		Open(HubMoney + "TopLeftSprite1/Button1", Stars);
 		Assert.Equal("一袋星星", Text(Stars + "1/ShopItem/ItemLabel"));
@@ -145,32 +143,32 @@ public class ShopTests : IDisposable
 	void ToHubPastTheGuide()
 	{
 		AndroidJavaObject.OpenIds = "1,31,32,33,34";
-		ToHub();
+		ToHub(m_dir);
 		Data.m_uiGuideData.m_bIsGuide = false;
 		DataManager.instance.SaveData();
-		ToHub();
+		ToHub(m_dir);
 	}
 
 	[Fact]
 	public void ResourcePackFromTheHubGiftButtonIsPaidThroughBilling()
 	{
 		ToHubPastTheGuide();
-		GameProcess.Click("CharacterListPanel/Panel1/GiftButton/GiftButton");
+		Click("CharacterListPanel/Panel1/GiftButton/GiftButton");
 		Assert.True(Shown("PackagePanel"));
 
 		// Unpaid: the pack stays on offer and nothing changes.
-		GameProcess.Click("PackagePanel/Btn_bg");
+		Click("PackagePanel/Btn_bg");
 		Assert.Equal(new object[] { "<MOBILE_PAYCODE_02>", 2900 }, AndroidJavaObject.Calls.Single(c => c.Method == "MobilePay").Args);
 		Assert.True(Shown("PackagePanel"));
 		Assert.False(Data.m_bIsInfiniteResource);
 
 		AndroidJavaObject.AnswerPaid = true;
-		GameProcess.Click("PackagePanel/Btn_bg");
+		Click("PackagePanel/Btn_bg");
 		Assert.False(Shown("PackagePanel"));
 		Assert.True(Shown(HubMoney + "TopLeftSprite1/MoneyWuXian"));
 		Assert.False(Shown("CharacterListPanel/Panel1/GiftButton"));
 
-		ToHub();
+		ToHub(m_dir);
 		Assert.True(Data.m_bIsInfiniteResource);
 		Assert.False(Data.m_packageData.GetPackageViewStage(EnPackageViewType.ResourcePackage));
 	}
@@ -179,9 +177,9 @@ public class ShopTests : IDisposable
 	public void NoPackOpensDuringTheGuide()
 	{
 		AndroidJavaObject.OpenIds = "1,31,32,33,34";
-		ToHub();
+		ToHub(m_dir);
 		Assert.True(Data.m_uiGuideData.GetIsGuide());
-		GameProcess.Click("CharacterListPanel/Panel1/NoviceButton/GiftButton");
+		Click("CharacterListPanel/Panel1/NoviceButton/GiftButton");
 		Assert.False(Shown("PackagePanel"));
 		Assert.NotEqual(EnPackageViewType.NaerPackage, PackageControl.GetInstance().m_enShowType);
 	}

@@ -7,13 +7,12 @@ using Xunit;
 // ResourceDependencies and loads MainScene, whose SceneControl.Awake reads SceneConfig.
 public class StartTests : IDisposable
 {
-	readonly string persistent = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
+	readonly string persistent = GameProcess.NewSaveFolder();
 	readonly string server = Path.Combine(Path.GetTempPath(), "start-server-" + Guid.NewGuid().ToString("N"));
 
 	public StartTests()
 	{
-		EngineLoop.Reset(EngineLoop.FindRepoAssets());
-		EngineLoop.SetPersistentDataPath(persistent);
+		GameProcess.Restart(persistent);
 		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
 	}
 

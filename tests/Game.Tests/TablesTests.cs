@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,23 +11,11 @@ using Xunit;
 /// </summary>
 public class TablesTests : IDisposable
 {
-	readonly string persistentDir;
+	readonly string persistentDir = GameProcess.NewSaveFolder();
 
 	public TablesTests()
 	{
-		persistentDir = Path.Combine(Path.GetTempPath(), "tables-tests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(persistentDir);
-
-		Type[] singletons = { typeof(DataManager), typeof(GameDataManager), typeof(CharacterManager), typeof(PetManager),
-			typeof(ItemMannger), typeof(DayQuestManager), typeof(MainTaskManager), typeof(AchieveManager),
-			typeof(LoginAwardManager), typeof(MallManager), typeof(LuckDrawControl), typeof(PackageControl),
-			typeof(FixedNeManager), typeof(TempNeManager), typeof(Game) };
-		foreach (Type t in singletons)
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (f.FieldType == t) f.SetValue(null, null);
-
-		EngineLoop.Reset(EngineLoop.FindRepoAssets());
-		EngineLoop.SetPersistentDataPath(persistentDir);
+		GameProcess.Restart(persistentDir);
 		// SceneControl.Awake loads SceneConfig; the first step of SceneControl.OnStart loads the save
 		// (none here) and the Character, Pet, Achieve, DayQuest and LoginAward tables.
 		new GameObject("SdkMgr").AddComponent<SdkMgr>();
@@ -163,19 +150,6 @@ public class TablesTests : IDisposable
 			Assert.Equal(i, items[i].id);
 		Assert.Equal(ItemMannger.instance.threeLoveBag_constId, items[ItemMannger.instance.threeLoveBag_constId].id);
 		Assert.All(items.Take(6), item => Assert.True(item.last_time > 0));
-	}
-
-	// The shop's one-time offers (0 < price < 1) leave the list once bought.
-	[Fact]
-	public void MallOneTimeOffersLeaveTheListOnceBought()
-	{
-		int stars = MallManager.instance.mallStarList.Length;
-		Assert.Contains(MallManager.instance.mallStarList, s => s.price > 0 && s.price < 1);
-
-		MallManager.instance.OnBuyOneTimesStars();
-
-		Assert.Equal(stars - 1, MallManager.instance.mallStarList.Length);
-		Assert.DoesNotContain(MallManager.instance.mallStarList, s => s.price > 0 && s.price < 1);
 	}
 
 	// Ten draws: the tenth always comes from the precious library.
