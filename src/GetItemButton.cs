@@ -7,6 +7,6 @@ public class GetItemButton : MonoBehaviour
 {
     void OnClick()
     {
-        UIManager.getInstance().activePanel("GetItemPanel", true, true, false, false);
+        UIManager.getInstance().activePanel("GetItemPanel", false, true, false, false);
     }
 }

@@ -37,7 +37,7 @@ public class ExtrasTests : IDisposable
 		return go;
 	}
 
-	// J47: NotYetPanel ("coming soon") from its action, GetItemPanel from its button, UIManager's LoadingUIPanel.
+	// J47: NotYetPanel ("coming soon") from its action, GetItemPanel closed by its button, UIManager's LoadingUIPanel.
 	[Fact]
 	public void PlaceholderPanelsOpenFromTheirButtonsAndClose()
 	{
@@ -48,14 +48,11 @@ public class ExtrasTests : IDisposable
 		Panel("NotYetPanel").SendMessage("OnClick");
 		Assert.False(UIManager.getInstance().isPanelActive("NotYetPanel"));
 
-		GameObject getItem = new GameObject("GetItem");
-		getItem.AddComponent<GetItemButton>();
-		getItem.SendMessage("OnClick");
-		GameObject opened = Panel("GetItemPanel");
-		Assert.True(opened.activeSelf);
-		// A second tap shows the same panel again, not a second one.
-		getItem.SendMessage("OnClick");
-		Assert.Same(opened, Panel("GetItemPanel"));
+		// GetItemPanel's button closes it, as NotYetPanel's own click does (nothing opens it: shown as an old caller would).
+		UIManager.getInstance().activePanel("GetItemPanel");
+		Assert.True(UIManager.getInstance().isPanelActive("GetItemPanel"));
+		new GameObject("GetItem").AddComponent<GetItemButton>().SendMessage("OnClick");
+		Assert.False(UIManager.getInstance().isPanelActive("GetItemPanel"));
 
 		UIManager.getInstance().addLoading();
 		Assert.True(UIManager.getInstance().isPanelActive("LoadingUIPanel"));
