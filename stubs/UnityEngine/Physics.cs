@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: UnityEngine.Physics (raycasts against the scene's colliders; each frame it moves
 // rigidbodies by their velocity and sends OnTriggerEnter/Exit and OnCollisionEnter/Exit when pairs start or stop touching).
+// The one collision response: a free body's solid collider that sinks into a solid collider without a rigidbody is set
+// back on top of it and stops falling (a body lands on the ground; nothing bounces, slides or pushes sideways).
 using System;
 using System.Collections.Generic;
 
@@ -140,6 +142,17 @@ namespace UnityEngine
 				if (rb.useGravity) rb.velocity += gravity * dt;
 				if (rb.drag > 0f) rb.velocity *= Math.Max(0f, 1f - rb.drag * dt);
 				if (rb.velocity != Vector3.zero) go.transform.position += rb.velocity * dt;
+				if (rb.velocity.y > 0f) continue;
+				foreach (Collider a in colliders)
+				{
+					if (a.isTrigger || a.attachedRigidbody != rb) continue;
+					foreach (Collider b in colliders)
+					{
+						if (b.isTrigger || b.attachedRigidbody != null || !Collider.Overlap(a, b)) continue;
+						float lift = b.bounds.max.y - a.bounds.min.y;
+						if (lift > 0f) { go.transform.position += Vector3.up * lift; rb.velocity.y = 0f; }
+					}
+				}
 			}
 
 			// Find the touching pairs; at least one side needs a rigidbody.

@@ -9,6 +9,8 @@
 // component field takes an object's path in this prefab (the component of the field's type on that object), any other
 // asset field a Resources path; arrays and List<> as `a;b;c`; an element type with a (target, string) constructor
 // (an NGUI EventDelegate) as `path@Comp.method`; an empty value is null (an empty array or List<>, as Unity serializes one).
+// A [Serializable] class value (Inspector data nested in a component) as `{field=value field=value}`: braces nest, and
+// the `;` of an array and the spaces between fields split only outside inner braces.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -90,9 +92,31 @@ namespace UnityEngine
 				while (i < s.Length && s[i] == ' ') i++;
 				int start = i;
 				bool quoted = false;
-				while (i < s.Length && (quoted || s[i] != ' ')) { if (s[i] == '"') quoted = !quoted; i++; }
+				int depth = 0;
+				while (i < s.Length && (quoted || depth > 0 || s[i] != ' '))
+				{
+					if (s[i] == '"') quoted = !quoted;
+					else if (!quoted && s[i] == '{') depth++;
+					else if (!quoted && s[i] == '}') depth--;
+					i++;
+				}
 				if (i > start) yield return s.Substring(start, i - start);
 			}
+		}
+
+		// Splits at sep outside {} (a nested class value's own arrays stay whole).
+		static List<string> SplitOuter(string s, char sep)
+		{
+			var parts = new List<string>();
+			int depth = 0, start = 0;
+			for (int i = 0; i < s.Length; i++)
+			{
+				if (s[i] == '{') depth++;
+				else if (s[i] == '}') depth--;
+				else if (s[i] == sep && depth == 0) { parts.Add(s.Substring(start, i - start)); start = i + 1; }
+			}
+			parts.Add(s.Substring(start));
+			return parts;
 		}
 
 		static string Unquote(string v) { return v.Length >= 2 && v[0] == '"' && v[v.Length - 1] == '"' ? v.Substring(1, v.Length - 2) : v; }
@@ -121,9 +145,9 @@ namespace UnityEngine
 			if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
 			{
 				Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-				string[] parts = v.Split(';');
-				IList list = t.IsArray ? (IList)Array.CreateInstance(et, parts.Length) : (IList)Activator.CreateInstance(t);
-				for (int i = 0; i < parts.Length; i++)
+				List<string> parts = SplitOuter(v, ';');
+				IList list = t.IsArray ? (IList)Array.CreateInstance(et, parts.Count) : (IList)Activator.CreateInstance(t);
+				for (int i = 0; i < parts.Count; i++)
 				{
 					object e = Convert(et, parts[i].Trim(), objs, root);
 					if (t.IsArray) list[i] = e; else list.Add(e);
@@ -150,6 +174,18 @@ namespace UnityEngine
 				Object asset = Resources.Load(v, t);
 				if (asset == null) throw new Exception("prefab: no object or resource '" + v + "' for a " + t.Name);
 				return asset;
+			}
+			if (v[0] == '{' && v[v.Length - 1] == '}' && t.IsSerializable)
+			{
+				object o = Activator.CreateInstance(t);
+				foreach (string tok in Tokens(v.Substring(1, v.Length - 2)))
+				{
+					int eq = tok.IndexOf('=');
+					FieldInfo f = t.GetField(tok.Substring(0, eq), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+					if (f == null) throw new Exception("prefab: " + t.Name + " has no field " + tok.Substring(0, eq));
+					f.SetValue(o, Convert(f.FieldType, Unquote(tok.Substring(eq + 1)), objs, root));
+				}
+				return o;
 			}
 			int at = v.IndexOf('@');
 			if (at > 0)

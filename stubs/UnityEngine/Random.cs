@@ -1,9 +1,9 @@
-// Stand-in for the Unity engine: UnityEngine.Random (fixed default seed, so runs repeat).
+// Stand-in for the Unity engine: UnityEngine.Random (fixed default seed, set again by EngineLoop.Reset, so runs repeat).
 namespace UnityEngine
 {
 	public static class Random
 	{
-		const int DefaultSeed = 12345;
+		internal const int DefaultSeed = 12345;
 		static int s_Seed = DefaultSeed;
 		static System.Random s_Rng = new System.Random(DefaultSeed);
 

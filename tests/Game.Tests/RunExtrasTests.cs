@@ -21,20 +21,6 @@ public class RunExtrasTests : IDisposable
 
 	static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
-	// From the hub's start button until the player runs; before is what the save holds before the press.
-	void StartRun(Action before = null)
-	{
-		GameProcess.StartToHub(m_dir);
-		EngineLoop.Run(3);
-		Data.m_missionData.SetStarsInfo(0, 1);
-		CharacterListPanel.instance.SetJingDianBtnStage();
-		Data.m_bIsPropGuide = false;
-		if (before != null) before();
-		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
-		GameProcess.Click("CharacterListPanel/Panel2/btn/StartButton");
-		GameProcess.RunUntil(() => PlayerControl.Pc != null && PlayerControl.Pc.IsUpdate, 3000);
-	}
-
 	static Game G { get { return Game.GetInstance(); } }
 
 	static bool PayCalled() { return AndroidJavaObject.Calls.Exists(c => c.Method == "MobilePay"); }
@@ -44,7 +30,7 @@ public class RunExtrasTests : IDisposable
 	[Fact]
 	public void PreRunBoardRaisesTheMultiplierAndIsSpent()
 	{
-		StartRun(() => Data.toolAutoList[1] = 1);
+		RunDriver.StartRun(m_dir, () => Data.toolAutoList[1] = 1);
 		Assert.True(Open("StartUseItemsPanel"));
 		Assert.Equal("1", Label("StartUseItemsPanel/item1/count_lab"));
 		Assert.Null(GameObject.Find("StartUseItemsPanel/item2"));
@@ -65,7 +51,7 @@ public class RunExtrasTests : IDisposable
 	[Fact]
 	public void HudShieldIsSpentThenTheBuyPanelRefusesWhatTheStarsDontCover()
 	{
-		StartRun(() => { Data.m_nPropShieldCount = 1; Data.star = 100; });
+		RunDriver.StartRun(m_dir, () => { Data.m_nPropShieldCount = 1; Data.star = 100; });
 		GameProcess.RunUntil(() => Open("PropPanel") && G.FnishStartRoad, 400);
 
 		GameProcess.Click("PropPanel/wid_btns/Btn_shield");
@@ -106,7 +92,7 @@ public class RunExtrasTests : IDisposable
 	[Fact]
 	public void TrackPropShowsItsFirstTipThenStarts()
 	{
-		StartRun();
+		RunDriver.StartRun(m_dir);
 		PlayToThePropSpot();
 		GameProcess.RunUntil(() => Time.timeScale == 0f, 300);
 		Assert.Equal(PlayerState.Alive, G.playerState);
@@ -125,7 +111,7 @@ public class RunExtrasTests : IDisposable
 	[Fact]
 	public void FreeReviveFirstThenAnUnpaidReviveEndsTheRun()
 	{
-		StartRun(() =>
+		RunDriver.StartRun(m_dir, () =>
 		{
 			Data.m_nFreeRelive = 1;
 			foreach (PropsState prop in new[] { PropsState.Fly, PropsState.Resist, PropsState.Attack, PropsState.SurperMan, PropsState.AbsorbStars, PropsState.DoubleStars })
@@ -160,7 +146,7 @@ public class RunExtrasTests : IDisposable
 	[Fact]
 	public void PauseThenBackKeyWhilePausedThenCountdownResumes()
 	{
-		StartRun();
+		RunDriver.StartRun(m_dir);
 		EngineLoop.Run(30);
 		GameProcess.Click("MainScenePanel/PauseBtn");
 		Assert.True(Open("InThePausePanel"));
@@ -191,7 +177,7 @@ public class RunExtrasTests : IDisposable
 	[Fact]
 	public void BackKeyPausesAndMenuGoesBackToTheHubWithTheRunSaved()
 	{
-		StartRun();
+		RunDriver.StartRun(m_dir);
 		EngineLoop.Run(30);
 		Input.EnqueueKeyDown(KeyCode.Escape);
 		EngineLoop.Run(2);
@@ -219,7 +205,7 @@ public class RunExtrasTests : IDisposable
 	[Fact]
 	public void CandyMiniGameFliesUpCollectsStarsAndComesBack()
 	{
-		StartRun();
+		RunDriver.StartRun(m_dir);
 		GameProcess.RunUntil(() => G.FnishStartRoad, 400);
 		PlaceAhead("item_minigame", 8);
 		GameProcess.RunUntil(() => PlayerControl.Pc.PlayerRigid.GetComponent<FlyUpGetStarControl>() != null, 200);
@@ -242,7 +228,7 @@ public class RunExtrasTests : IDisposable
 	[Fact]
 	public void TrackGiftIsListedAtTheEndAndPaidOutOnce()
 	{
-		StartRun();
+		RunDriver.StartRun(m_dir);
 		GameProcess.RunUntil(() => G.FnishStartRoad, 400);
 		GameObject box = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefab/item_libao"));
 		box.transform.position = PlayerControl.Pc.PlayerBody.position + Vector3.forward * 8;

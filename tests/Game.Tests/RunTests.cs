@@ -21,58 +21,13 @@ public class RunTests : IDisposable
 
 	static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
-	// A player who has won mission 1 (the endless mode opens then) and seen the prop guide presses the hub's start button.
-	void StartRun()
-	{
-		GameProcess.StartToHub(m_dir);
-		EngineLoop.Run(3);
-		Data.m_missionData.SetStarsInfo(0, 1);
-		Data.m_bIsPropGuide = false;
-		CharacterListPanel.instance.SetJingDianBtnStage();
-		GameProcess.Click("CharacterListPanel/Panel1/NextButton");
-		GameProcess.Click("CharacterListPanel/Panel2/btn/StartButton");
-		GameProcess.RunUntil(() => PlayerControl.Pc != null && PlayerControl.Pc.IsUpdate, 3000);
-	}
-
-	static Vector3 Ahead(Transform t) { return PlayerControl.Pc.Player.InverseTransformPoint(t.position); }
-
-	// One frame of a careful player: jumps the low fence, changes lanes around tall blocks; dodge false runs into them.
-	static void Drive(bool dodge)
-	{
-		PlayerControl pc = PlayerControl.Pc;
-		if (dodge && Run.FnishStartRoad && Run.playerState == PlayerState.Alive && pc.GetPlayerCurveState() == PlayerControl.CurveState.None)
-		{
-			float lane = pc.RelativeAxis;
-			bool[] blocked = new bool[3];
-			foreach (GameDeath block in UnityEngine.Object.FindObjectsOfType<GameDeath>())
-			{
-				Vector3 p = Ahead(block.transform);
-				if (block.name == "block_low" && p.z > 0.5f && p.z < 2.5f && Run.ColState == SpecialColState.Ground) Input.EnqueueKeyDown(KeyCode.W);
-				if (block.name == "block_high" && p.z > 0f && p.z < 12f) blocked[Mathf.RoundToInt(p.x) + 1] = true;
-			}
-			if (blocked[Mathf.RoundToInt(lane) + 1])
-			{
-				int free = Array.IndexOf(blocked, false) - 1;
-				Input.EnqueueKeyDown(free < lane ? KeyCode.A : KeyCode.D);
-			}
-		}
-		EngineLoop.Step();
-	}
-
-	// Frames of the careful player until cond holds.
-	static void DriveUntil(Func<bool> cond, int maxFrames, bool dodge = true)
-	{
-		for (int i = 0; i < maxFrames && !cond(); i++) Drive(dodge);
-		Assert.True(cond(), "not reached in " + maxFrames + " frames");
-	}
-
 	static bool Open(string panel) { return UIManager.getInstance().isPanelActive(panel); }
 
 	// J16: the start button spends a heart, loads the scene's sections (from the layout binaries), places the player on the start road.
 	[Fact]
 	public void StartButtonSpendsAHeartLoadsTheTrackAndPlacesThePlayer()
 	{
-		StartRun();
+		RunDriver.StartRun(m_dir);
 		Assert.Equal(5, Data.m_heartData.GetHeartCount());
 		Assert.Equal(1, Data.all_runNum);
 		Assert.True(Open("MainScenePanel"));
@@ -83,7 +38,7 @@ public class RunTests : IDisposable
 		Assert.NotNull(GameObject.Find("playerRigid/playerBody/CameraAnchor"));
 		Assert.Equal(-39.5f, PlayerControl.Pc.Player.position.z, 1);
 		Assert.Null(SceneControl.Instance.curView);
-		DriveUntil(() => SceneControl.Instance.curView != null, 600);
+		RunDriver.DriveUntil(() => SceneControl.Instance.curView != null, 600);
 		Assert.StartsWith("outviewstraight30", SceneControl.Instance.curView.Section.name);
 	}
 
@@ -108,7 +63,7 @@ public class RunTests : IDisposable
 	[Fact]
 	public void KeysAndSwipesChangeLanesJumpAndRoll()
 	{
-		StartRun();
+		RunDriver.StartRun(m_dir);
 		// mistake: on the start road the controls are still locked
 		Input.EnqueueKeyDown(KeyCode.A);
 		EngineLoop.Run(10);
@@ -134,8 +89,8 @@ public class RunTests : IDisposable
 	[Fact]
 	public void StarsAndCandiesShowOnTheHud()
 	{
-		StartRun();
-		DriveUntil(() => Label("MainScenePanel/candyBg/sum_lab/now_lab") == "2", 900);
+		RunDriver.StartRun(m_dir);
+		RunDriver.DriveUntil(() => Label("MainScenePanel/candyBg/sum_lab/now_lab") == "2", 900);
 		Assert.Equal(5f, Run.CurrantStar);
 		Assert.Equal("5", Label("MainScenePanel/StarBg/StarLabel"));
 		Assert.Equal(Run.CurrantScore.ToString("f0"), Label("MainScenePanel/ScoreLabel"));
@@ -147,8 +102,8 @@ public class RunTests : IDisposable
 	[Fact]
 	public void AnObstacleHitKillsAndOpensTheDeathPanel()
 	{
-		StartRun();
-		DriveUntil(() => Run.playerState == PlayerState.Death, 1200, false);
+		RunDriver.StartRun(m_dir);
+		RunDriver.DriveUntil(() => Run.playerState == PlayerState.Death, 1200, false);
 		Assert.Equal(0, Run.m_nHp);
 		Assert.False(GameObject.Find("MainScenePanel/Spr_hpBar/Spr_hp0") != null && GameObject.Find("MainScenePanel/Spr_hpBar/Spr_hp0").activeInHierarchy);
 		EngineLoop.Run(80);
@@ -160,12 +115,12 @@ public class RunTests : IDisposable
 	[Fact]
 	public void UnderTheShieldAHitCostsNoLife()
 	{
-		StartRun();
+		RunDriver.StartRun(m_dir);
 		Data.m_nPropShieldCount = 1;
 		GameProcess.RunUntil(() => Open("PropPanel"), 600);
 		GameProcess.Click("PropPanel/wid_btns/Btn_shield");
 		Assert.Equal(PropsState.Resist, Run.propsState);
-		DriveUntil(() => Run.propsState != PropsState.Resist, 900, false);
+		RunDriver.DriveUntil(() => Run.propsState != PropsState.Resist, 900, false);
 		Assert.Equal(PlayerState.Alive, Run.playerState);
 		Assert.Equal(1, Run.m_nHp);
 	}
@@ -174,15 +129,15 @@ public class RunTests : IDisposable
 	[Fact]
 	public void ARunEndsOnTheResultScreenWithItsTotalsSaved()
 	{
-		StartRun();
+		RunDriver.StartRun(m_dir);
 		int starsBefore = Data.star;
 		bool jumped = false;
-		DriveUntil(() =>
+		RunDriver.DriveUntil(() =>
 		{
 			jumped |= Run.ColState == SpecialColState.OverHead;
 			return jumped && Run.CurrantStar > 0 && Run.moveAxis != MoveAxis.Forword && PlayerControl.Pc.GetPlayerCurveState() == PlayerControl.CurveState.None;
 		}, 3000);
-		DriveUntil(() => Run.playerState == PlayerState.Death, 1500, false);
+		RunDriver.DriveUntil(() => Run.playerState == PlayerState.Death, 1500, false);
 		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 120);
 		EngineLoop.Step();
 		int score = (int)Run.CurrantScore, stars = (int)Run.CurrantStar, dist = (int)Run.MoveDistance;
@@ -209,9 +164,9 @@ public class RunTests : IDisposable
 	[Fact]
 	public void AWorseRunKeepsTheTopScore()
 	{
-		StartRun();
+		RunDriver.StartRun(m_dir);
 		Data.topScore = 1000000;
-		DriveUntil(() => Run.playerState == PlayerState.Death, 1200, false);
+		RunDriver.DriveUntil(() => Run.playerState == PlayerState.Death, 1200, false);
 		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 120);
 		EngineLoop.Step();
 		Assert.Contains("离新纪录还差", Label("PlayerDeathPanel/PauseBg/FromNewRecordLabel"));

@@ -1,0 +1,159 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// J25, J28, J29: the boss stage at 2000 m, the scene change at the fork after it, the gift box the track places every
+// 15 sections; each from the hub's start button through the game's own code, driven by frames and keys.
+public class BossTests : IDisposable
+{
+	readonly string m_dir = GameProcess.NewSaveFolder();
+
+	public void Dispose()
+	{
+		Time.timeScale = 1f;
+		try { Directory.Delete(m_dir, true); } catch (IOException) { }
+	}
+
+	static DataAI Data { get { return DataManager.instance.dataAI; } }
+
+	static Game G { get { return Game.GetInstance(); } }
+
+	static bool Open(string panel) { return UIManager.getInstance().isPanelActive(panel); }
+
+	static float BossHp { get { return BossHP.getInstance.transform.Find("HPLine").localScale.x; } }
+
+	// A player with two scenes open who has had the boss guide starts a run whose straight count (SceneControl.SectionNumber,
+	// what the track reads for the boss) is one short of 2000 m, and runs on until the boss comes.
+	void RunToTheBoss()
+	{
+		RunDriver.StartRun(m_dir, () => { Data.unLock[1] = true; DataManager.instance.SetBossNovice(EnBossKind.BossAnJieFront, false); });
+		SceneControl.Instance.SectionNumber = 9;
+		RunDriver.DriveUntil(() => BossControl.BC != null, 1200);
+		EngineLoop.Step();
+	}
+
+	static int LaneOf(Transform t) { return Mathf.Clamp(Mathf.RoundToInt(t.position.x), -1, 1); }
+
+	// One frame of a player in the boss fight: keeps out of the lanes of the pillars ahead, runs into the bombs lying on
+	// the road (which fly back at the boss).
+	static void BossDrive()
+	{
+		PlayerControl pc = PlayerControl.Pc;
+		if (G.playerState == PlayerState.Alive && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
+		{
+			float z = pc.PlayerBody.position.z;
+			int lane = Mathf.RoundToInt(pc.RelativeAxis), target = lane;
+			bool[] pillar = new bool[3];
+			foreach (BossObstacle p in UnityEngine.Object.FindObjectsOfType<BossObstacle>())
+				if (p.transform.position.z - z > -1f && p.transform.position.z - z < 15f) pillar[LaneOf(p.transform) + 1] = true;
+			float nearest = 15f;
+			foreach (BossAnJieBoom b in UnityEngine.Object.FindObjectsOfType<BossAnJieBoom>())
+			{
+				int at = LaneOf(b.transform);
+				float dz = b.transform.position.z - z;
+				if (b.transform.position.y < 0.5f && dz > 0f && dz < nearest && !pillar[at + 1] && !pillar[(at + lane) / 2 + 1]) { nearest = dz; target = at; }
+			}
+			if (pillar[target + 1]) target = Array.IndexOf(pillar, false) - 1;
+			if (target != lane) Input.EnqueueKeyDown(target < lane ? KeyCode.A : KeyCode.D);
+		}
+		EngineLoop.Step();
+	}
+
+	static void BossDriveUntil(Func<bool> cond, int maxFrames)
+	{
+		for (int i = 0; i < maxFrames && !cond(); i++) BossDrive();
+		Assert.True(cond(), "not reached in " + maxFrames + " frames");
+	}
+
+	// J25: at 2000 m the boss drives up behind and overtakes; it drops pillars and bombs, the player dodges the pillars
+	// and kicks the bombs back until its HP is gone. The beaten boss pays a reward (BossGiftPanel) and, when the player
+	// reaches its end, counts the win for the achievements, main task and the day quest of the scene.
+	[Fact]
+	public void TheBossDropsPillarsAndBombsAndKickedBombsBeatIt()
+	{
+		RunToTheBoss();
+		Assert.Equal(1, PlayerControl.Pc.m_nPlayBossTimes);
+		Assert.IsType<BossViewAnJieFornt>(BossControl.BC.GetBossView());
+		Assert.NotNull(GameObject.Find("player_boss_anjie"));
+		int wealth = Data.star + Data.diamond + Data.m_nCartCount;
+
+		bool pillars = false, hit = false;
+		BossDriveUntil(() =>
+		{
+			pillars |= UnityEngine.Object.FindObjectsOfType<BossObstacle>().Length > 0;
+			hit |= BossHp < 1f && BossHp > 0f;
+			return Open("BossGiftPanel");
+		}, 900);
+		Assert.True(pillars && hit);
+		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.True(BossControl.BC.m_bIsEnd);
+		Assert.Equal(0f, BossHp);
+		Assert.True(Data.star + Data.diamond + Data.m_nCartCount > wealth);
+		Assert.Equal(0, Data.m_mainTaskData.winBossNum);
+
+		BossDriveUntil(() => Data.beatAnJieNum == 1, 600);
+		Assert.Equal(1, Data.m_mainTaskData.winBossNum);
+		Assert.Equal(1, DayQuestData.GetInstance().outWinBoss);
+		GameProcess.RunUntil(() => BossControl.BC == null, 120);
+		Assert.False(PlayerControl.Pc.m_bIsPlayingBoss);
+		Assert.Equal(PlayerState.Alive, G.playerState);
+	}
+
+	// J25 mistake: a player who stays in the middle lane runs into the first pillar: the fight ends in death, unbeaten,
+	// its obstacles cleared, and the death panel comes.
+	[Fact]
+	public void RunningIntoABossPillarEndsTheFightUnbeaten()
+	{
+		RunToTheBoss();
+		GameProcess.RunUntil(() => G.playerState == PlayerState.Death, 600);
+		Assert.True(PlayerControl.Pc.m_bIsPlayingBoss);
+		Assert.Equal(1f, BossHp);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<BossObstacleBase>());
+		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 200);
+		Assert.False(Open("BossGiftPanel"));
+		Assert.Equal(0, Data.beatAnJieNum);
+		Assert.Equal(0, Data.m_mainTaskData.winBossNum);
+	}
+
+	// J28: after the boss the road ends at the new-map arrow, the HUD announces the next open scene, the next section is
+	// a fork, and its right branch (where the boss's end leaves the player) leads into the next scene, which starts loading.
+	[Fact]
+	public void AfterTheBossTheForksRightBranchLeadsToTheNextScene()
+	{
+		RunToTheBoss();
+		BossDriveUntil(() => BossControl.BC == null, 1500);
+		Assert.NotNull(GameObject.Find("NewMapArrow"));
+		Assert.Equal("mapFont1", GameObject.Find("MainScenePanel/ChangeSceneBar/MapSprite/MapFont").GetComponent<UITexture>().mainTexture.name);
+		Assert.Equal(1f, PlayerControl.Pc.RelativeAxis);
+
+		GameProcess.RunUntil(() => SceneControl.Instance.curView.Section.name == "outviewfork", 300);
+		Assert.Equal("Out", SceneControl.Instance.CurSceneName);
+		GameProcess.RunUntil(() => SceneControl.Instance.CurSceneName != "Out", 900);
+		Assert.Equal("Forest", SceneControl.Instance.CurSceneName);
+		Assert.True(Open("LoadingPanel"));
+	}
+
+	// J29: the track keeps count of the sections passed; with 14 behind, the next one places no gift; the one after (the
+	// 16th) places a gift box on the road of the next obstacle section, in the left or middle lane.
+	[Fact]
+	public void AGiftBoxIsPlacedOnTheRoadAfterFifteenSections()
+	{
+		RunDriver.StartRun(m_dir);
+		typeof(SceneControl).GetField("m_nGiftRoadCount", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SceneControl.Instance, 14);
+		RunDriver.DriveUntil(() => SceneControl.Instance.curView != null, 600);
+		GameObject first = SceneControl.Instance.curView.Section;
+		EngineLoop.Run(30);
+		Assert.Null(GameGiftControl.GetInstance().m_goGift);
+
+		RunDriver.DriveUntil(() => GameGiftControl.GetInstance().m_goGift != null, 900);
+		Assert.NotSame(first, SceneControl.Instance.curView.Section);
+		Transform gift = GameGiftControl.GetInstance().m_goGift.transform;
+		Assert.Equal("item_libao", gift.name);
+		Assert.StartsWith("outobstacle", gift.parent.name);
+		Assert.Contains(gift.localPosition.x, new[] { -1f, 0f });
+		Assert.InRange(gift.localPosition.z, 50f, 180f);
+		Assert.Equal(0f, gift.position.y, 2);
+	}
+}
