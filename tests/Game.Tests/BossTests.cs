@@ -118,7 +118,8 @@ public class BossTests : IDisposable
 	}
 
 	// J28: after the boss the road ends at the new-map arrow, the HUD announces the next open scene, the next section is
-	// a fork, and its right branch (where the boss's end leaves the player) leads into the next scene, which starts loading.
+	// a fork, and its right branch (where the boss's end leaves the player) leads into the next scene, which loads, and
+	// the run goes on there.
 	[Fact]
 	public void AfterTheBossTheForksRightBranchLeadsToTheNextScene()
 	{
@@ -133,6 +134,19 @@ public class BossTests : IDisposable
 		GameProcess.RunUntil(() => SceneControl.Instance.CurSceneName != "Out", 900);
 		Assert.Equal("Forest", SceneControl.Instance.CurSceneName);
 		Assert.True(Open("LoadingPanel"));
+		// Out's sections give way to Forest's own (its straights carry its obstacle sections), its music plays, and the
+		// player runs on over its first obstacle section: its stars taken, its low fence jumped.
+		float stars = G.CurrantStar;
+		RunDriver.DriveUntil(() => !Open("LoadingPanel") && SceneControl.Instance.curView != null, 120);
+		Assert.StartsWith("forestviewstraight30", SceneControl.Instance.curView.Section.name);
+		Transform obstacles = SceneControl.Instance.curObstacle.Section.transform;
+		Assert.StartsWith("forestobstacle00", obstacles.name);
+		Assert.Null(GameObject.Find("outviewfork"));
+		Assert.Contains(GameObject.Find("Music").GetComponentsInChildren<AudioSource>(), a => a.isPlaying && a.clip.name == "voice_forestbgm");
+		RunDriver.DriveUntil(() => obstacles.InverseTransformPoint(PlayerControl.Pc.PlayerBody.position).z > 80f, 300);
+		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.True(G.CurrantStar > stars);
+		Assert.True(Open("MainScenePanel"));
 	}
 
 	// J29: the track keeps count of the sections passed; with 14 behind, the next one places no gift; the one after (the
