@@ -15,6 +15,7 @@ public class SaveSceneXML : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        m_listStrPath.Add("city");
         m_listStrPath.Add("forest");
         m_listStrPath.Add("guide");
         m_listStrPath.Add("out");
