@@ -16,7 +16,6 @@ namespace UnityEngine
 	{
 		public float length;
 		public WrapMode wrapMode;
-		public float frameRate = 30f;
 	}
 
 	public class AnimationState
@@ -31,7 +30,6 @@ namespace UnityEngine
 		public string name { get; set; }
 		public float speed = 1f;
 		public float time;
-		public float weight = 1f;
 		public int layer;
 
 		public float length { get { return clip.length; } }
@@ -105,8 +103,6 @@ namespace UnityEngine
 		{
 			get { Parse(); return m_States.Count > 0 ? m_States[0].clip : null; }
 		}
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
-		public int GetClipCount() { Parse(); return m_States.Count; }
 
 		IEnumerable<AnimationState> Playing()
 		{
@@ -144,7 +140,6 @@ namespace UnityEngine
 		public void CrossFade(string animation) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-		public void Blend(string animation) { AnimationState s = this[animation]; if (s != null && !s.m_Enabled) { s.time = 0f; s.m_Enabled = true; } }
 
 		public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers); }
 		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation, QueueMode.CompleteOthers); }
@@ -180,8 +175,6 @@ namespace UnityEngine
 			if (s != null) s.enabled = false;
 			m_Queue.RemoveAll(q => q.name == name);
 		}
-		public void Rewind() { foreach (AnimationState s in Playing()) s.time = 0f; }
-		public void Rewind(string name) { foreach (AnimationState s in Playing()) if (s.name == name) s.time = 0f; }
 
 		public IEnumerator GetEnumerator() { Parse(); return m_States.ToArray().GetEnumerator(); }
 
@@ -264,6 +257,5 @@ namespace UnityEngine
 	{
 		public AnimatorCullingMode cullingMode;
 		public float speed = 1f;
-		public bool applyRootMotion;
 	}
 }

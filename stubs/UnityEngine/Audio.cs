@@ -9,9 +9,6 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length;
-		public int samples;
-		public int channels = 1;
-		public int frequency = 44100;
 
 		public AudioClip() { }
 	}
@@ -22,14 +19,11 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		public float panLevel = 1f;
 		public float pan;
-		public float minDistance = 1f;
 		public float maxDistance = 500f;
 		public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
-		public bool ignoreListenerVolume;
 
 		[NonSerialized] bool m_Playing, m_Paused;
 		[NonSerialized] float m_Start;
@@ -63,7 +57,5 @@ namespace UnityEngine
 		public void Play(ulong delay) { Play(); }
 		public void Stop() { m_Playing = false; m_Paused = false; }
 		public void Pause() { m_Paused = true; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 }

@@ -18,8 +18,6 @@ namespace UnityEngine
 		public float depth;
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		float m_Aspect = -1f;
 
 		// The enabled camera of the first active object tagged MainCamera.
@@ -36,20 +34,12 @@ namespace UnityEngine
 			}
 		}
 
-		public static Camera[] allCameras
-		{
-			get { return Array.FindAll(FindObjectsOfType<Camera>(), c => c.enabled); }
-		}
-
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
-		public int pixelWidth { get { return (int)pixelRect.width; } }
-		public int pixelHeight { get { return (int)pixelRect.height; } }
 		public float aspect
 		{
 			get { if (m_Aspect > 0f) return m_Aspect; Rect p = pixelRect; return p.height > 0f ? p.width / p.height : 1f; }
 			set { m_Aspect = value; }
 		}
-		public void ResetAspect() { m_Aspect = -1f; }
 
 		// Half extents of the view at camera-space depth z.
 		void HalfSize(float z, out float hw, out float hh)

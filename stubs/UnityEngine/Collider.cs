@@ -58,7 +58,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
 
 		// Unity does not report a collider whose inside holds the ray's origin.
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
@@ -153,7 +152,6 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
-		public bool convex;
 
 		// As the bounds of its mesh (or of its MeshFilter's).
 		internal override void LocalBox(out Vector3 c, out Vector3 half)
@@ -172,7 +170,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public float mass = 1f;
 		public float drag;
 		public bool useGravity = true;
@@ -196,21 +193,16 @@ namespace UnityEngine
 		}
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 
-		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
 		public void Sleep() { velocity = Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	// The argument of OnCollisionEnter/Exit.
 	public class Collision
 	{
 		internal Collider m_Collider;
-		internal Vector3 m_RelativeVelocity;
 		public Collider collider { get { return m_Collider; } }
 		public GameObject gameObject { get { return m_Collider != null ? m_Collider.gameObject : null; } }
 		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
 		public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
-		public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
 	}
 }

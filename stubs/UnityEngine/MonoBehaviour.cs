@@ -30,6 +30,5 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, c => c.methodName == methodName); }
 		public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(this, c => c == routine); }
-		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
 
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
@@ -69,7 +68,6 @@ namespace UnityEngine
 			}
 			s_IgnoredLayers[layer1, layer2] = s_IgnoredLayers[layer2, layer1] = ignore;
 		}
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return s_IgnoredLayers[layer1 & 31, layer2 & 31]; }
 
 		// ---- raycasts ----
 
@@ -95,12 +93,6 @@ namespace UnityEngine
 			return any;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return Cast(ray, distance, layerMask).ToArray(); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction) { return RaycastAll(new Ray(origin, direction), float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance) { return RaycastAll(new Ray(origin, direction), distance, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask) { return RaycastAll(new Ray(origin, direction), distance, layerMask); }
 
 		public static bool Linecast(Vector3 start, Vector3 end) { RaycastHit h; return Linecast(start, end, out h, DefaultRaycastLayers); }
 		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { RaycastHit h; return Linecast(start, end, out h, layerMask); }
@@ -201,11 +193,7 @@ namespace UnityEngine
 		{
 			if (!self.live || !other.live) return;
 			object arg = other;
-			if (message.StartsWith("OnCollision"))
-			{
-				Rigidbody ra = self.attachedRigidbody, rb = other.attachedRigidbody;
-				arg = new Collision { m_Collider = other, m_RelativeVelocity = (rb != null ? rb.velocity : Vector3.zero) - (ra != null ? ra.velocity : Vector3.zero) };
-			}
+			if (message.StartsWith("OnCollision")) arg = new Collision { m_Collider = other };
 			self.go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 			Rigidbody body = self.attachedRigidbody;
 			if (body != null && body.go != self.go && self.live) body.go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);

@@ -12,9 +12,6 @@ namespace UnityEngine
 		// A renderer draws with at least one material, as one from the editor does.
 		Material[] m_Materials = new Material[] { new Material() };
 		public int lightmapIndex = -1;
-		public Vector4 lightmapTilingOffset = new Vector4(1f, 1f, 0f, 0f);
-		public bool castShadows = true;
-		public bool receiveShadows = true;
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
@@ -63,7 +60,6 @@ namespace UnityEngine
 	public class ParticleSystemRenderer : Renderer
 	{
 		public float lengthScale = 2f;
-		public float velocityScale;
 	}
 
 	public class MeshFilter : Component
@@ -96,7 +92,6 @@ namespace UnityEngine
 
 		public Mesh() { }
 		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; uv2 = new Vector2[0]; }
-		public void RecalculateBounds() { }
 	}
 
 	public class Shader : Object
@@ -133,20 +128,14 @@ namespace UnityEngine
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return Get("_MainTex_ST_O", Vector2.zero); } set { m_Props["_MainTex_ST_O"] = value; } }
-		public Vector2 mainTextureScale { get { return Get("_MainTex_ST_S", Vector2.one); } set { m_Props["_MainTex_ST_S"] = value; } }
 
 		T Get<T>(string key, T otherwise) { object v; return m_Props.TryGetValue(key, out v) && v is T ? (T)v : otherwise; }
 
-		public bool HasProperty(string propertyName) { return m_Props.ContainsKey(propertyName) || propertyName == "_Color" || propertyName == "_MainTex"; }
 		public void SetColor(string propertyName, Color color) { m_Props[propertyName] = color; }
 		public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
-		public void SetFloat(string propertyName, float value) { m_Props[propertyName] = value; }
 		public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
 		public void SetTexture(string propertyName, Texture texture) { m_Props[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
-		public void SetVector(string propertyName, Vector4 vector) { m_Props[propertyName] = vector; }
-		public Vector4 GetVector(string propertyName) { return Get(propertyName, Vector4.zero); }
 	}
 
 	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
@@ -157,7 +146,6 @@ namespace UnityEngine
 		public int width;
 		public int height;
 		public TextureWrapMode wrapMode;
-		public FilterMode filterMode = FilterMode.Bilinear;
 	}
 
 	// A blank picture of its size; image bytes are taken as they are, never decoded.
@@ -166,16 +154,12 @@ namespace UnityEngine
 		public Texture2D() : this(2, 2) { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
-		public bool LoadImage(byte[] data) { return data != null; }
 		public void Apply() { }
-		public Color GetPixel(int x, int y) { return Color.clear; }
-		public void SetPixel(int x, int y, Color color) { }
 	}
 
 	public class LightmapData
 	{
 		public Texture2D lightmapFar;
-		public Texture2D lightmapNear;
 	}
 
 	public static class LightmapSettings
@@ -187,21 +171,14 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public float startSize = 1f;
-		public float startSpeed = 5f;
-		public float startLifetime = 5f;
-		public Color startColor = Color.white;
 		public float duration = 5f;
 		public bool loop = true;
 		public bool playOnAwake = true;
-		public float emissionRate = 10f;
-		public float playbackSpeed = 1f;
 		// Playing from its creation when playOnAwake, else from its first Play.
 		[NonSerialized] bool m_Playing = true, m_Paused, m_Played;
 		[NonSerialized] float m_Start = Time.time;
 
 		public bool isPlaying { get { return m_Playing && !m_Paused && (playOnAwake || m_Played) && (loop || Time.time - m_Start < duration); } }
-		public bool isPaused { get { return m_Paused; } }
-		public bool isStopped { get { return !isPlaying && !m_Paused; } }
 
 		public void Play() { Play(true); }
 		public void Play(bool withChildren)

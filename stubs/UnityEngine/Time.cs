@@ -7,7 +7,6 @@ namespace UnityEngine
 		static float s_TimeScale = 1f;
 
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return Step; } }
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }

@@ -63,17 +63,6 @@ namespace UnityEngine
 			return (float)Math.Acos(d) * Mathf.Rad2Deg;
 		}
 
-		public static Vector3 ClampMagnitude(Vector3 v, float maxLength)
-		{
-			return v.sqrMagnitude > maxLength * maxLength ? v.normalized * maxLength : v;
-		}
-
-		public static Vector3 Project(Vector3 v, Vector3 onNormal)
-		{
-			float s = Dot(onNormal, onNormal);
-			return s < 1E-15f ? zero : onNormal * Dot(v, onNormal) / s;
-		}
-
 		// Spherical interpolation of directions, magnitudes interpolated linearly (as Unity does).
 		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
 		{
