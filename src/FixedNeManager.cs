@@ -8,7 +8,7 @@ public class FixedNeManager
     private void init()
     {
         FixedNeConfig.loadFromLocal();
-        attrList = FixedNeConfig.config.FixedNeAttr;
+        attrList = FixedNeConfig.getAll();
     }
 
     public static FixedNeManager instance

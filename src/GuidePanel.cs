@@ -13,7 +13,10 @@ public delegate void GuideTipsCallback(int n_value, string str_value);
 /// </summary>
 public class GuidePanel : MonoBehaviour
 {
-    public static bool m_bHaveInstance = false;
+    public static bool m_bHaveInstance
+    {
+        get { return m_instance != null; }
+    }
     private static GuidePanel m_instance = null;
 
     public bool isSmallGame = false;
@@ -51,7 +54,6 @@ public class GuidePanel : MonoBehaviour
                 m_instance = go.GetComponent<GuidePanel>();
                 m_instance.Init();
             }, true, false);
-            m_bHaveInstance = true;
         }
         return m_instance;
     }
@@ -66,7 +68,7 @@ public class GuidePanel : MonoBehaviour
         m_goFly = transform.Find("Spr_fly").gameObject;
         m_goSmall = transform.Find("Spr_small").gameObject;
         m_btnContinue = transform.Find("Btn_continue").GetComponent<UIButton>();
-        EventDelegate.Add(m_btnContinue.onClick, OnClickContinue);
+        EventDelegate.Add(m_btnContinue.onClick, OnTipsDone);
         HideAll();
     }
 
@@ -75,7 +77,6 @@ public class GuidePanel : MonoBehaviour
         if (m_instance == this)
         {
             m_instance = null;
-            m_bHaveInstance = false;
         }
     }
 
@@ -172,11 +173,6 @@ public class GuidePanel : MonoBehaviour
         m_goSmall.SetActive(false);
         m_btnContinue.gameObject.SetActive(false);
         m_enWaitDirection = EnGuideDirection.None;
-    }
-
-    private void OnClickContinue()
-    {
-        OnTipsDone();
     }
 
     /// <summary>

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The basic guide's handlers (BasicOpGuide). Time is frozen when a marker is reached; each
-/// handler shows its hint, and the guide waits until the player swipes the shown way (or taps,
-/// for the prop hint). OpStateMonitor then lets time run again.
+/// handler shows its hint, and OpStateMonitor keeps time stopped until the player swipes the shown
+/// way (or taps, for the prop hint); then time runs again.
 /// </summary>
 public class OpGuide : IOperation
 {
@@ -12,7 +12,7 @@ public class OpGuide : IOperation
 
     public void OpStateMonitor()
     {
-        if (m_enState == OpState.None || m_enState == OpState.End)
+        if (m_enState == OpState.None)
         {
             return;
         }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// WWW 加载的资源：引用计数，加载状态 RS_INIT→RS_LOADING→RS_LOADED→RS_FINI，由 ResourceLoader.loadAll 每帧推进
+/// WWW 加载的资源：引用计数，加载状态 RS_LOADING→RS_LOADED→RS_FINI，由 ResourceLoader.loadAll 每帧推进
 /// </summary>
 public class Resource
 {
@@ -10,7 +10,7 @@ public class Resource
     public string url;
     public WWW www;
     public int reference = 1;
-    public ResourceStatus status = ResourceStatus.RS_INIT;
+    public ResourceStatus status = ResourceStatus.RS_LOADING;
 
     /// <summary>
     /// 清理时是否卸载 AssetBundle
@@ -25,7 +25,6 @@ public class Resource
         this.name = name;
         this.url = url;
         this.needUnload = needUnload;
-        this.status = ResourceStatus.RS_LOADING;
     }
 
     public void addLoadedDelegate(onLoaded cb)

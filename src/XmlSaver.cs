@@ -28,7 +28,7 @@ public class XmlSaver
 	public object DeserializeObject(string pXmlizedString, Type ty)
 	{
 		XmlSerializer xs = new XmlSerializer(ty);
-		MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(pXmlizedString));
+		MemoryStream memoryStream = new MemoryStream(Config.StringToUTF8ByteArray(pXmlizedString));
 		return xs.Deserialize(memoryStream);
 	}
 
@@ -65,11 +65,5 @@ public class XmlSaver
 	{
 		UTF8Encoding encoding = new UTF8Encoding();
 		return encoding.GetString(characters);
-	}
-
-	private byte[] StringToUTF8ByteArray(string pXmlString)
-	{
-		UTF8Encoding encoding = new UTF8Encoding();
-		return encoding.GetBytes(pXmlString);
 	}
 }
