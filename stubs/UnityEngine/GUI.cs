@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: immediate-mode GUI (GUI, GUILayout, GUISkin, GUIStyle); nothing is drawn.
+// Stand-in for the Unity engine: immediate-mode GUI (GUI, GUILayout, GUISkin, GUIStyle); nothing is drawn, and a
+// layout label is written to the log when its text changes (the console host's screen).
 namespace UnityEngine
 {
 	public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
@@ -30,7 +31,14 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		public static void Label(string text, params GUILayoutOption[] options) { }
+		static string s_LastLabel;
+
+		public static void Label(string text, params GUILayoutOption[] options)
+		{
+			if (text == s_LastLabel) return;
+			s_LastLabel = text;
+			Debug.Log("GUI: " + text);
+		}
 		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
 		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
 		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
