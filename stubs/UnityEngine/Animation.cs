@@ -7,10 +7,10 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum AnimatorCullingMode { AlwaysAnimate = 0, BasedOnRenderers = 1, CullUpdateTransforms = 1, CullCompletely = 2 }
+	public enum AnimatorCullingMode { AlwaysAnimate = 0, BasedOnRenderers = 1 }
 
 	public class AnimationClip : Object
 	{
@@ -119,7 +119,6 @@ namespace UnityEngine
 		}
 
 		public bool Play() { AnimationClip c = clip; return c != null && Play(c.name); }
-		public bool Play(PlayMode mode) { AnimationClip c = clip; return c != null && Play(c.name, mode); }
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
 		// An unknown clip starts nothing (Unity logs it and goes on); a clip already playing goes on from where it is.
 		public bool Play(string animation, PlayMode mode)
@@ -138,14 +137,9 @@ namespace UnityEngine
 		}
 
 		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 
 		public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation, QueueMode.CompleteOthers); }
 		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation, queue); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode) { return PlayQueued(animation, queue); }
-		public AnimationState PlayQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers); }
 
 		// A copy of the clip's state that starts when every other state has completed (CompleteOthers) or at once (PlayNow).
 		public AnimationState PlayQueued(string animation, QueueMode queue)
@@ -256,6 +250,5 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public AnimatorCullingMode cullingMode;
-		public float speed = 1f;
 	}
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-	public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
+	public enum AudioRolloffMode { Logarithmic = 0, Linear = 1 }
 
 	public class AudioClip : Object
 	{
@@ -21,8 +21,6 @@ namespace UnityEngine
 		public bool loop;
 		public bool playOnAwake = true;
 		public float panLevel = 1f;
-		public float pan;
-		public float maxDistance = 500f;
 		public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
 
 		[NonSerialized] bool m_Playing, m_Paused;
@@ -41,12 +39,6 @@ namespace UnityEngine
 			}
 		}
 
-		public float time
-		{
-			get { return isPlaying ? Time.realtimeSinceStartup - m_Start : 0f; }
-			set { m_Start = Time.realtimeSinceStartup - value; }
-		}
-
 		public void Play()
 		{
 			if (!enabled || !gameObject.activeInHierarchy) { Debug.LogWarning("Can not play a disabled audio source"); return; }
@@ -54,7 +46,6 @@ namespace UnityEngine
 			m_Playing = true;
 			m_Paused = false;
 		}
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { m_Playing = false; m_Paused = false; }
 		public void Pause() { m_Paused = true; }
 	}

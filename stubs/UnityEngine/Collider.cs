@@ -58,7 +58,6 @@ namespace UnityEngine
 			}
 		}
 
-
 		// Unity does not report a collider whose inside holds the ray's origin.
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
@@ -175,10 +174,6 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public bool isKinematic;
 
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (isKinematic) return;
@@ -191,18 +186,11 @@ namespace UnityEngine
 				case ForceMode.VelocityChange: velocity += force; break;
 			}
 		}
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-
-		public void Sleep() { velocity = Vector3.zero; }
 	}
 
 	// The argument of OnCollisionEnter/Exit.
 	public class Collision
 	{
 		internal Collider m_Collider;
-		public Collider collider { get { return m_Collider; } }
-		public GameObject gameObject { get { return m_Collider != null ? m_Collider.gameObject : null; } }
-		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-		public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
 	}
 }

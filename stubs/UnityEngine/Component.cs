@@ -8,13 +8,10 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public bool active { get { return go.activeInHierarchy; } set { go.SetActive(value); } }
 
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
 
@@ -22,13 +19,10 @@ namespace UnityEngine
 		public Collider collider { get { return go.GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return go.GetComponent<Rigidbody>(); } }
 		public Animation animation { get { return go.GetComponent<Animation>(); } }
-		public AudioSource audio { get { return go.GetComponent<AudioSource>(); } }
 		public Camera camera { get { return go.GetComponent<Camera>(); } }
 		public ParticleSystem particleSystem { get { return go.GetComponent<ParticleSystem>(); } }
 
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component

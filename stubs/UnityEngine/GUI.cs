@@ -2,7 +2,7 @@
 // layout label is written to the log when its text changes (the console host's screen).
 namespace UnityEngine
 {
-	public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
+	public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1 }
 
 	public class GUIStyle
 	{
@@ -24,9 +24,7 @@ namespace UnityEngine
 		public static GUISkin skin { get; } = new GUISkin();
 		public static Color color { get; set; } = Color.white;
 		public static void Label(Rect position, string text) { }
-		public static void DrawTexture(Rect position, Texture image) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
-		public static bool Button(Rect position, string text) { return false; }
 	}
 
 	public static class GUILayout

@@ -16,19 +16,11 @@ namespace UnityEngine
 			s_Names[9] = "2D UI";
 		}
 
-		int m_Mask;
-
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-		public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
-
 		public static int NameToLayer(string layerName)
 		{
 			for (int i = 0; i < s_Names.Length; i++)
 				if (s_Names[i] != null && s_Names[i] == layerName) return i;
 			return -1;
 		}
-
 	}
 }

@@ -28,7 +28,5 @@ namespace UnityEngine
 			return routine == null ? null : EngineLoop.StartCoroutine(this, routine, methodName);
 		}
 		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(this, c => c == routine); }
 	}
 }

@@ -157,7 +157,6 @@ namespace UnityEngine
 			EngineLoop.pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineLoop.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
@@ -185,6 +184,5 @@ namespace UnityEngine
 			return r.ToArray();
 		}
 		public static T FindObjectOfType<T>() where T : Object { T[] a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
-		public static Object FindObjectOfType(Type type) { Object[] a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
 	}
 }

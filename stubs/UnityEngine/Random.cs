@@ -19,13 +19,5 @@ namespace UnityEngine
 			if (max <= min) return min;
 			return s_Rng.Next(min, max);
 		}
-
-		// Both bounds inclusive.
-		public static float Range(float min, float max)
-		{
-			return min + (float)s_Rng.NextDouble() * (max - min);
-		}
-
-		public static float value { get { return (float)s_Rng.NextDouble(); } }
 	}
 }

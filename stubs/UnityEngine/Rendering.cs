@@ -54,7 +54,6 @@ namespace UnityEngine
 
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh;
 	}
 
 	public class ParticleSystemRenderer : Renderer
@@ -85,13 +84,10 @@ namespace UnityEngine
 
 	public class Mesh : Object
 	{
-		public Vector3[] vertices = new Vector3[0];
-		public Vector2[] uv = new Vector2[0];
 		public Vector2[] uv2 = new Vector2[0];
 		public Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
 
 		public Mesh() { }
-		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; uv2 = new Vector2[0]; }
 	}
 
 	public class Shader : Object
@@ -113,39 +109,14 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Shader shader;
-		public int renderQueue = -1;
-		readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
 
 		public Material() { name = "Default-Diffuse"; shader = Shader.Find("Diffuse"); }
-		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-		public Material(Material source)
-		{
-			name = source.name;
-			shader = source.shader;
-			renderQueue = source.renderQueue;
-			foreach (var p in source.m_Props) m_Props[p.Key] = p.Value;
-		}
-
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-
-		T Get<T>(string key, T otherwise) { object v; return m_Props.TryGetValue(key, out v) && v is T ? (T)v : otherwise; }
-
-		public void SetColor(string propertyName, Color color) { m_Props[propertyName] = color; }
-		public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
-		public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
-		public void SetTexture(string propertyName, Texture texture) { m_Props[propertyName] = texture; }
-		public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
 	}
-
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
 
 	public class Texture : Object
 	{
 		public int width;
 		public int height;
-		public TextureWrapMode wrapMode;
 	}
 
 	// A blank picture of its size; image bytes are taken as they are, never decoded.
@@ -153,8 +124,6 @@ namespace UnityEngine
 	{
 		public Texture2D() : this(2, 2) { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-
-		public void Apply() { }
 	}
 
 	public class LightmapData
@@ -193,8 +162,6 @@ namespace UnityEngine
 			m_Playing = false; m_Paused = false;
 			if (withChildren) foreach (ParticleSystem p in Children()) p.Stop(false);
 		}
-		public void Pause() { m_Paused = true; }
-		public void Clear() { }
 
 		List<ParticleSystem> Children()
 		{

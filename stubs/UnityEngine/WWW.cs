@@ -62,7 +62,6 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return m_Done; } }
-		public float progress { get { return m_Done ? 1f : 0f; } }
 		public string error { get { return m_Done ? m_Error : null; } }
 		public byte[] bytes { get { return m_Done && m_Bytes != null ? m_Bytes : new byte[0]; } }
 		public string text { get { return m_Done ? Decode(m_Bytes) : ""; } }
