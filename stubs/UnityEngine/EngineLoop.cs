@@ -40,7 +40,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			Physics.Reset();
-			Random.seed = Random.DefaultSeed;
+			Random.Reseed();
 			Application.dataPath = dataPath;
 			Application.loadedLevel = 0;
 			Application.loadedLevelName = "";

@@ -1,11 +1,15 @@
-// Stand-in for the Unity engine: UnityEngine.Random (fixed default seed, set again by EngineLoop.Reset, so runs repeat).
+// Stand-in for the Unity engine: UnityEngine.Random (seeded anew at each start, EngineLoop.Reset, as Unity seeds it at
+// each launch; a test that needs a known sequence sets seed itself).
 namespace UnityEngine
 {
 	public static class Random
 	{
-		internal const int DefaultSeed = 12345;
-		static int s_Seed = DefaultSeed;
-		static System.Random s_Rng = new System.Random(DefaultSeed);
+		static int s_Seed;
+		static System.Random s_Rng;
+
+		static Random() { Reseed(); }
+
+		internal static void Reseed() { seed = new System.Random().Next(); }
 
 		public static int seed
 		{

@@ -20,13 +20,15 @@ public static class GameProcess
 
 	/// <summary>
 	/// A new launch over saveFolder: the stand-in engine reset with Application.dataPath on Assets/ and saveFolder as
-	/// persistentDataPath, then every static field of the game's own classes as a new process has it (back to its
+	/// persistentDataPath and Random at a known seed, then every static field of the game's own classes as a new process has it (back to its
 	/// default and its class's static initializer run again: singletons gone, flags and caches new). Billing unpaid.
 	/// </summary>
 	public static void Restart(string saveFolder)
 	{
 		EngineLoop.Reset(EngineLoop.FindRepoAssets());
 		EngineLoop.SetPersistentDataPath(saveFolder);
+		// The engine seeds Random anew at each launch; the tests play one known sequence (daily quests, draws, props).
+		UnityEngine.Random.seed = 12345;
 		foreach (Type t in typeof(SceneControl).Assembly.GetTypes())
 		{
 			if (t.IsGenericTypeDefinition) continue;
