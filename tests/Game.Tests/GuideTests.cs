@@ -22,20 +22,6 @@ public class GuideTests : IDisposable
 	}
 
 	[Fact]
-	public void FirstUseOfAPropShowsItsTipAndClearsItsNoviceFlag()
-	{
-		Assert.True(Data.m_noviceData.GetToolsNovice(PropsState.DoubleStars));
-
-		PropControler.GetInstance().OnBeginPropByType(PropsState.DoubleStars);
-
-		Assert.True(Guide("Lab_tips").activeSelf);
-		Assert.Contains("星星加倍", Guide("Lab_tips").GetComponent<UILabel>().text);
-		Assert.True(Guide("Btn_continue").activeSelf);
-		Assert.Equal(0f, Time.timeScale);
-		Assert.False(Data.m_noviceData.GetToolsNovice(PropsState.DoubleStars));
-	}
-
-	[Fact]
 	public void BossTipWaitsForTheGuidedSwipeThenTheDogClickEndsTheGuide()
 	{
 		BossNoviceControl novice = new BossNoviceControl();

@@ -133,35 +133,10 @@ public class HubTests : IDisposable
 			Click("RankListPanel/MoneyPanel/Btn_Back");
 			Assert.False(UIManager.getInstance().isPanelActive("LoginAwardPanel"));
 
-			int saved = Data.star;
 			StartToHub(m_dir);
 			Assert.True(Data.loginAwardList[0].islogined);
 			Assert.Equal(stars + award, Data.star);
 		}
-	}
-
-	// J14: starting a run from the hub spends a heart (and reports the day's quests as begun, J44); the next launch
-	// shows 5 hearts and the heart panel counting down from 10:00 by the clock.
-	[Fact]
-	public void StartingARunSpendsAHeartAndTheHeartPanelCountsDown()
-	{
-		ToHub(m_dir);
-		Data.m_missionData.SetStarsInfo(0, 1);
-		CharacterListPanel.instance.SetJingDianBtnStage();
-		Click("CharacterListPanel/Panel1/NextButton");
-		DCRecord.Calls.Clear();
-		Click("CharacterListPanel/Panel2/btn/StartButton");
-		RunUntil(() => Data.m_heartData.GetHeartCount() == 5, 60);
-		Assert.Equal(Data.dayQuestList.Count, DCRecord.Calls.Count(c => c.StartsWith("DCTask.begin(")));
-		DataManager.instance.SaveData();    // as the run's end does
-
-		ToHub(m_dir);
-		Assert.Equal(5, Data.m_heartData.GetHeartCount());
-		Assert.Equal("5", Text("CharacterListPanel/MoneyPanel/TopLeftSprite0/MoneyEnergy"));
-		Assert.Equal("10:00", Text("HeartPanel/Spr_timeBg/Lab_time"));
-		System.Threading.Thread.Sleep(1100);
-		EngineLoop.Run(31);
-		Assert.Matches("^09:5[89]$", Text("HeartPanel/Spr_timeBg/Lab_time"));    // whole seconds of the clock
 	}
 
 	// J14: hearts come back while the program is closed, ten minutes each, but never above 6.

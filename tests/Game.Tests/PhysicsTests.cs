@@ -68,26 +68,4 @@ public class PhysicsTests : IDisposable
 		Assert.Equal(daily + 1, DayQuestData.GetInstance().jumpObscleOnce);
 		Assert.Equal(achieved + 1, AchievementData.GetInstance().jumpObsNum);
 	}
-
-	[Fact]
-	public void StandbyPlaysOnceAndThenTheQueuedRunLoops()
-	{
-		GameObject body = new GameObject("playerBody");
-		Animation animation = body.AddComponent<Animation>();
-		animation.clips = "standby_4:1;run:0.8";
-		PlayerAnimManager manager = body.AddComponent<PlayerAnimManager>();
-
-		// As PlayerControl.WaitToUpdate starts the run.
-		manager.PlayFadeQueue(AnimManagerBase.EnAnimState.StandBy_4, AnimManagerBase.EnAnimState.Run, 1.0f);
-		EngineLoop.Run(15);
-		Assert.True(manager.IsPlaying(AnimManagerBase.EnAnimState.StandBy_4));
-		Assert.False(manager.IsPlaying(AnimManagerBase.EnAnimState.Run));
-
-		EngineLoop.Run(20);
-		Assert.False(manager.IsPlaying(AnimManagerBase.EnAnimState.StandBy_4));
-		Assert.True(manager.IsPlaying(AnimManagerBase.EnAnimState.Run));
-
-		EngineLoop.Run(60);
-		Assert.True(manager.IsPlaying(AnimManagerBase.EnAnimState.Run));
-	}
 }

@@ -170,7 +170,7 @@ public class QuestTests : IDisposable
 
 	// NE earned so far moves the multiplier level through FixedNeConfig's tiers at the end of a run: 14 NE is past
 	// the tier of 5 and short of the one of 15, so the level is 2, not 3. TaskContent's bar shows it, it is saved, and
-	// the next run's start takes it as Game.FixedNaeDb.
+	// the next run's start takes it as Game.FixedNaeDb, with the Naer points of its character's add_DB tier.
 	[Fact]
 	public void NaerEarnedRaisesTheMultiplierLevelShownByTheBarAndUsedByTheNextRun()
 	{
@@ -190,6 +190,13 @@ public class QuestTests : IDisposable
 
 		Game.GetInstance().InitDataOnlyOne();
 		Assert.Equal(2, Game.GetInstance().FixedNaeDb);
+		// A character's add_DB starts the run with that TempNe tier's Naer points.
+		CharacterManager.instance.upLevel(6, 0);
+		CharacterManager.instance.nowID = 6;
+		Game.GetInstance().InitPlayerAbility();
+		int tier = CharacterManager.instance.CharacterData.characterConfigData_Ability.add_DB;
+		Assert.True(tier > 0);
+		Assert.Equal(TempNeManager.instance.attrList[tier].total, Game.GetInstance().TempAddNae);
 		Assert.Equal(2, Relaunch(folder).NE_DB);
 	}
 }

@@ -46,8 +46,9 @@ public class RunExtrasTests : IDisposable
 		Assert.Equal(1, Data.usedAutoList[1]);
 	}
 
-	// J20: the HUD's shield button spends an owned shield; with none left the press freezes the run and opens the buy
-	// panel, which refuses 3 shields for 3000 stars the player hasn't got and closes without spending anything.
+	// J20, J21: the HUD's shield button spends an owned shield; with none left the press freezes the run and opens the
+	// buy panel, which refuses 3 shields for 3000 stars the player hasn't got and closes without spending anything.
+	// Under the shield, running into obstacles costs no life.
 	[Fact]
 	public void HudShieldIsSpentThenTheBuyPanelRefusesWhatTheStarsDontCover()
 	{
@@ -71,6 +72,11 @@ public class RunExtrasTests : IDisposable
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(100, Data.star);
 		Assert.Equal(0, Data.m_nPropShieldCount);
+
+		// Under the shield a hit costs no life.
+		RunDriver.DriveUntil(() => G.propsState != PropsState.Resist, 900, false);
+		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(1, G.m_nHp);
 	}
 
 	static float Z { get { return PlayerControl.Pc.PlayerBody.position.z; } }
@@ -88,7 +94,7 @@ public class RunExtrasTests : IDisposable
 	}
 
 	// J20: a prop on the track, touched for the first time, freezes the run on its tip; continue starts it with its
-	// mount or effect and counts the pickup.
+	// mount or effect, clears its first-use flag and counts the pickup.
 	[Fact]
 	public void TrackPropShowsItsFirstTipThenStarts()
 	{
@@ -99,9 +105,12 @@ public class RunExtrasTests : IDisposable
 		Assert.True(GuidePanel.GetInstance().gameObject.activeInHierarchy);
 		Assert.Equal(PropsState.None, G.propsState);
 
+		Assert.True(GameObject.Find("GuidePanel/Lab_tips") != null && Label("GuidePanel/Lab_tips") != "");
+
 		GameProcess.Click("GuidePanel/Btn_continue");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.NotEqual(PropsState.None, G.propsState);
+		Assert.False(Data.m_noviceData.GetToolsNovice(G.propsState));
 		Assert.Equal(1, System.Linq.Enumerable.Sum(Data.ItemGetNum));
 	}
 

@@ -23,12 +23,15 @@ public class RunTests : IDisposable
 
 	static bool Open(string panel) { return UIManager.getInstance().isPanelActive(panel); }
 
-	// J16: the start button spends a heart, loads the scene's sections (from the layout binaries), places the player on the start road.
+	// J16, J14: the start button spends a heart (and reports the day's quests as begun, J44), loads the scene's sections
+	// (from the layout binaries), places the player on the start road. The next launch shows 5 hearts and the heart
+	// panel counting down from 10:00 by the clock.
 	[Fact]
 	public void StartButtonSpendsAHeartLoadsTheTrackAndPlacesThePlayer()
 	{
-		RunDriver.StartRun(m_dir);
+		RunDriver.StartRun(m_dir, () => DCRecord.Calls.Clear());
 		Assert.Equal(5, Data.m_heartData.GetHeartCount());
+		Assert.Equal(Data.dayQuestList.Count, DCRecord.Calls.FindAll(c => c.StartsWith("DCTask.begin(")).Count);
 		Assert.Equal(1, Data.all_runNum);
 		Assert.True(Open("MainScenePanel"));
 		Assert.Equal("Out", SceneControl.Instance.CurSceneName);
@@ -40,6 +43,15 @@ public class RunTests : IDisposable
 		Assert.Null(SceneControl.Instance.curView);
 		RunDriver.DriveUntil(() => SceneControl.Instance.curView != null, 600);
 		Assert.StartsWith("outviewstraight30", SceneControl.Instance.curView.Section.name);
+		DataManager.instance.SaveData();    // as the run's end does
+
+		GameProcess.ToHub(m_dir);
+		Assert.Equal(5, Data.m_heartData.GetHeartCount());
+		Assert.Equal("5", Label("CharacterListPanel/MoneyPanel/TopLeftSprite0/MoneyEnergy"));
+		Assert.Equal("10:00", Label("HeartPanel/Spr_timeBg/Lab_time"));
+		System.Threading.Thread.Sleep(1100);
+		EngineLoop.Run(31);
+		Assert.Matches("^09:5[89]$", Label("HeartPanel/Spr_timeBg/Lab_time"));    // whole seconds of the clock
 	}
 
 	// J16 mistake: with no heart left the start button opens the heart offer and starts nothing.
@@ -109,20 +121,6 @@ public class RunTests : IDisposable
 		EngineLoop.Run(80);
 		Assert.False(Open("PlayerDeathPanel"));
 		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 20);
-	}
-
-	// J21 mistake: under the shield a hit costs no life.
-	[Fact]
-	public void UnderTheShieldAHitCostsNoLife()
-	{
-		RunDriver.StartRun(m_dir);
-		Data.m_nPropShieldCount = 1;
-		GameProcess.RunUntil(() => Open("PropPanel"), 600);
-		GameProcess.Click("PropPanel/wid_btns/Btn_shield");
-		Assert.Equal(PropsState.Resist, Run.propsState);
-		RunDriver.DriveUntil(() => Run.propsState != PropsState.Resist, 900, false);
-		Assert.Equal(PlayerState.Alive, Run.playerState);
-		Assert.Equal(1, Run.m_nHp);
 	}
 
 	// The run from the start button: a jump, stars, a turn, then an obstacle hit; the result screen shows what was saved.

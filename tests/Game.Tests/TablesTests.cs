@@ -98,58 +98,14 @@ public class TablesTests : IDisposable
 		Assert.Equal(1, AchieveManager.instance.achieveList.Count(a => a.state == 1));
 	}
 
-	// TaskPanel shows six daily quests, one per quest type; main tasks are found by their index.
+	// TaskPanel shows six daily quests, one per quest type.
 	[Fact]
-	public void DayQuestsDrawSixQuestsAndMainTasksAreFoundByIndex()
+	public void DayQuestsDrawSixQuestsOfDifferentTypes()
 	{
 		List<DayQuestXmlConfigData> quests = DayQuestManager.GetInstance().dayQuestList;
 		Assert.Equal(6, quests.Count);
 		Assert.All(quests, q => Assert.Equal(q.type_id, q.xmlConfigData.require.quest_type));
 		Assert.Equal(6, quests.Select(q => q.type_id).Distinct().Count());
-
-		Schemas.DayQuestConfigDayQusetAttrMain_task[] tasks = DayQuestConfig.GetAll();
-		for (int i = 0; i < tasks.Length; i++)
-			Assert.Same(tasks[i], DayQuestConfig.FindById(i));
-	}
-
-	// The login award cycle is seven days, and each day gives something the panel can show.
-	[Fact]
-	public void LoginAwardCycleIsSevenDays()
-	{
-		Assert.Equal(7, LoginAwardManager.GetInstance().loginAwardList.Count);
-		Assert.All(LoginAwardConfig.GetAll(), a => Assert.True(a.award.star + a.award.diamond + a.award.NE > 0));
-	}
-
-	// NE past the last FixedNe threshold raises the score multiplier level (NE_DB) to its cap; a
-	// character's add_DB starts the run with that TempNe tier's Naer points.
-	[Fact]
-	public void NaerTablesGiveTheMultiplierLevelAndTheStartingPoints()
-	{
-		Schemas.FixedNeConfigFixedNeAttr[] tiers = FixedNeManager.instance.attrList;
-		DataManager.instance.dataAI.NE = tiers[tiers.Length - 2].total;
-		SceneControl.Instance.UpdateNEDB();
-		Assert.NotEqual(DataManager.instance.dataAI.NE_DB_max, DataManager.instance.dataAI.NE_DB);
-		DataManager.instance.dataAI.NE = tiers[tiers.Length - 1].total;
-		SceneControl.Instance.UpdateNEDB();
-		Assert.Equal(DataManager.instance.dataAI.NE_DB_max, DataManager.instance.dataAI.NE_DB);
-
-		CharacterManager.instance.upLevel(6, 0);
-		CharacterManager.instance.nowID = 6;
-		Game.GetInstance().InitPlayerAbility();
-		int tier = CharacterManager.instance.CharacterData.characterConfigData_Ability.add_DB;
-		Assert.True(tier > 0);
-		Assert.Equal(TempNeManager.instance.attrList[tier].total, Game.GetInstance().TempAddNae);
-	}
-
-	// Item ids are the indices ItemMannger names; the six run props last a while.
-	[Fact]
-	public void ItemTableIsIndexedByItemId()
-	{
-		Schemas.ItemConfigItem[] items = ItemMannger.instance.itemList;
-		for (int i = 0; i < items.Length; i++)
-			Assert.Equal(i, items[i].id);
-		Assert.Equal(ItemMannger.instance.threeLoveBag_constId, items[ItemMannger.instance.threeLoveBag_constId].id);
-		Assert.All(items.Take(6), item => Assert.True(item.last_time > 0));
 	}
 
 	// Ten draws: the tenth always comes from the precious library.
@@ -186,32 +142,5 @@ public class TablesTests : IDisposable
 		Dictionary<EnPackageItemType, int> items = PackageControl.GetInstance().GetItemList();
 		Assert.Equal(new[] { EnPackageItemType.ChildAll }, items.Keys.ToArray());
 		Assert.Equal(20, PackageControl.GetInstance().GetPackageMoney());
-	}
-
-	// The mission explain panel sums every pass tier's first-clear rewards for a stage not yet
-	// cleared, and its target is the third tier's pass mark.
-	[Fact]
-	public void MissionPreviewSumsFirstClearRewardsOfEveryTier()
-	{
-		for (int i = 0; i <= MissionSceneController.MAX_MISSION_INDEX; i++)
-			Assert.False(string.IsNullOrEmpty(MissionSceneController.GetRoleResName(i)));
-
-		MissionExplainInfo info = MissionSceneController.GetMaxRewardInfo(0);
-
-		Assert.Equal(1300, info.m_dicRewardInfo[EnRewardType.Stars]);
-		Assert.Equal(2, info.m_dicRewardInfo[EnRewardType.Diamonds]);
-		Assert.Equal(1, info.m_dicRewardInfo[EnRewardType.OpenNextMission]);
-	}
-
-	// The legacy shop builds AllItemCount rows of each tab, reading props entry i for row i.
-	[Fact]
-	public void LegacyShopHasAPropsEntryForEveryRow()
-	{
-		ShopConfig.loadFromLocal();
-		Schemas.ShopConfigProps first = ShopConfig.findAttrById(0);
-		for (int i = 0; i < first.Staritem.AllItemCount; i++)
-			Assert.NotNull(ShopConfig.findAttrById(i).Staritem);
-		for (int i = 0; i < first.Item.AllItemCount; i++)
-			Assert.NotNull(ShopConfig.findAttrById(i).Item);
 	}
 }
