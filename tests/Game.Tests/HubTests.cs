@@ -267,4 +267,20 @@ public class HubTests : IDisposable
 		Obj("DataEyeSDK").SendMessage("OnApplicationPause", false);
 		Assert.Equal(new[] { "DCAgent.onPause()", "DCAgent.onResume()" }, DCRecord.Calls.Skip(DCRecord.Calls.Count - 2));
 	}
+
+	// J04: the hub's login-screen button shows LoginPanel and hides the hub; LoginButton brings the hub back and
+	// closes LoginPanel.
+	[Fact]
+	public void TheHubsLoginButtonOpensTheLoginScreenWhoseLoginButtonReturnsToTheHub()
+	{
+		ToHub(m_dir);
+		Click("CharacterListPanel/Panel1/LoginPanelButton");
+		Assert.Equal("LoginPanel", UIManager.getInstance().GetTopUiName());
+		Assert.False(Shown("CharacterListPanel"));
+
+		Click("LoginPanel/LoginButton");
+		Assert.Equal("CharacterListPanel", UIManager.getInstance().GetTopUiName());
+		Assert.False(Shown("LoginPanel"));
+		Assert.True(Shown("CharacterListPanel/Panel1/LoginPanelButton"));
+	}
 }

@@ -192,4 +192,20 @@ public class QuestTests : IDisposable
 		Assert.Equal(2, Game.GetInstance().FixedNaeDb);
 		Assert.Equal(2, Relaunch(folder).NE_DB);
 	}
+
+	// J35: the reward popup that Get opens over the quest book closes by its own button, leaving the book open.
+	[Fact]
+	public void MainTaskRewardPopupClosesByItsButton()
+	{
+		ToHub(folder);
+		Data.m_mainTaskData.runNum = 3; // three runs started, in the save
+		EndRun(g => { });
+		Click(HubBookButton);
+		Click(Container + "MainQuestPanel/bg/get_btn");
+		Assert.Equal("QuestGiftPanel", UIManager.getInstance().GetTopUiName());
+
+		Click(Container + "QuestGiftPanel/wid_con/Btn_Get");
+		Assert.False(Shown(Container + "QuestGiftPanel"));
+		Assert.Equal("MainQuestPanel", UIManager.getInstance().GetTopUiName());
+	}
 }
