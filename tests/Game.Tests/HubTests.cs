@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static GameProcess;
 
-// J02, J03, J05, J06, J14, J40-J42, J44: from the start to the hub and what the hub offers, through the game's own
+// J02-J06, J14, J40-J42, J44: from the start to the hub and what the hub offers, through the game's own
 // code as host/ starts it (GameProcess), reading back the screen and the save.
 public class HubTests : IDisposable
 {
