@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static GameProcess;
 
-// J02, J03, J05, J06, J14, J40-J42, J44: from the start to the hub and what the hub offers, through the game's own
+// J02-J06, J14, J40-J42, J44: from the start to the hub and what the hub offers, through the game's own
 // code as host/ starts it (GameProcess), reading back the screen and the save.
 public class HubTests : IDisposable
 {
@@ -241,5 +241,21 @@ public class HubTests : IDisposable
 		Obj("DataEyeSDK").SendMessage("OnApplicationPause", true);
 		Obj("DataEyeSDK").SendMessage("OnApplicationPause", false);
 		Assert.Equal(new[] { "DCAgent.onPause()", "DCAgent.onResume()" }, DCRecord.Calls.Skip(DCRecord.Calls.Count - 2));
+	}
+
+	// J04: the hub's login-screen button shows LoginPanel and hides the hub; LoginButton brings the hub back and
+	// closes LoginPanel.
+	[Fact]
+	public void TheHubsLoginButtonOpensTheLoginScreenWhoseLoginButtonReturnsToTheHub()
+	{
+		ToHub(m_dir);
+		Click("CharacterListPanel/Panel1/LoginPanelButton");
+		Assert.Equal("LoginPanel", UIManager.getInstance().GetTopUiName());
+		Assert.False(Shown("CharacterListPanel"));
+
+		Click("LoginPanel/LoginButton");
+		Assert.Equal("CharacterListPanel", UIManager.getInstance().GetTopUiName());
+		Assert.False(Shown("LoginPanel"));
+		Assert.True(Shown("CharacterListPanel/Panel1/LoginPanelButton"));
 	}
 }
