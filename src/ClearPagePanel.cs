@@ -126,8 +126,8 @@ public class ClearPagePanel : PanelBase {
 		//一定顺序
 		Sound.getInstance().StopAllSounds();
 		Music.GetInstance().Stop(Music.MusicType.Back);
-		SceneControl.Instance.BackToMainClear();
-		SceneControl.Instance.Clear();
+		UIManager.getInstance().activePanel("CharacterListPanel",true);
+		CharacterListPanel.instance.ShowPanel1();
 		ReturnKeyCallback.setIsRunning(false);
 		
 		Sound.getInstance().Play("voice_click");
@@ -140,8 +140,6 @@ public class ClearPagePanel : PanelBase {
 		Sound.getInstance().StopAllSounds();
 		//切换
 		UIManager.getInstance().activePanel("ClearPagePanel", false);
-		
-		DataManager.instance.dataAI.all_runNum++; //总次数+1
 		
 		// Restores a fixed culling mask bitmask on the main UI camera before returning to
 		// character selection.

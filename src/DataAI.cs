@@ -478,6 +478,14 @@ public class DataAI {
             {
                 beatAnJieNum = int.Parse(jsonData["beatAnJieNum"].ToString());
             }
+			if(jsonData["crossObscleNum"]!=null)
+            {
+                crossObscleNum = int.Parse(jsonData["crossObscleNum"].ToString());
+            }
+			if(jsonData["jumpObscleNum"]!=null)
+            {
+                jumpObscleNum = int.Parse(jsonData["jumpObscleNum"].ToString());
+            }
             if(jsonData["scoreTime"]!=null)
             {
                 // DateTime.Parse uses the current culture, so the text must be in a format that

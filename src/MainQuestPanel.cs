@@ -35,9 +35,10 @@ public class MainQuestPanel : PanelBase {
 
     void Start()
     {
-        // The index comes from GetCompleteNum. A negative value means there is no quest to show,
+        // The index comes from GetCompleteNum. Once every quest is claimed it is the list's length,
+        // and the last quest shows as claimed. A negative value means there is no quest to show,
         // so the panel keeps its prefab contents.
-        questId_n = MainTaskManager.GetInstance().GetCompleteNum();
+        questId_n = System.Math.Min(MainTaskManager.GetInstance().GetCompleteNum(), DataManager.instance.dataAI.mainTaskList.Count - 1);
 
         if(questId_n<0)
         {

@@ -105,7 +105,8 @@ public class RankPlayerMsg : MonoBehaviour {
             if(n_i < 30)
             {
                 DataManager.instance.dataAI.StarRankList[n_i].uname = DataManager.instance.dataAI.name;
-                DataManager.instance.dataAI.ScoreRankList[n_i].uname = DataManager.instance.dataAI.name;
+                if(DataManager.instance.dataAI.scoreRank <= 30)
+                    DataManager.instance.dataAI.ScoreRankList[DataManager.instance.dataAI.scoreRank - 1].uname = DataManager.instance.dataAI.name;
                 // Lookup by name fails if that row has not finished loading.
                 RankSprite rs = UnityEngine.GameObject.Find("StarView/StarGrid/RankSprite" + n_i).GetComponent<RankSprite>();
                 rs.updateMsg();
@@ -116,7 +117,8 @@ public class RankPlayerMsg : MonoBehaviour {
             int n_i = DataManager.instance.dataAI.scoreRank - 1;
             if(n_i < 30)
             {
-                DataManager.instance.dataAI.StarRankList[n_i].uname = DataManager.instance.dataAI.name;
+                if(DataManager.instance.dataAI.starRank <= 30)
+                    DataManager.instance.dataAI.StarRankList[DataManager.instance.dataAI.starRank - 1].uname = DataManager.instance.dataAI.name;
                 DataManager.instance.dataAI.ScoreRankList[n_i].uname = DataManager.instance.dataAI.name;
                 RankSprite rs = UnityEngine.GameObject.Find("ScoreView/ScoreGrid/RankSprite" + n_i).GetComponent<RankSprite>();
                 rs.updateMsg();
