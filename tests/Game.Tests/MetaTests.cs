@@ -236,4 +236,39 @@ public class MetaTests : IDisposable
 		Assert.False(Shown("RankListPanel/ConnectState/Windows/InConnect"));
 		Assert.Empty(Data.ScoreRankList);
 	}
+
+	// J39 mistake: the player is first on the star board and second on the score board; a rename on either board
+	// writes the player's own row in each list and leaves Carol's.
+	[Fact]
+	public void RenameOnEitherBoardWritesThePlayersOwnRowInBothLists()
+	{
+		using (var server = new global::RankServer.RankServer(FreePort()))
+		using (var http = new System.Net.Http.HttpClient())
+		{
+			Environment.SetEnvironmentVariable("RANK_SERVER_URL", server.Url);
+			http.GetStringAsync(server.Url + "/GetPlayerRank?uuid=other&uname=Carol&score=5000&star=10").Wait();
+			ToHub(m_dir);
+			// The player's top score and stars reach the server as the end of a run sends them.
+			Data.topScore = 1234;
+			Data.star = 80;
+			HttpData.GetInstance().GetHttpPlayerRank();
+			WaitFor(() => Data.starRank == 1);
+			Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
+			WaitFor(() => Shown("ScoreView/ScoreGrid/RankSprite1") && Shown("StarView/StarGrid/RankSprite1"));
+
+			UIInput input = GameObject.Find("PlayerRankSprite/PlayerName").GetComponent<UIInput>();
+			foreach (var (board, name) in new[] { ("StarButton", "Dora"), ("ScoreButton", "Eve") })
+			{
+				Click("RankListPanel/SprListBg/" + board);
+				input.value = name;
+				input.Submit();
+				Assert.Equal(name, Data.StarRankList[0].uname);
+				Assert.Equal(name, Data.ScoreRankList[1].uname);
+			}
+
+			Relaunch(m_dir);
+			Assert.Equal("Carol", Data.StarRankList[1].uname);
+			Assert.Equal("Carol", Data.ScoreRankList[0].uname);
+		}
+	}
 }

@@ -192,4 +192,30 @@ public class QuestTests : IDisposable
 		Assert.Equal(2, Game.GetInstance().FixedNaeDb);
 		Assert.Equal(2, Relaunch(folder).NE_DB);
 	}
+
+	// Claiming the last main task pays it and leaves it shown as claimed (full bar, neither Get nor Go); with no task
+	// left the hub's book button goes.
+	[Fact]
+	public void LastMainTaskClaimedStaysShownAsClaimedAndTheBookButtonGoes()
+	{
+		// In the save: every main task claimed but the last, which is reached.
+		ToHub(folder);
+		List<MainTaskXmlConfigData> tasks = Data.mainTaskList;
+		tasks.ForEach(t => t.complete = 2);
+		tasks[5].complete = 1;
+		DataManager.instance.SaveData();
+		ToHub(folder);
+		int hearts = Data.m_heartData.GetHeartCount();
+
+		string bg = Container + "MainQuestPanel/bg/";
+		Click(HubBookButton);
+		Click(bg + "get_btn");
+		Assert.Equal(hearts + 2, Data.m_heartData.GetHeartCount());
+		Assert.Equal(DayQuestConfig.FindById(5).explain, Text(bg + "dec_lab"));
+		Assert.Equal("1/1", Text(bg + "progress/Thumb/Label"));
+		Assert.Null(GameObject.Find(bg + "get_btn"));
+		Assert.Null(GameObject.Find(bg + "go_btn"));
+		Assert.Null(GameObject.Find(HubBookButton));
+		Assert.Equal(2, Relaunch(folder).mainTaskList[5].complete);
+	}
 }

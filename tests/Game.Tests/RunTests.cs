@@ -176,4 +176,32 @@ public class RunTests : IDisposable
 		Assert.Equal(score, Data.score);
 		Assert.Equal(1000000, Data.topScore);
 	}
+
+	// J24 mistakes: "once more" on the result page opens the start view and counts no run of its own (the run
+	// started from there counts one); the main button goes back to the hub, where the back key opens the exit dialog.
+	[Fact]
+	public void ResultPageRestartCountsOneRunAndMainGoesBackToTheHub()
+	{
+		void ToResultPage()
+		{
+			RunDriver.DriveUntil(() => Run.playerState == PlayerState.Death, 1500, false);
+			GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 120);
+			EngineLoop.Step();
+			GameProcess.Click("PlayerDeathPanel/PauseBg/MenuBtn");
+		}
+		RunDriver.StartRun(m_dir);
+		ToResultPage();
+		GameProcess.Click("ClearPagePanel/ButtonSprite/Button_ReStart");
+		Assert.Equal(1, Data.all_runNum);
+		GameProcess.Click("CharacterListPanel/Panel2/btn/StartButton");
+		GameProcess.RunUntil(() => PlayerControl.Pc != null && PlayerControl.Pc.IsUpdate, 3000);
+		Assert.Equal(2, Data.all_runNum);
+		ToResultPage();
+		GameProcess.Click("ClearPagePanel/ButtonSprite/Button_Main");
+		Assert.False(Open("ClearPagePanel"));
+		Assert.True(GameProcess.Shown("CharacterListPanel/Panel1/NextButton"));
+		Input.EnqueueKeyDown(KeyCode.Escape);
+		EngineLoop.Run(2);
+		Assert.True(Open("ExitGamePanel"));
+	}
 }

@@ -124,4 +124,22 @@ public class SaveDataTests : IDisposable
 		Assert.Equal(1, dataAI.m_achievementData.finishDayQuestNum);
 		Assert.Equal(1, dataAI.taskFinishedNum);
 	}
+
+	// J36 mistake: the obstacle totals over all runs are read back at the next launch: the fences the careful player
+	// jumps in a run, left by the pause menu, and the rolled-under obstacles of earlier runs (no track of the first
+	// scene has one), written into the save before the run.
+	[Fact]
+	public void ObstacleTotalsOfAllRunsAreReadBackAtTheNextLaunch()
+	{
+		RunDriver.StartRun(persistentDir, () => DataManager.instance.dataAI.crossObscleNum = 4);
+		RunDriver.DriveUntil(() => DataManager.instance.dataAI.jumpObscleNum > 0, 3000);
+		int jumped = DataManager.instance.dataAI.jumpObscleNum;
+		Input.EnqueueKeyDown(KeyCode.Escape);
+		EngineLoop.Run(2);
+		GameProcess.Click("InThePausePanel/PauseBg/MenuBtn");
+
+		DataAI saved = GameProcess.Relaunch(persistentDir);
+		Assert.Equal(jumped, saved.jumpObscleNum);
+		Assert.Equal(4, saved.crossObscleNum);
+	}
 }
