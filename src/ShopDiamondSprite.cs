@@ -52,7 +52,7 @@ public class ShopDiamondSprite : MonoBehaviour
     private void buyBtnEvent()
     {
         // Grants happen only in the PaySuccess callback, not when the order is placed.
-        SdkMgr.GetMgr().Pay.Pay("diamond", false, itemID, itemArr[itemID].price, PaySuccess);
+        SdkMgr.GetMgr().Pay.Pay("diamond", false, System.Array.IndexOf(MallConfig.config.MallAttr.Diamond, itemArr[itemID]), itemArr[itemID].price, PaySuccess);
         DataEyeSDK.instance.CustomEvent(itemArr[itemID].effect,"点击");
         Sound.getInstance().Play("voice_click", 1, false);
     }

@@ -92,7 +92,7 @@ public class ShopStarSprite : MonoBehaviour
         if (m_bIsUseMoney)
         {
             //方法参数其实可以不用传的，因为ID已经可以区分是哪种道具了
-            SdkMgr.GetMgr().Pay.Pay("star", false, itemID, itemArr[itemID].price, PaySuccess, string.Empty);
+            SdkMgr.GetMgr().Pay.Pay("star", false, System.Array.IndexOf(MallConfig.config.MallAttr.Star, itemArr[itemID]), itemArr[itemID].price, PaySuccess, string.Empty);
         }
         else
         {

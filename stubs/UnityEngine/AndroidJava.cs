@@ -22,8 +22,19 @@ namespace UnityEngine
 		/// <summary>A pay call answers paid only while a test's own call sets this. Default unpaid.</summary>
 		public static bool AnswerPaid;
 
-		/// <summary>The feature ids the channel's Java side lists (GetXxWanOpenId answers this). Default null: every id counts as open.</summary>
+		/// <summary>
+		/// The feature ids the channel's Java side lists (GetXxWanOpenId answers this). Default null: the setting
+		/// GAME_OPEN_IDS, else a plain Mobile channel's list: 1 (the pay tips) and 31-34 (the packs' buy buttons), not
+		/// 21-24 (which hide the packs).
+		/// </summary>
 		public static string OpenIds;
+
+		// The pay codes the carriers hold for the app: MobilePay's table, and SDK's codes for MM (order), Wo and Telecom.
+		static readonly string[] MobileCodes = { "<MOBILE_PAYCODE_01>", "<MOBILE_PAYCODE_02>", "<MOBILE_PAYCODE_03>",
+			"<MOBILE_PAYCODE_04>", "<MOBILE_PAYCODE_05>", "<MOBILE_PAYCODE_06>", "<MOBILE_PAYCODE_07>", "<MOBILE_PAYCODE_08>",
+			"<MOBILE_PAYCODE_09>", "<MOBILE_PAYCODE_10>", "<MOBILE_PAYCODE_11>", "<MOBILE_PAYCODE_12>" };
+		static readonly string[] MmCodes = { "<MM_PAYCODE_10>", "1", "2", "3", "4", "5", "6", "7", "8" };
+		static readonly string[] CarrierCodes = { "<CARRIER_PAYCODE_10>", "2", "3", "4", "5", "6", "7", "8", "9" };
 
 		/// <summary>The channel id the app was built for: GAME_CHANNEL_ID, default "Mobile" (Mobile carrier billing).</summary>
 		public static string ChannelId
@@ -58,16 +69,16 @@ namespace UnityEngine
 			{
 				case "MobilePay":
 					// (paycode, money in fen)
-					UnitySendMessage(SdkObject, AnswerPaid ? "PaySuccess" : "PayFailed", Arg(args, 0));
+					UnitySendMessage(SdkObject, Paid(MobileCodes, args) ? "PaySuccess" : "PayFailed", Arg(args, 0));
 					break;
 				case "order":
-					UnitySendMessage(OldSdkObject, AnswerPaid ? "MMfinished" : "Orderfailed", Arg(args, 0));
+					UnitySendMessage(OldSdkObject, Paid(MmCodes, args) ? "MMfinished" : "Orderfailed", Arg(args, 0));
 					break;
 				case "DianxinPay":
-					UnitySendMessage(OldSdkObject, AnswerPaid ? "DXfinished" : "Orderfailed", Arg(args, 0));
+					UnitySendMessage(OldSdkObject, Paid(CarrierCodes, args) ? "DXfinished" : "Orderfailed", Arg(args, 0));
 					break;
 				case "WoPay":
-					UnitySendMessage(OldSdkObject, AnswerPaid ? "Wofinished" : "Orderfailed", Arg(args, 0));
+					UnitySendMessage(OldSdkObject, Paid(CarrierCodes, args) ? "Wofinished" : "Orderfailed", Arg(args, 0));
 					break;
 				case "Exit":
 					// The SDK's exit dialog, confirmed.
@@ -95,14 +106,13 @@ namespace UnityEngine
 					result = ChannelId;
 					break;
 				case "GetXxWanOpenId":
-					// Default null: no feature is switched off by the channel, every id counts as open.
-					result = OpenIds;
+					result = OpenIds ?? Environment.GetEnvironmentVariable("GAME_OPEN_IDS") ?? "1,31,32,33,34";
 					break;
 			}
 			return (ReturnType)result;
 		}
 
-		// A new launch: unpaid and no calls yet (the channel's OpenIds stay, as the device's app does).
+		// A new launch: unpaid and no calls yet (a test's OpenIds stay, as the device's app does).
 		internal static void Reset()
 		{
 			AnswerPaid = false;
@@ -114,6 +124,12 @@ namespace UnityEngine
 		static void Record(string methodName, object[] args)
 		{
 			Calls.Add(new JavaCall { Method = methodName, Args = args ?? new object[0] });
+		}
+
+		// Paid only while a test says so, and only for a pay code the carrier holds (it answers failed for any other).
+		static bool Paid(string[] known, object[] args)
+		{
+			return AnswerPaid && Array.IndexOf(known, Arg(args, 0)) >= 0;
 		}
 
 		static string Arg(object[] args, int i)

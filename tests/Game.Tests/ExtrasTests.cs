@@ -478,6 +478,8 @@ public class ExtrasTests : IDisposable
 
 		unlock.SendMessage("OnClick");
 		Assert.Equal(1, Data.m_uiGuideData.m_nStepIndex);
+		// A new player has too few stars for the unlock: the Mobile channel's resource pack opens; closed, the map is on top again.
+		Click("PackagePanel/Btn_close");
 		Assert.Equal("MoneyPanel", finger.transform.parent.name);
 		Assert.True(finger.activeSelf);
 		finger.transform.parent.SendMessage("OnClick");

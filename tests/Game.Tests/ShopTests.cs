@@ -183,4 +183,61 @@ public class ShopTests : IDisposable
 		Assert.False(Shown("PackagePanel"));
 		Assert.NotEqual(EnPackageViewType.NaerPackage, PackageControl.GetInstance().m_enShowType);
 	}
+
+	[Fact]
+	public void RowsAfterABoughtOneTimeOfferPayWithTheirOwnCodes()
+	{
+		ToHub(m_dir);
+		AndroidJavaObject.AnswerPaid = true;
+		// Each tab: the one-time offer (row 1) bought, then the tab opened again without it, and its last row bought.
+		foreach (var (tab, list, code, fen) in new[] { ("TopLeftSprite1/Button1", "Star/StarList", "<MOBILE_PAYCODE_07>", 600),
+			("TopLeftSprite2/Button2", "Diamond/DiamondList", "<MOBILE_PAYCODE_06>", 1000) })
+		{
+			string rows = "ShopMarkPanel/ShopPanel_" + list + "/ShopItemLine";
+			Open(HubMoney + tab, rows + "2/ShopItemSprite");
+			Click(rows + "2/ShopItemSprite1/ShopItem/BuyButton");
+			Click("ShopMarkPanel/CloseButton");
+			Open(HubMoney + tab, rows + "1/ShopItemSprite");
+			Click(rows + "1/ShopItemSprite2/ShopItem/BuyButton");
+			Assert.Equal(new object[] { code, fen }, AndroidJavaObject.Calls.Last(c => c.Method == "MobilePay").Args);
+		}
+		Assert.Equal(20000 + 60000 + 1000 + 12000, Data.star);
+		Assert.Equal(10 + 120, Data.diamond);
+	}
+
+	[Fact]
+	public void PayKeyMobileLacksIsAnsweredFailedEvenWhenPaid()
+	{
+		ToHub(m_dir);
+		// Nothing opens FirstPayPanel: it is built as an old caller would, and its pay button's handler run. Its key
+		// firstpay_0_0_10 is not in MobilePay's table, so the carrier gets an empty pay code and answers failed.
+		FirstPayPanel panel = new GameObject("FirstPayPanel").AddComponent<FirstPayPanel>();
+		EngineLoop.Step();
+		AndroidJavaObject.AnswerPaid = true;
+		panel.Pay();
+		Assert.Equal(new object[] { "", 1000 }, AndroidJavaObject.Calls.Single(c => c.Method == "MobilePay").Args);
+		Assert.False(Data.isFirstPay);
+		Assert.Equal(0, Data.diamond);
+	}
+
+	[Fact]
+	public void GiftButtonOpensItsPackOnThePlainMobileChannel()
+	{
+		ToHub(m_dir);
+		// Precondition written into the save: the UI guide is over.
+		Data.m_uiGuideData.m_bIsGuide = false;
+		DataManager.instance.SaveData();
+		ToHub(m_dir);
+		int[] before = { Data.star, Data.diamond, Data.m_heartData.GetHeartCount() };
+		int[] tools = (int[])Data.toolAutoList.Clone();
+
+		// No channel setting: the packs show (21 not open) and their buy button pays (31 open); unpaid, nothing changes.
+		Click("CharacterListPanel/Panel1/GiftButton/GiftButton");
+		Click("PackagePanel/Btn_bg");
+		Assert.Equal("<MOBILE_PAYCODE_02>", AndroidJavaObject.Calls.Single(c => c.Method == "MobilePay").Args[0]);
+		Assert.True(Shown("PackagePanel"));
+		Assert.Equal(before, new[] { Data.star, Data.diamond, Data.m_heartData.GetHeartCount() });
+		Assert.Equal(tools, Data.toolAutoList);
+		Assert.False(Data.m_bIsInfiniteResource);
+	}
 }

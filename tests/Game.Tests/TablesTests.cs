@@ -26,6 +26,7 @@ public class TablesTests : IDisposable
 
 	public void Dispose()
 	{
+		AndroidJavaObject.OpenIds = null;
 		try { Directory.Delete(persistentDir, true); } catch (IOException) { }
 	}
 
@@ -179,6 +180,8 @@ public class TablesTests : IDisposable
 	public void PackageViewReadsTheRewardListOfItsType()
 	{
 		DataManager.instance.dataAI.m_packageData.SetPackageViewStage(EnPackageViewType.ChildPackage, true);
+		// A channel that lists 23 (the child pack's popup off), so no PackagePanel opens here without the hub's screens.
+		AndroidJavaObject.OpenIds = "23";
 
 		PackageControl.GetInstance().OpenPackageView(EnPackageViewType.ChildPackage, true);
 
