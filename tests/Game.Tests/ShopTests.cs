@@ -18,7 +18,6 @@ public class ShopTests : IDisposable
 
 	public void Dispose()
 	{
-		AndroidJavaObject.OpenIds = null;
 		try { Directory.Delete(m_dir, true); } catch (IOException) { }
 	}
 
@@ -112,37 +111,10 @@ public class ShopTests : IDisposable
 		Assert.Equal(pack.num, Data.diamond);
 	}
 
-	[Fact]
-	public void OneTimeStarOfferIsGoneOnceBought()
-	{
-		ToHub(m_dir);
-		Open(HubMoney + "TopLeftSprite1/Button1", Stars);
-		Assert.Equal("0.1元", Text(Stars + "1/ShopItem/BuyButton/BuyLabel"));
-		AndroidJavaObject.AnswerPaid = true;
-		Click(Stars + "1/ShopItem/BuyButton");
-		Assert.Equal(new object[] { "<MOBILE_PAYCODE_12>", 10 }, AndroidJavaObject.Calls.Single(c => c.Method == "MobilePay").Args);
-		Assert.Equal("20,000", Text(HubMoney + "TopLeftSprite1/MoneyStar"));
-		Assert.False(Shown(Stars + "1/ShopItem/BuyButton"));
-
-		// Opened again, the star tab lists the two other offers only.
-		Click("ShopMarkPanel/CloseButton");
-		Open(HubMoney + "TopLeftSprite1/Button1", "ShopMarkPanel/ShopPanel_Star/StarList/ShopItemLine1/ShopItemSprite");
-		Assert.Equal("一箱星星", Text("ShopMarkPanel/ShopPanel_Star/StarList/ShopItemLine1/ShopItemSprite1/ShopItem/ItemLabel"));
-		Assert.False(Shown("ShopMarkPanel/ShopPanel_Star/StarList/ShopItemLine1/ShopItemSprite3"));
-
-		// Next launch: the stars are kept and the offer's row has no buy button.
-		ToHub(m_dir);
-		Assert.Equal(20000, Data.star);
-		Open(HubMoney + "TopLeftSprite1/Button1", Stars);
-		Assert.Equal("一袋星星", Text(Stars + "1/ShopItem/ItemLabel"));
-		Assert.False(Shown(Stars + "1/ShopItem/BuyButton"));
-	}
-
-	// A player past the UI guide, on a channel that lists the pay tips and the pack buy buttons (1, 31-34) but
-	// not the ids that hide the packs (21-24).
+	// A player past the UI guide (written into the save), on the plain Mobile channel that the Android bridge answers
+	// with no setting: the pay tips and the pack buy buttons open (1, 31-34), not the ids that hide the packs (21-24).
 	void ToHubPastTheGuide()
 	{
-		AndroidJavaObject.OpenIds = "1,31,32,33,34";
 		ToHub(m_dir);
 		Data.m_uiGuideData.m_bIsGuide = false;
 		DataManager.instance.SaveData();
@@ -153,6 +125,8 @@ public class ShopTests : IDisposable
 	public void ResourcePackFromTheHubGiftButtonIsPaidThroughBilling()
 	{
 		ToHubPastTheGuide();
+		int[] before = { Data.star, Data.diamond, Data.m_heartData.GetHeartCount() };
+		int[] tools = (int[])Data.toolAutoList.Clone();
 		Click("CharacterListPanel/Panel1/GiftButton/GiftButton");
 		Assert.True(Shown("PackagePanel"));
 
@@ -160,6 +134,8 @@ public class ShopTests : IDisposable
 		Click("PackagePanel/Btn_bg");
 		Assert.Equal(new object[] { "<MOBILE_PAYCODE_02>", 2900 }, AndroidJavaObject.Calls.Single(c => c.Method == "MobilePay").Args);
 		Assert.True(Shown("PackagePanel"));
+		Assert.Equal(before, new[] { Data.star, Data.diamond, Data.m_heartData.GetHeartCount() });
+		Assert.Equal(tools, Data.toolAutoList);
 		Assert.False(Data.m_bIsInfiniteResource);
 
 		AndroidJavaObject.AnswerPaid = true;
@@ -176,7 +152,6 @@ public class ShopTests : IDisposable
 	[Fact]
 	public void NoPackOpensDuringTheGuide()
 	{
-		AndroidJavaObject.OpenIds = "1,31,32,33,34";
 		ToHub(m_dir);
 		Assert.True(Data.m_uiGuideData.GetIsGuide());
 		Click("CharacterListPanel/Panel1/NoviceButton/GiftButton");
@@ -184,25 +159,35 @@ public class ShopTests : IDisposable
 		Assert.NotEqual(EnPackageViewType.NaerPackage, PackageControl.GetInstance().m_enShowType);
 	}
 
+	// The one-time offer (row 1 of the star and of the diamond tab) is bought once: its buy button goes, it leaves the
+	// tab opened again, and the later rows still pay with their own codes. The next launch shows its row unbuyable.
 	[Fact]
-	public void RowsAfterABoughtOneTimeOfferPayWithTheirOwnCodes()
+	public void OneTimeOffersAreBoughtOnceAndTheOtherRowsKeepTheirCodes()
 	{
 		ToHub(m_dir);
 		AndroidJavaObject.AnswerPaid = true;
-		// Each tab: the one-time offer (row 1) bought, then the tab opened again without it, and its last row bought.
 		foreach (var (tab, list, code, fen) in new[] { ("TopLeftSprite1/Button1", "Star/StarList", "<MOBILE_PAYCODE_07>", 600),
 			("TopLeftSprite2/Button2", "Diamond/DiamondList", "<MOBILE_PAYCODE_06>", 1000) })
 		{
 			string rows = "ShopMarkPanel/ShopPanel_" + list + "/ShopItemLine";
 			Open(HubMoney + tab, rows + "2/ShopItemSprite");
 			Click(rows + "2/ShopItemSprite1/ShopItem/BuyButton");
+			Assert.False(Shown(rows + "2/ShopItemSprite1/ShopItem/BuyButton"));
 			Click("ShopMarkPanel/CloseButton");
 			Open(HubMoney + tab, rows + "1/ShopItemSprite");
 			Click(rows + "1/ShopItemSprite2/ShopItem/BuyButton");
 			Assert.Equal(new object[] { code, fen }, AndroidJavaObject.Calls.Last(c => c.Method == "MobilePay").Args);
 		}
+		Assert.Equal(new object[] { "<MOBILE_PAYCODE_12>", 10 }, AndroidJavaObject.Calls.First(c => c.Method == "MobilePay").Args);
+		Assert.True(Data.m_bIsBoughtStars && Data.m_bIsBoughtDiamonds);
 		Assert.Equal(20000 + 60000 + 1000 + 12000, Data.star);
 		Assert.Equal(10 + 120, Data.diamond);
+
+		ToHub(m_dir);
+		Assert.Equal(20000 + 60000 + 1000 + 12000, Data.star);
+		Open(HubMoney + "TopLeftSprite1/Button1", Stars);
+		Assert.Equal("一袋星星", Text(Stars + "1/ShopItem/ItemLabel"));
+		Assert.False(Shown(Stars + "1/ShopItem/BuyButton"));
 	}
 
 	[Fact]
@@ -218,26 +203,5 @@ public class ShopTests : IDisposable
 		Assert.Equal(new object[] { "", 1000 }, AndroidJavaObject.Calls.Single(c => c.Method == "MobilePay").Args);
 		Assert.False(Data.isFirstPay);
 		Assert.Equal(0, Data.diamond);
-	}
-
-	[Fact]
-	public void GiftButtonOpensItsPackOnThePlainMobileChannel()
-	{
-		ToHub(m_dir);
-		// Precondition written into the save: the UI guide is over.
-		Data.m_uiGuideData.m_bIsGuide = false;
-		DataManager.instance.SaveData();
-		ToHub(m_dir);
-		int[] before = { Data.star, Data.diamond, Data.m_heartData.GetHeartCount() };
-		int[] tools = (int[])Data.toolAutoList.Clone();
-
-		// No channel setting: the packs show (21 not open) and their buy button pays (31 open); unpaid, nothing changes.
-		Click("CharacterListPanel/Panel1/GiftButton/GiftButton");
-		Click("PackagePanel/Btn_bg");
-		Assert.Equal("<MOBILE_PAYCODE_02>", AndroidJavaObject.Calls.Single(c => c.Method == "MobilePay").Args[0]);
-		Assert.True(Shown("PackagePanel"));
-		Assert.Equal(before, new[] { Data.star, Data.diamond, Data.m_heartData.GetHeartCount() });
-		Assert.Equal(tools, Data.toolAutoList);
-		Assert.False(Data.m_bIsInfiniteResource);
 	}
 }
