@@ -17,7 +17,7 @@ public static class HostScenes
 		codeUpdate.AssetBundleEnable = false;
 	}
 
-	/// <summary>MainScene: the managers the code finds there, the NGUI root and the main camera.</summary>
+	/// <summary>MainScene: the managers the code finds there (Music with its channels), the NGUI root and the main camera.</summary>
 	public static void BuildMainScene()
 	{
 		GameObject uiCamera = Child(new GameObject("UI Root"), "Camera");
@@ -32,7 +32,15 @@ public static class HostScenes
 		mainCamera.AddComponent<vedioControl>().enabled = false;
 
 		new GameObject("SceneControl").AddComponent<SceneControl>();
-		new GameObject("Music").AddComponent<Music>();
+		GameObject music = new GameObject("Music");
+		music.AddComponent<Music>();
+		// The channels the code plays by type alone hold their clips; Back plays the hub's music from the start.
+		foreach (string channel in new[] { "Back", "Run", "Fly", "Boss", "Bossrun", "Citie", "DragonRun" })
+		{
+			AudioSource source = Child(music, channel).AddComponent<AudioSource>();
+			source.clip = (AudioClip)Resources.Load("music/voice_" + (channel == "Back" ? "bgm" : channel.ToLower()));
+			source.loop = source.playOnAwake = channel == "Back";
+		}
 		GameObject sound = new GameObject("Sound");
 		sound.AddComponent<Sound>();
 		for (int i = 0; i < 4; i++)

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: AudioSource, AudioClip, AudioRolloffMode. No sound is made: a source holds its
-// play state, which ends by itself when a clip that does not loop has had its length of (unscaled) time.
+// play state, which ends by itself when a clip that does not loop has had its length of (unscaled) time; a source
+// with playOnAwake starts its clip when its object first becomes active in the scene.
 using System;
 
 namespace UnityEngine
@@ -26,6 +27,7 @@ namespace UnityEngine
 		[NonSerialized] bool m_Playing, m_Paused;
 		[NonSerialized] float m_Start;
 		[NonSerialized] int m_StartFrame;
+		[NonSerialized] bool m_Awoken;
 
 		// Playing from Play until Stop, or until the clip's length has passed for a clip that does not loop
 		// (at least for the frame Play was called in).
@@ -37,6 +39,13 @@ namespace UnityEngine
 				if (loop || Time.frameCount == m_StartFrame) return true;
 				return Time.realtimeSinceStartup - m_Start < clip.length / Math.Max(Math.Abs(pitch), 0.01f);
 			}
+		}
+
+		internal void Awaken()
+		{
+			if (m_Awoken || !gameObject.activeInHierarchy) return;
+			m_Awoken = true;
+			if (playOnAwake && clip != null) Play();
 		}
 
 		public void Play()

@@ -126,7 +126,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.GetRange(first, objects.Count - first).ToArray()) RefreshObject(go);
 		}
 
-		// Sends Awake/OnEnable/OnDisable as the activation of a GameObject tree changed.
+		// Sends Awake/OnEnable/OnDisable as the activation of a GameObject tree changed (and wakes its audio sources).
 		internal static void Activate(GameObject go)
 		{
 			if (suspend > 0 || go == null || !go.inScene) return;
@@ -138,6 +138,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in go.m_Components.ToArray())
 				if (c is MonoBehaviour) Refresh((MonoBehaviour)c);
+				else if (c is AudioSource) ((AudioSource)c).Awaken();
 		}
 
 		internal static void Refresh(MonoBehaviour mb)

@@ -21,7 +21,7 @@ namespace UnityEngine
 
 		public int GetInstanceID() { return m_Id; }
 		public override int GetHashCode() { return m_Id; }
-		public override bool Equals(object other) { Object o = other as Object; return (other == null || o != null) && this == o; }
+		public override bool Equals(object other) { Object o = other as Object; return (other == null || (object)o != null) && this == o; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
