@@ -30,12 +30,12 @@ namespace UnityEngine
 		[NonSerialized] bool m_Awoken;
 
 		// Playing from Play until Stop, or until the clip's length has passed for a clip that does not loop
-		// (at least for the frame Play was called in).
+		// (at least for the frame Play was called in); a disabled or inactive source plays nothing.
 		public bool isPlaying
 		{
 			get
 			{
-				if (!m_Playing || m_Paused || clip == null) return false;
+				if (!m_Playing || m_Paused || clip == null || !enabled || !gameObject.activeInHierarchy) return false;
 				if (loop || Time.frameCount == m_StartFrame) return true;
 				return Time.realtimeSinceStartup - m_Start < clip.length / Math.Max(Math.Abs(pitch), 0.01f);
 			}

@@ -170,4 +170,16 @@ public class BossTests : IDisposable
 		Assert.InRange(gift.localPosition.z, 50f, 180f);
 		Assert.Equal(0f, gift.position.y, 2);
 	}
+
+	// J25, J41: the boss's arrival stops the scene's music and plays the Boss channel's own clip on a loop.
+	[Fact]
+	public void TheBossFightPlaysItsOwnMusic()
+	{
+		RunToTheBoss();
+		Transform music = Music.GetInstance().transform;
+		AudioSource boss = music.Find("Boss").GetComponent<AudioSource>();
+		GameProcess.RunUntil(() => boss.isPlaying, 300);
+		Assert.Equal("voice_boss", boss.clip.name);
+		Assert.False(music.Find("Back").GetComponent<AudioSource>().isPlaying);
+	}
 }

@@ -267,4 +267,16 @@ public class HubTests : IDisposable
 		Obj("DataEyeSDK").SendMessage("OnApplicationPause", false);
 		Assert.Equal(new[] { "DCAgent.onPause()", "DCAgent.onResume()" }, DCRecord.Calls.Skip(DCRecord.Calls.Count - 2));
 	}
+
+	// J41: the hub has its music from the launch on: the Back channel plays voice_bgm on a loop, the run's channels wait.
+	[Fact]
+	public void TheHubPlaysItsMusicFromTheLaunch()
+	{
+		ToHub(m_dir);
+		AudioSource[] channels = Music.GetInstance().AudioSouces;
+		AudioSource back = Array.Find(channels, a => a.name == "Back");
+		Assert.True(back.isPlaying && back.loop);
+		Assert.Equal("voice_bgm", back.clip.name);
+		Assert.DoesNotContain(channels, a => a != back && a.isPlaying);
+	}
 }

@@ -246,4 +246,28 @@ public class RunExtrasTests : IDisposable
 		Assert.Empty(GameGiftControl.GetInstance().GetGameGift());
 		Assert.False(Open("GameGiftPanel"));
 	}
+
+	// J19, J22, J23: the run's screens show their start text: the HUD's star count 0 from the first frame, the 3-2-1
+	// countdown after a pause (each number with its voice), and the paid revive's price tip on the death panel.
+	[Fact]
+	public void StarCountCountdownAndReviveTipShowTheirText()
+	{
+		RunDriver.StartRun(m_dir);
+		Assert.Equal("0", Label("MainScenePanel/StarBg/StarLabel"));
+		GameProcess.Click("MainScenePanel/PauseBtn");
+		GameProcess.Click("InThePausePanel/PauseBg/ContinueBtn");
+		UISprite number = GameObject.Find("TimerPanel/CountDown").GetComponent<UISprite>();
+		var shown = new System.Collections.Generic.List<string>();
+		GameProcess.RunUntil(() =>
+		{
+			foreach (AudioSource a in Sound.getInstance().AudioSouces)
+				if (a.isPlaying && a.clip.name.StartsWith("voice_daojishi")) shown.Add(number.spriteName + " " + a.clip.name);
+			return !Open("TimerPanel");
+		}, 150);
+		Assert.Equal(new[] { "daojishi_3 voice_daojishi3", "daojishi_2 voice_daojishi2", "daojishi_1 voice_daojishi1" }, shown);
+
+		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 900);
+		EngineLoop.Run(2);
+		Assert.StartsWith("仅需4元", Label("PlayerDeathPanel/PauseBg/ResureBtn/Lab_tips"));
+	}
 }
