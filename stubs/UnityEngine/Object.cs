@@ -15,8 +15,8 @@ namespace UnityEngine
 
 		public string name
 		{
-			get { Component c = this as Component; return c != null && (object)c.go != null ? c.go.m_Name : m_Name; }
-			set { Component c = this as Component; if (c != null && (object)c.go != null) c.go.m_Name = value; else m_Name = value; }
+			get { Component c = this as Component; return (object)c != null && (object)c.go != null ? c.go.m_Name : m_Name; }
+			set { Component c = this as Component; if ((object)c != null && (object)c.go != null) c.go.m_Name = value; else m_Name = value; }
 		}
 
 		public int GetInstanceID() { return m_Id; }

@@ -236,4 +236,25 @@ public class MetaTests : IDisposable
 		Assert.False(Shown("RankListPanel/ConnectState/Windows/InConnect"));
 		Assert.Empty(Data.ScoreRankList);
 	}
+
+	// J07: level 6 moves a character to the next tier of level effect: on the hub's model the old effect is gone and
+	// the new one is the only one left.
+	[Fact]
+	public void LevelSixSwapsTheModelsLevelEffect()
+	{
+		// The save holds the first character at level 5 and the 5 diamonds that level 6 costs.
+		ToHub(m_dir);
+		Data.characterList[0].level = 5;
+		Data.diamond = 5;
+		DataManager.instance.SaveData();
+		ToHub(m_dir);
+		Transform model = Obj("CharacterListPanel/CharacterViewSprite/CharacterView(Big)/UIGrid/player_goose_0").transform;
+		Click("CharacterListPanel/Panel1/LevelButton");
+		Click("LevelUpPanel/bg/Btn_levelUp");
+		EngineLoop.Run(2);
+		Assert.Equal(6, Data.characterList[0].level);
+		var children = new List<string>();
+		for (int i = 0; i < model.childCount; i++) children.Add(model.GetChild(i).gameObject.name);
+		Assert.Equal(new[] { "playerRigid", "Effect_sj002" }, children);
+	}
 }
