@@ -15,13 +15,13 @@ namespace UnityEngine
 
 		public string name
 		{
-			get { Component c = this as Component; return c != null && (object)c.go != null ? c.go.m_Name : m_Name; }
-			set { Component c = this as Component; if (c != null && (object)c.go != null) c.go.m_Name = value; else m_Name = value; }
+			get { Component c = this as Component; return (object)c != null && (object)c.go != null ? c.go.m_Name : m_Name; }
+			set { Component c = this as Component; if ((object)c != null && (object)c.go != null) c.go.m_Name = value; else m_Name = value; }
 		}
 
 		public int GetInstanceID() { return m_Id; }
 		public override int GetHashCode() { return m_Id; }
-		public override bool Equals(object other) { Object o = other as Object; return (other == null || o != null) && this == o; }
+		public override bool Equals(object other) { Object o = other as Object; return (other == null || (object)o != null) && this == o; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }

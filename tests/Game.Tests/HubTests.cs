@@ -258,4 +258,16 @@ public class HubTests : IDisposable
 		Assert.False(Shown("LoginPanel"));
 		Assert.True(Shown("CharacterListPanel/Panel1/LoginPanelButton"));
 	}
+
+	// J41: the hub has its music from the launch on: the Back channel plays voice_bgm on a loop, the run's channels wait.
+	[Fact]
+	public void TheHubPlaysItsMusicFromTheLaunch()
+	{
+		ToHub(m_dir);
+		AudioSource[] channels = Music.GetInstance().AudioSouces;
+		AudioSource back = Array.Find(channels, a => a.name == "Back");
+		Assert.True(back.isPlaying && back.loop);
+		Assert.Equal("voice_bgm", back.clip.name);
+		Assert.DoesNotContain(channels, a => a != back && a.isPlaying);
+	}
 }
