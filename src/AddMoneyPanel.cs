@@ -11,6 +11,6 @@ public class AddMoneyPanel : MonoBehaviour
 		// This registers the object's own name as a piece of the "MoneyPanel" entry.
 		UIManager.getInstance().AddPanelPiece("MoneyPanel", this.name);
 		if (UIGuideControl.GetInstance() != null)
-            UIGuideControl.GetInstance().OnSetBackBtnGuide(transform.Find("MoneyPanel"));
+            UIGuideControl.GetInstance().OnSetBackBtnGuide(transform.Find("MoneyPanel/Btn_Back"));
 	}
 }

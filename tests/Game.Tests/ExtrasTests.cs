@@ -14,6 +14,7 @@ public class ExtrasTests : IDisposable
 	public void Dispose()
 	{
 		Time.timeScale = 1f;
+		AndroidJavaObject.OpenIds = null;
 		try { Directory.Delete(m_dir, true); } catch (IOException) { }
 	}
 
@@ -455,7 +456,8 @@ public class ExtrasTests : IDisposable
 	}
 
 	// The UI guide: a new player's finger goes to the Forest map's unlock button, then to the back button, each shown
-	// only while its screen is on top; after the second step the guide is over, and stays over in the next launch.
+	// only while its screen is on top; the tap on that back button ends the guide, which stays over in the next launch,
+	// where the gift packs that the guide held back open.
 	[Fact]
 	public void UiGuideLeadsANewPlayerThroughTheMapAndEnds()
 	{
@@ -478,13 +480,20 @@ public class ExtrasTests : IDisposable
 
 		unlock.SendMessage("OnClick");
 		Assert.Equal(1, Data.m_uiGuideData.m_nStepIndex);
-		Assert.Equal("MoneyPanel", finger.transform.parent.name);
+		Assert.Same(Obj("MapListPanel/MoneyPanel/Btn_Back").transform, finger.transform.parent);
 		Assert.True(finger.activeSelf);
-		finger.transform.parent.SendMessage("OnClick");
+		Click("MapListPanel/MoneyPanel/Btn_Back");
 		Assert.False(Data.m_uiGuideData.GetIsGuide());
 		Assert.False(finger.activeSelf);
+		Assert.True(CharacterListPanel.instance.gameObject.activeInHierarchy);
 
-		StartToHub(m_dir);
+		// The next launch, on a channel that does not list the ids that hide the packs (21-24): the hub's gift
+		// button opens the resource pack.
+		AndroidJavaObject.OpenIds = "1,31,32,33,34";
+		ToHub(m_dir);
 		Assert.False(Data.m_uiGuideData.GetIsGuide());
+		Click("CharacterListPanel/Panel1/GiftButton/GiftButton");
+		Assert.True(Shown("PackagePanel"));
+		Assert.Equal(EnPackageViewType.ResourcePackage, PackageControl.GetInstance().m_enShowType);
 	}
 }
