@@ -24,11 +24,12 @@ public class BossTests : IDisposable
 
 	static float BossHp { get { return BossHP.getInstance.transform.Find("HPLine").localScale.x; } }
 
-	// A player with two scenes open who has had the boss guide starts a run whose straight count (SceneControl.SectionNumber,
-	// what the track reads for the boss) is one short of 2000 m, and runs on until the boss comes.
-	void RunToTheBoss()
+	// A player with two scenes open who has had the boss guide (unless guided, a new save's default) starts a run whose
+	// straight count (SceneControl.SectionNumber, what the track reads for the boss) is one short of 2000 m, and runs on
+	// until the boss comes.
+	void RunToTheBoss(bool guided = false)
 	{
-		RunDriver.StartRun(m_dir, () => { Data.unLock[1] = true; DataManager.instance.SetBossNovice(EnBossKind.BossAnJieFront, false); });
+		RunDriver.StartRun(m_dir, () => { Data.unLock[1] = true; DataManager.instance.SetBossNovice(EnBossKind.BossAnJieFront, guided); });
 		SceneControl.Instance.SectionNumber = 9;
 		RunDriver.DriveUntil(() => BossControl.BC != null, 1200);
 		EngineLoop.Step();
@@ -36,12 +37,19 @@ public class BossTests : IDisposable
 
 	static int LaneOf(Transform t) { return Mathf.Clamp(Mathf.RoundToInt(t.position.x), -1, 1); }
 
-	// One frame of a player in the boss fight: keeps out of the lanes of the pillars ahead, runs into the bombs lying on
-	// the road (which fly back at the boss).
+	// One frame of a player in the boss fight: swipes the way a guide tip's arrow shows and taps its continue button;
+	// else keeps out of the lanes of the pillars ahead, runs into the bombs lying on the road (which fly back at the boss).
 	static void BossDrive()
 	{
 		PlayerControl pc = PlayerControl.Pc;
-		if (G.playerState == PlayerState.Alive && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
+		if (G.guideDirection == EnGuideDirection.GuideLeft || G.guideDirection == EnGuideDirection.GuideRight)
+			Input.EnqueueKeyDown(G.guideDirection == EnGuideDirection.GuideLeft ? KeyCode.A : KeyCode.D);
+		else if (GuidePanel.m_bHaveInstance && GameProcess.Guide("Btn_continue").activeSelf)
+		{
+			GameProcess.Click("GuidePanel/Btn_continue");
+			return;
+		}
+		else if (G.playerState == PlayerState.Alive && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
 		{
 			float z = pc.PlayerBody.position.z;
 			int lane = Mathf.RoundToInt(pc.RelativeAxis), target = lane;
@@ -169,5 +177,32 @@ public class BossTests : IDisposable
 		Assert.Contains(gift.localPosition.x, new[] { -1f, 0f });
 		Assert.InRange(gift.localPosition.z, 50f, 180f);
 		Assert.Equal(0f, gift.position.y, 2);
+	}
+
+	// J25 guide, a new save's first boss: each of the guide's four waves drops one thing and its landing freezes the game
+	// with a tip: a pillar in the player's lane (swipe left), a pillar in the new lane (swipe right), a dog to the right
+	// (swipe right, kicked back), a bomb to the left (swipe left, kicked back), then a tap to go on. A player who follows
+	// each tip with its key lives through the guide and beats the boss; the guide is over for good.
+	[Fact]
+	public void AFirstBossIsWonByFollowingItsGuide()
+	{
+		RunToTheBoss(true);
+		Assert.True(BossControl.BC.m_bossNoviceControl.GetIsNovice());
+		var tips = new System.Collections.Generic.List<EnGuideDirection>();
+		BossDriveUntil(() =>
+		{
+			if (G.guideDirection != EnGuideDirection.None) tips.Add(G.guideDirection);
+			return !BossControl.BC.m_bossNoviceControl.GetIsNovice() || G.playerState == PlayerState.Death;
+		}, 900);
+		Assert.Equal(new[] { EnGuideDirection.GuideLeft, EnGuideDirection.GuideRight, EnGuideDirection.GuideRight, EnGuideDirection.GuideLeft }, tips);
+		Assert.Equal(PlayerState.Alive, G.playerState);
+		// The kicked dog and bomb have hit the boss for 1 and 3 of its 12.
+		Assert.Equal(1, G.BossDogSum);
+		Assert.Equal(8f / 12f, BossHp, 3);
+		Assert.False(Data.m_noviceData.GetBossNovice(EnBossKind.BossAnJieFront));
+
+		BossDriveUntil(() => Open("BossGiftPanel"), 900);
+		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(0f, BossHp);
 	}
 }
