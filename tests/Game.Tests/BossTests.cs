@@ -37,19 +37,26 @@ public class BossTests : IDisposable
 
 	static int LaneOf(Transform t) { return Mathf.Clamp(Mathf.RoundToInt(t.position.x), -1, 1); }
 
+	// A guide tip's arrow (left or right): the swipe it shows. False when no arrow shows.
+	static bool SwipeAsTheTipShows()
+	{
+		EnGuideDirection tip = G.guideDirection;
+		if (tip != EnGuideDirection.GuideLeft && tip != EnGuideDirection.GuideRight) return false;
+		Input.EnqueueKeyDown(tip == EnGuideDirection.GuideLeft ? KeyCode.A : KeyCode.D);
+		return true;
+	}
+
 	// One frame of a player in the boss fight: swipes the way a guide tip's arrow shows and taps its continue button;
 	// else keeps out of the lanes of the pillars ahead, runs into the bombs lying on the road (which fly back at the boss).
 	static void BossDrive()
 	{
 		PlayerControl pc = PlayerControl.Pc;
-		if (G.guideDirection == EnGuideDirection.GuideLeft || G.guideDirection == EnGuideDirection.GuideRight)
-			Input.EnqueueKeyDown(G.guideDirection == EnGuideDirection.GuideLeft ? KeyCode.A : KeyCode.D);
-		else if (GuidePanel.m_bHaveInstance && GameProcess.Guide("Btn_continue").activeSelf)
+		if (GuidePanel.m_bHaveInstance && GameProcess.Guide("Btn_continue").activeSelf)
 		{
 			GameProcess.Click("GuidePanel/Btn_continue");
 			return;
 		}
-		else if (G.playerState == PlayerState.Alive && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
+		if (!SwipeAsTheTipShows() && G.playerState == PlayerState.Alive && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
 		{
 			float z = pc.PlayerBody.position.z;
 			int lane = Mathf.RoundToInt(pc.RelativeAxis), target = lane;
@@ -69,9 +76,32 @@ public class BossTests : IDisposable
 		EngineLoop.Step();
 	}
 
-	static void BossDriveUntil(Func<bool> cond, int maxFrames)
+	// One frame of a player before the back boss, which chases from behind (the camera looks back, so the keys swap):
+	// swipes the way a guide tip's arrow shows, taps each dog that has landed (it flies back at the boss), keeps out of
+	// the lanes of the red dogs on the road (a tap does not stop them).
+	static void BackBossDrive()
 	{
-		for (int i = 0; i < maxFrames && !cond(); i++) BossDrive();
+		PlayerControl pc = PlayerControl.Pc;
+		SwipeAsTheTipShows();
+		bool[] red = new bool[3];
+		foreach (BossAnJieDog dog in UnityEngine.Object.FindObjectsOfType<BossAnJieDog>())
+		{
+			Vector3 p = dog.transform.position;
+			if (dog is BossRedDog) red[LaneOf(dog.transform) + 1] |= p.z < pc.PlayerBody.position.z + 1f;
+			else if (p.y < 0.1f) Input.EnqueueClick(Camera.main.WorldToScreenPoint(p + Vector3.up * 0.5f));
+		}
+		int lane = Mathf.RoundToInt(pc.RelativeAxis);
+		if (red[lane + 1] && G.guideDirection == EnGuideDirection.None && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
+		{
+			int target = Array.IndexOf(red, false) - 1;
+			Input.EnqueueKeyDown((target < lane) != MainCameControl.Mc.GetIsFront() ? KeyCode.A : KeyCode.D);
+		}
+		EngineLoop.Step();
+	}
+
+	static void BossDriveUntil(Func<bool> cond, int maxFrames, Action drive = null)
+	{
+		for (int i = 0; i < maxFrames && !cond(); i++) (drive ?? BossDrive)();
 		Assert.True(cond(), "not reached in " + maxFrames + " frames");
 	}
 
@@ -204,5 +234,28 @@ public class BossTests : IDisposable
 		BossDriveUntil(() => Open("BossGiftPanel"), 900);
 		Assert.Equal(PlayerState.Alive, G.playerState);
 		Assert.Equal(0f, BossHp);
+	}
+
+	// J25, the back boss (Forest): it chases from behind and sends dogs after the player. A new save's first one is
+	// guided: a red dog (swipe right to dodge it), then a dog to tap ("点击小摄影狗"). Each dog tapped flies back and hits
+	// the boss for 1 of its 10; the player who taps them and keeps out of the red dogs' lanes beats it.
+	[Fact]
+	public void TheBackBossIsBeatenByTappingItsDogs()
+	{
+		// The save: Forest open and picked on the map, the first run (which always goes to the first scene) behind.
+		RunDriver.StartRun(m_dir, () => { Data.unLock[1] = true; Data.SceneID = 1; DataManager.instance.SetIsFristRun(false); });
+		Assert.Equal("Forest", SceneControl.Instance.CurSceneName);
+		SceneControl.Instance.SectionNumber = 9;
+		RunDriver.DriveUntil(() => BossControl.BC != null, 1200);
+		EngineLoop.Step();
+		Assert.IsType<BossViewAnJieBack>(BossControl.BC.GetBossView());
+
+		string log = GameProcess.LogOf(() => BossDriveUntil(() => Open("BossGiftPanel") || G.playerState == PlayerState.Death, 1500, BackBossDrive));
+		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(0f, BossHp);
+		Assert.Equal(10, G.BossDogSum);
+		Assert.False(GameProcess.Guide("Lab_tips").activeSelf);
+		Assert.False(Data.m_noviceData.GetBossNovice(EnBossKind.BossAnJieBack));
+		Assert.DoesNotContain("Exception", log);
 	}
 }

@@ -239,16 +239,6 @@ public class ExtrasTests : IDisposable
 		Assert.Equal(5f * height, portCam.orthographicSize, 4);
 	}
 
-	static string LogOf(Action act)
-	{
-		TextWriter old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { act(); }
-		finally { Console.SetOut(old); }
-		return log.ToString();
-	}
-
 	// The result screen as a run's end leaves it (the run's own tests reach it through a run).
 	static void ShowResultScreen()
 	{

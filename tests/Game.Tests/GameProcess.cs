@@ -109,6 +109,17 @@ public static class GameProcess
 
 	public static GameObject Guide(string child) { return GuidePanel.GetInstance().transform.Find(child).gameObject; }
 
+	/// <summary>What act writes to the log (the stand-in's Debug writes to standard output).</summary>
+	public static string LogOf(Action act)
+	{
+		TextWriter old = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { act(); }
+		finally { Console.SetOut(old); }
+		return log.ToString();
+	}
+
 	/// <summary>Frames with a little wall-clock time between them, for the answers of the rank server stand-in.</summary>
 	public static void WaitFor(Func<bool> done)
 	{
