@@ -446,11 +446,13 @@ public class ExtrasTests : IDisposable
 	}
 
 	// The UI guide: a new player's finger goes to the Forest map's unlock button, then to the back button, each shown
-	// only while its screen is on top; the tap on that back button ends the guide, which stays over in the next launch,
-	// where the gift packs that the guide held back open.
+	// only while its screen is on top; the tap on that back button ends the guide and goes to the hub, where the gift
+	// packs that the guide held back open; the guide stays over in the next launch.
 	[Fact]
 	public void UiGuideLeadsANewPlayerThroughTheMapAndEnds()
 	{
+		// A channel that does not list the ids that hide the packs (21-24).
+		AndroidJavaObject.OpenIds = "1,31,32,33,34";
 		StartToHub(m_dir);
 		Assert.True(Data.m_uiGuideData.GetIsGuide());
 		Click("CharacterListPanel/Panel1/MapButton");
@@ -470,20 +472,21 @@ public class ExtrasTests : IDisposable
 
 		unlock.SendMessage("OnClick");
 		Assert.Equal(1, Data.m_uiGuideData.m_nStepIndex);
+		// Too few diamonds for the unlock: the resource pack opens over the map (the guide holds back only the packs
+		// that are not asked for); the player closes it.
+		Assert.False(finger.activeSelf);
+		Click("PackagePanel/Btn_close");
 		Assert.Same(Obj("MapListPanel/MoneyPanel/Btn_Back").transform, finger.transform.parent);
 		Assert.True(finger.activeSelf);
 		Click("MapListPanel/MoneyPanel/Btn_Back");
 		Assert.False(Data.m_uiGuideData.GetIsGuide());
 		Assert.False(finger.activeSelf);
 		Assert.True(CharacterListPanel.instance.gameObject.activeInHierarchy);
-
-		// The next launch, on a channel that does not list the ids that hide the packs (21-24): the hub's gift
-		// button opens the resource pack.
-		AndroidJavaObject.OpenIds = "1,31,32,33,34";
-		ToHub(m_dir);
-		Assert.False(Data.m_uiGuideData.GetIsGuide());
 		Click("CharacterListPanel/Panel1/GiftButton/GiftButton");
 		Assert.True(Shown("PackagePanel"));
 		Assert.Equal(EnPackageViewType.ResourcePackage, PackageControl.GetInstance().m_enShowType);
+
+		StartToHub(m_dir);
+		Assert.False(Data.m_uiGuideData.GetIsGuide());
 	}
 }
