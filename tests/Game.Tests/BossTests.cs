@@ -24,11 +24,12 @@ public class BossTests : IDisposable
 
 	static float BossHp { get { return BossHP.getInstance.transform.Find("HPLine").localScale.x; } }
 
-	// A player with two scenes open who has had the boss guide starts a run whose straight count (SceneControl.SectionNumber,
-	// what the track reads for the boss) is one short of 2000 m, and runs on until the boss comes.
-	void RunToTheBoss()
+	// A player with two scenes open who has had the boss guide (unless guided, a new save's default) starts a run whose
+	// straight count (SceneControl.SectionNumber, what the track reads for the boss) is one short of 2000 m, and runs on
+	// until the boss comes.
+	void RunToTheBoss(bool guided = false)
 	{
-		RunDriver.StartRun(m_dir, () => { Data.unLock[1] = true; DataManager.instance.SetBossNovice(EnBossKind.BossAnJieFront, false); });
+		RunDriver.StartRun(m_dir, () => { Data.unLock[1] = true; DataManager.instance.SetBossNovice(EnBossKind.BossAnJieFront, guided); });
 		SceneControl.Instance.SectionNumber = 9;
 		RunDriver.DriveUntil(() => BossControl.BC != null, 1200);
 		EngineLoop.Step();
@@ -36,12 +37,26 @@ public class BossTests : IDisposable
 
 	static int LaneOf(Transform t) { return Mathf.Clamp(Mathf.RoundToInt(t.position.x), -1, 1); }
 
-	// One frame of a player in the boss fight: keeps out of the lanes of the pillars ahead, runs into the bombs lying on
-	// the road (which fly back at the boss).
+	// A guide tip's arrow (left or right): the swipe it shows. False when no arrow shows.
+	static bool SwipeAsTheTipShows()
+	{
+		EnGuideDirection tip = G.guideDirection;
+		if (tip != EnGuideDirection.GuideLeft && tip != EnGuideDirection.GuideRight) return false;
+		Input.EnqueueKeyDown(tip == EnGuideDirection.GuideLeft ? KeyCode.A : KeyCode.D);
+		return true;
+	}
+
+	// One frame of a player in the boss fight: swipes the way a guide tip's arrow shows and taps its continue button;
+	// else keeps out of the lanes of the pillars ahead, runs into the bombs lying on the road (which fly back at the boss).
 	static void BossDrive()
 	{
 		PlayerControl pc = PlayerControl.Pc;
-		if (G.playerState == PlayerState.Alive && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
+		if (GuidePanel.m_bHaveInstance && GameProcess.Guide("Btn_continue").activeSelf)
+		{
+			GameProcess.Click("GuidePanel/Btn_continue");
+			return;
+		}
+		if (!SwipeAsTheTipShows() && G.playerState == PlayerState.Alive && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
 		{
 			float z = pc.PlayerBody.position.z;
 			int lane = Mathf.RoundToInt(pc.RelativeAxis), target = lane;
@@ -61,9 +76,32 @@ public class BossTests : IDisposable
 		EngineLoop.Step();
 	}
 
-	static void BossDriveUntil(Func<bool> cond, int maxFrames)
+	// One frame of a player before the back boss, which chases from behind (the camera looks back, so the keys swap):
+	// swipes the way a guide tip's arrow shows, taps each dog that has landed (it flies back at the boss), keeps out of
+	// the lanes of the red dogs on the road (a tap does not stop them).
+	static void BackBossDrive()
 	{
-		for (int i = 0; i < maxFrames && !cond(); i++) BossDrive();
+		PlayerControl pc = PlayerControl.Pc;
+		SwipeAsTheTipShows();
+		bool[] red = new bool[3];
+		foreach (BossAnJieDog dog in UnityEngine.Object.FindObjectsOfType<BossAnJieDog>())
+		{
+			Vector3 p = dog.transform.position;
+			if (dog is BossRedDog) red[LaneOf(dog.transform) + 1] |= p.z < pc.PlayerBody.position.z + 1f;
+			else if (p.y < 0.1f) Input.EnqueueClick(Camera.main.WorldToScreenPoint(p + Vector3.up * 0.5f));
+		}
+		int lane = Mathf.RoundToInt(pc.RelativeAxis);
+		if (red[lane + 1] && G.guideDirection == EnGuideDirection.None && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
+		{
+			int target = Array.IndexOf(red, false) - 1;
+			Input.EnqueueKeyDown((target < lane) != MainCameControl.Mc.GetIsFront() ? KeyCode.A : KeyCode.D);
+		}
+		EngineLoop.Step();
+	}
+
+	static void BossDriveUntil(Func<bool> cond, int maxFrames, Action drive = null)
+	{
+		for (int i = 0; i < maxFrames && !cond(); i++) (drive ?? BossDrive)();
 		Assert.True(cond(), "not reached in " + maxFrames + " frames");
 	}
 
@@ -181,5 +219,55 @@ public class BossTests : IDisposable
 		GameProcess.RunUntil(() => boss.isPlaying, 300);
 		Assert.Equal("voice_boss", boss.clip.name);
 		Assert.False(music.Find("Back").GetComponent<AudioSource>().isPlaying);
+	}
+
+	// J25 guide, a new save's first boss: each of the guide's four waves drops one thing and its landing freezes the game
+	// with a tip: a pillar in the player's lane (swipe left), a pillar in the new lane (swipe right), a dog to the right
+	// (swipe right, kicked back), a bomb to the left (swipe left, kicked back), then a tap to go on. A player who follows
+	// each tip with its key lives through the guide and beats the boss; the guide is over for good.
+	[Fact]
+	public void AFirstBossIsWonByFollowingItsGuide()
+	{
+		RunToTheBoss(true);
+		Assert.True(BossControl.BC.m_bossNoviceControl.GetIsNovice());
+		var tips = new System.Collections.Generic.List<EnGuideDirection>();
+		BossDriveUntil(() =>
+		{
+			if (G.guideDirection != EnGuideDirection.None) tips.Add(G.guideDirection);
+			return !BossControl.BC.m_bossNoviceControl.GetIsNovice() || G.playerState == PlayerState.Death;
+		}, 900);
+		Assert.Equal(new[] { EnGuideDirection.GuideLeft, EnGuideDirection.GuideRight, EnGuideDirection.GuideRight, EnGuideDirection.GuideLeft }, tips);
+		Assert.Equal(PlayerState.Alive, G.playerState);
+		// The kicked dog and bomb have hit the boss for 1 and 3 of its 12.
+		Assert.Equal(1, G.BossDogSum);
+		Assert.Equal(8f / 12f, BossHp, 3);
+		Assert.False(Data.m_noviceData.GetBossNovice(EnBossKind.BossAnJieFront));
+
+		BossDriveUntil(() => Open("BossGiftPanel"), 900);
+		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(0f, BossHp);
+	}
+
+	// J25, the back boss (Forest): it chases from behind and sends dogs after the player. A new save's first one is
+	// guided: a red dog (swipe right to dodge it), then a dog to tap ("点击小摄影狗"). Each dog tapped flies back and hits
+	// the boss for 1 of its 10; the player who taps them and keeps out of the red dogs' lanes beats it.
+	[Fact]
+	public void TheBackBossIsBeatenByTappingItsDogs()
+	{
+		// The save: Forest open and picked on the map, the first run (which always goes to the first scene) behind.
+		RunDriver.StartRun(m_dir, () => { Data.unLock[1] = true; Data.SceneID = 1; DataManager.instance.SetIsFristRun(false); });
+		Assert.Equal("Forest", SceneControl.Instance.CurSceneName);
+		SceneControl.Instance.SectionNumber = 9;
+		RunDriver.DriveUntil(() => BossControl.BC != null, 1200);
+		EngineLoop.Step();
+		Assert.IsType<BossViewAnJieBack>(BossControl.BC.GetBossView());
+
+		string log = GameProcess.LogOf(() => BossDriveUntil(() => Open("BossGiftPanel") || G.playerState == PlayerState.Death, 1500, BackBossDrive));
+		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(0f, BossHp);
+		Assert.Equal(10, G.BossDogSum);
+		Assert.False(GameProcess.Guide("Lab_tips").activeSelf);
+		Assert.False(Data.m_noviceData.GetBossNovice(EnBossKind.BossAnJieBack));
+		Assert.DoesNotContain("Exception", log);
 	}
 }

@@ -238,16 +238,6 @@ public class ExtrasTests : IDisposable
 		Assert.Equal(5f * height, portCam.orthographicSize, 4);
 	}
 
-	static string LogOf(Action act)
-	{
-		TextWriter old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { act(); }
-		finally { Console.SetOut(old); }
-		return log.ToString();
-	}
-
 	// The result screen as a run's end leaves it (the run's own tests reach it through a run).
 	static void ShowResultScreen()
 	{
@@ -455,7 +445,8 @@ public class ExtrasTests : IDisposable
 	}
 
 	// The UI guide: a new player's finger goes to the Forest map's unlock button, then to the back button, each shown
-	// only while its screen is on top; after the second step the guide is over, and stays over in the next launch.
+	// only while its screen is on top; the tap on that back button ends the guide and goes to the hub, where the gift
+	// packs that the guide held back open; the guide stays over in the next launch.
 	[Fact]
 	public void UiGuideLeadsANewPlayerThroughTheMapAndEnds()
 	{
@@ -478,13 +469,19 @@ public class ExtrasTests : IDisposable
 
 		unlock.SendMessage("OnClick");
 		Assert.Equal(1, Data.m_uiGuideData.m_nStepIndex);
-		// A new player has too few stars for the unlock: the Mobile channel's resource pack opens; closed, the map is on top again.
+		// Too few diamonds for the unlock: the resource pack opens over the map (the guide holds back only the packs
+		// that are not asked for); the player closes it.
+		Assert.False(finger.activeSelf);
 		Click("PackagePanel/Btn_close");
-		Assert.Equal("MoneyPanel", finger.transform.parent.name);
+		Assert.Same(Obj("MapListPanel/MoneyPanel/Btn_Back").transform, finger.transform.parent);
 		Assert.True(finger.activeSelf);
-		finger.transform.parent.SendMessage("OnClick");
+		Click("MapListPanel/MoneyPanel/Btn_Back");
 		Assert.False(Data.m_uiGuideData.GetIsGuide());
 		Assert.False(finger.activeSelf);
+		Assert.True(CharacterListPanel.instance.gameObject.activeInHierarchy);
+		Click("CharacterListPanel/Panel1/GiftButton/GiftButton");
+		Assert.True(Shown("PackagePanel"));
+		Assert.Equal(EnPackageViewType.ResourcePackage, PackageControl.GetInstance().m_enShowType);
 
 		StartToHub(m_dir);
 		Assert.False(Data.m_uiGuideData.GetIsGuide());
