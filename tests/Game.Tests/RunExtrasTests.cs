@@ -246,4 +246,22 @@ public class RunExtrasTests : IDisposable
 		Assert.Empty(GameGiftControl.GetInstance().GetGameGift());
 		Assert.False(Open("GameGiftPanel"));
 	}
+
+	// J20: the fly button, shown as the start road ends, lifts the player to y 8; the sections stream on under the
+	// flight, so the player comes down on the road and runs on. The save holds a fly prop, its tip already seen.
+	[Fact]
+	public void FlightLandsOnStreamedRoadAndTheRunGoesOn()
+	{
+		RunDriver.StartRun(m_dir, () => { Data.m_nPropFlyCount = 1; DataManager.instance.SetToolsNovice(PropsState.Fly, false); });
+		GameProcess.RunUntil(() => GameProcess.Shown("MainScenePanel/Btn_fly"), 600);
+		GameProcess.Click("MainScenePanel/Btn_fly");
+		RunDriver.DriveUntil(() => PlayerControl.Pc.PlayerBody.position.y > 7.9f, 100);
+		Vector3 at = SceneControl.Instance.curView.Section.transform.position;
+
+		RunDriver.DriveUntil(() => G.propsState == PropsState.None && PlayerControl.Pc.PlayerBody.position.y < 0.1f, 600);
+		Assert.NotEqual(at, SceneControl.Instance.curView.Section.transform.position);
+		float landed = G.MoveDistance;
+		RunDriver.DriveUntil(() => G.MoveDistance > landed + 300, 900);
+		Assert.Equal(PlayerState.Alive, G.playerState);
+	}
 }
