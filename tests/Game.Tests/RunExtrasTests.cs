@@ -247,8 +247,9 @@ public class RunExtrasTests : IDisposable
 		Assert.False(Open("GameGiftPanel"));
 	}
 
-	// J20: the fly button, shown as the start road ends, lifts the player to y 8; the sections stream on under the
-	// flight, so the player comes down on the road and runs on. The save holds a fly prop, its tip already seen.
+	// J20: the fly button, shown as the start road ends, lifts the player to y 8 in its flying pose (block_1); the
+	// sections stream on under the flight, so the player comes down on the road and runs on. The save holds a fly
+	// prop, its tip already seen.
 	[Fact]
 	public void FlightLandsOnStreamedRoadAndTheRunGoesOn()
 	{
@@ -256,6 +257,7 @@ public class RunExtrasTests : IDisposable
 		GameProcess.RunUntil(() => GameProcess.Shown("MainScenePanel/Btn_fly"), 600);
 		GameProcess.Click("MainScenePanel/Btn_fly");
 		RunDriver.DriveUntil(() => PlayerControl.Pc.PlayerBody.position.y > 7.9f, 100);
+		Assert.True(PlayerControl.Pc.PlayerBody.GetComponent<Animation>().IsPlaying("block_1"));
 		Vector3 at = SceneControl.Instance.curView.Section.transform.position;
 
 		RunDriver.DriveUntil(() => G.propsState == PropsState.None && PlayerControl.Pc.PlayerBody.position.y < 0.1f, 600);
@@ -263,5 +265,27 @@ public class RunExtrasTests : IDisposable
 		float landed = G.MoveDistance;
 		RunDriver.DriveUntil(() => G.MoveDistance > landed + 300, 900);
 		Assert.Equal(PlayerState.Alive, G.playerState);
+	}
+
+	// J26: each entry into the star sky climbs through the next of its six layouts, each placed its own way, and the
+	// dog comes into sight on the way up. The save has seen the mini-game's tip.
+	[Fact]
+	public void CandyMiniGameShowsANewLayoutEachTimeAndItsDog()
+	{
+		RunDriver.StartRun(m_dir, () => DataManager.instance.SetSmallGameNovice(FunnyGame.AbsorbStarsGame, false));
+		GameProcess.RunUntil(() => G.FnishStartRoad, 400);
+		var shown = new[] { new System.Collections.Generic.HashSet<string>(), new System.Collections.Generic.HashSet<string>() };
+		foreach (var seen in shown)
+		{
+			PlaceAhead("item_minigame", 8);
+			GameProcess.RunUntil(() => G.funnyGameType == FunnyGame.AbsorbStarsGame, 200);
+			GameProcess.RunUntil(() =>
+			{
+				foreach (StarGameItem item in UnityEngine.Object.FindObjectsOfType<StarGameItem>()) seen.Add(item.name + item.transform.localPosition);
+				return G.funnyGameType == FunnyGame.None;
+			}, 900);
+		}
+		Assert.Contains(shown[0], s => s.StartsWith("xyx_DOG"));
+		Assert.False(shown[0].SetEquals(shown[1]));
 	}
 }
