@@ -210,7 +210,8 @@ public class RunExtrasTests : IDisposable
 	}
 
 	// J26: the mini-game item sends the player up into the star sky (first time with its tip); stars are collected on
-	// the way up and the run goes on afterwards. Touching another entry while up there starts nothing more.
+	// the way up, the dog comes into sight, and the run goes on afterwards. Touching another entry while up there
+	// starts nothing more; the next entry climbs through another layout.
 	[Fact]
 	public void CandyMiniGameFliesUpCollectsStarsAndComesBack()
 	{
@@ -225,11 +226,29 @@ public class RunExtrasTests : IDisposable
 		float stars = G.CurrantStar;
 
 		PlaceAhead("item_minigame", 0);
-		GameProcess.RunUntil(() => G.funnyGameType == FunnyGame.None, 900);
+		System.Collections.Generic.HashSet<string> first = Climb();
 		Assert.True(G.CurrantStar > stars);
 		Assert.Equal(1, Data.litGameNum);
 		Assert.Equal(RunState.Run, G.runState);
 		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Contains(first, s => s.StartsWith("xyx_DOG"));
+
+		// The next entry climbs through the next of the six layouts, placed its own way.
+		PlaceAhead("item_minigame", 8);
+		GameProcess.RunUntil(() => G.funnyGameType == FunnyGame.AbsorbStarsGame, 200);
+		Assert.False(first.SetEquals(Climb()));
+	}
+
+	// The star sky's items seen (name and place) until the player is back on the road.
+	static System.Collections.Generic.HashSet<string> Climb()
+	{
+		var seen = new System.Collections.Generic.HashSet<string>();
+		GameProcess.RunUntil(() =>
+		{
+			foreach (StarGameItem item in UnityEngine.Object.FindObjectsOfType<StarGameItem>()) seen.Add(item.name + item.transform.localPosition);
+			return G.funnyGameType == FunnyGame.None;
+		}, 900);
+		return seen;
 	}
 
 	// J29: a gift box on the track flies to the HUD when touched; at the run's end the gift panel lists it and its Get
@@ -278,5 +297,25 @@ public class RunExtrasTests : IDisposable
 		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 900);
 		EngineLoop.Run(2);
 		Assert.StartsWith("仅需4元", Label("PlayerDeathPanel/PauseBg/ResureBtn/Lab_tips"));
+	}
+
+	// J20: the fly button, shown as the start road ends, lifts the player to y 8 in its flying pose (block_1); the
+	// sections stream on under the flight, so the player comes down on the road and runs on. The save holds a fly
+	// prop, its tip already seen.
+	[Fact]
+	public void FlightLandsOnStreamedRoadAndTheRunGoesOn()
+	{
+		RunDriver.StartRun(m_dir, () => { Data.m_nPropFlyCount = 1; DataManager.instance.SetToolsNovice(PropsState.Fly, false); });
+		GameProcess.RunUntil(() => GameProcess.Shown("MainScenePanel/Btn_fly"), 600);
+		GameProcess.Click("MainScenePanel/Btn_fly");
+		RunDriver.DriveUntil(() => PlayerControl.Pc.PlayerBody.position.y > 7.9f, 100);
+		Assert.True(PlayerControl.Pc.PlayerBody.GetComponent<Animation>().IsPlaying("block_1"));
+		Vector3 at = SceneControl.Instance.curView.Section.transform.position;
+
+		RunDriver.DriveUntil(() => G.propsState == PropsState.None && PlayerControl.Pc.PlayerBody.position.y < 0.1f, 600);
+		Assert.NotEqual(at, SceneControl.Instance.curView.Section.transform.position);
+		float landed = G.MoveDistance;
+		RunDriver.DriveUntil(() => G.MoveDistance > landed + 300, 900);
+		Assert.Equal(PlayerState.Alive, G.playerState);
 	}
 }
