@@ -29,20 +29,26 @@ public static class RunDriver
 
 	static Vector3 Ahead(Transform t) { return PlayerControl.Pc.Player.InverseTransformPoint(t.position); }
 
-	/// <summary>One frame of a careful player: jumps the low fence, changes lanes around tall blocks; dodge false runs into them.</summary>
+	static bool Near(Vector3 p) { return p.z > 0.5f && p.z < 2.5f && Run.ColState == SpecialColState.Ground; }
+
+	/// <summary>One frame of a careful player: jumps the low fence, rolls under the bar, changes lanes around what stands
+	/// in a lane (tall blocks, rocks, trucks), tilts to hold its lane in a tilt section; dodge false runs into them.</summary>
 	public static void Drive(bool dodge)
 	{
 		PlayerControl pc = PlayerControl.Pc;
 		if (dodge && Run.FnishStartRoad && Run.playerState == PlayerState.Alive && pc.GetPlayerCurveState() == PlayerControl.CurveState.None)
 		{
 			float lane = pc.RelativeAxis;
+			Input.acceleration = new Vector3(lane / 1.5f, 0f, 0f);
 			bool[] blocked = new bool[3];
 			foreach (GameDeath block in UnityEngine.Object.FindObjectsOfType<GameDeath>())
 			{
 				Vector3 p = Ahead(block.transform);
-				if (block.name == "block_low" && p.z > 0.5f && p.z < 2.5f && Run.ColState == SpecialColState.Ground) Input.EnqueueKeyDown(KeyCode.W);
-				if (block.name == "block_high" && p.z > 0f && p.z < 12f) blocked[Mathf.RoundToInt(p.x) + 1] = true;
+				if (block.name == "block_low" && Near(p)) Input.EnqueueKeyDown(KeyCode.W);
+				else if (block.name != "block_low" && p.z > 0f && p.z < 12f && p.y < 2f && Mathf.Abs(p.x) < 1.5f) blocked[Mathf.RoundToInt(p.x) + 1] = true;
 			}
+			foreach (GameKeepDownObstacle bar in UnityEngine.Object.FindObjectsOfType<GameKeepDownObstacle>())
+				if (Near(Ahead(bar.transform))) Input.EnqueueKeyDown(KeyCode.S);
 			if (blocked[Mathf.RoundToInt(lane) + 1])
 			{
 				int free = Array.IndexOf(blocked, false) - 1;
