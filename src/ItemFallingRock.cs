@@ -23,8 +23,8 @@ public class ItemFallingRock : MonoBehaviour
     private void Start()
     {
         tranself = transform;
-        // World position is saved so OnDisable can reset the rock for reuse.
-        localPos = tranself.position;
+        // Local position is saved so OnDisable can reset the rock for reuse, wherever its section is placed next.
+        localPos = tranself.localPosition;
         // The rock stays invisible until it starts falling.
         ActiveRender(false);
     }
@@ -86,7 +86,7 @@ public class ItemFallingRock : MonoBehaviour
     private void OnDisable()
     {
         isFall = false;
-        tranself.position = localPos;
+        tranself.localPosition = localPos;
         ActiveRender(false);
     }
 
