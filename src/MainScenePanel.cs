@@ -510,10 +510,10 @@ public class MainScenePanel : PanelBase
     }
 
     /// <summary>
-    /// Walks ascending tier totals. Returns the index just below the first total above the energy,
-    /// or 0 for no energy, or the list length past the last tier. left_n and max_n give progress
-    /// within the current tier; for example totals 100 and 250 with energy 130 return 0, left 30,
-    /// max 150.
+    /// Walks ascending tier totals. Returns the index of the first total above the energy (the
+    /// number of tiers reached), or 0 for no energy, or the list length past the last tier. left_n
+    /// and max_n give progress within the current tier; for example totals 100 and 250 with energy
+    /// 130 return 1, left 30, max 150.
     /// </summary>
     int getNaeDb(int temNae_n, ref int left_n, ref int max_n)
     {
@@ -537,8 +537,7 @@ public class MainScenePanel : PanelBase
                     max_n = TempNeManager.instance.attrList[i].total - TempNeManager.instance.attrList[i - 1].total;
                     left_n = temNae_n - TempNeManager.instance.attrList[i-1].total;
                 }
-                // Energy under the first total returns -1 with left 0; the label then adds -1.
-                return i - 1;
+                return i;
             }
         }
         // Past the last tier the fill is left_n/max_n = 1/1, so the bar shows full.

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J17, J20, J22, J23, J26, J29: what a run offers beside the running itself, each from the hub's start button
+// J17, J19, J20, J22, J23, J26, J29, J34: what a run offers beside the running itself, each from the hub's start button
 // through the game's own code, driven by frames, clicks and the Input queue.
 public class RunExtrasTests : IDisposable
 {
@@ -245,5 +245,32 @@ public class RunExtrasTests : IDisposable
 		Assert.True(Data.star + Data.diamond + Data.m_nCartCount > wealth);
 		Assert.Empty(GameGiftControl.GetInstance().GetGameGift());
 		Assert.False(Open("GameGiftPanel"));
+	}
+
+	static int Multiplier { get { return int.Parse(Label("MainScenePanel/ScoreMultiBg/NaeDbLabel")); } }
+
+	// J19: the first obstacle section has Naers in rows; the careful player knocks one away per row, each counted for the
+	// run, and the fifth reaches the first tier and raises the HUD's multiplier by one (the four before leave it as it was).
+	[Fact]
+	public void NaerHitsRaiseTheMultiplierAtTheFirstTier()
+	{
+		RunDriver.StartRun(m_dir);
+		int multiplier = Multiplier;
+		RunDriver.DriveUntil(() => G.CasualNae == 4, 900);
+		Assert.Equal(multiplier, Multiplier);
+		RunDriver.DriveUntil(() => G.CasualNae == 5, 60);
+		Assert.Equal(multiplier + 1, Multiplier);
+	}
+
+	// J34: the first obstacle section ends with a bar across the road; the careful player rolls under it (the roll key)
+	// and runs on, and leaving it counts a crossed obstacle for the roll quest (type 2) and the achievements.
+	[Fact]
+	public void RollingUnderTheBarCountsForTheRollQuest()
+	{
+		RunDriver.StartRun(m_dir);
+		RunDriver.DriveUntil(() => DayQuestData.GetInstance().crossObscleOnce == 1, 900);
+		EngineLoop.Run(10);
+		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(1, AchievementData.GetInstance().crossObsNum);
 	}
 }
