@@ -2306,7 +2306,10 @@ public class PlayerControl : MonoBehaviour
             case PropsState.SurperMan:
                 if (poolObj != null && item != null)
                     if (!poolObj.name.Contains("chalu"))
+                    {
                         item.ThrowPos();
+                        DataManager.instance.DinosaurObstacleNum();
+                    }
                 ItemAutoTurnEvent(poolObj);
                 MainScenePanel.Msp.ShowItem(PropsState.SurperMan, 0f);
 
