@@ -264,4 +264,36 @@ public class MissionTests : IDisposable
 		Assert.Equal(0, Data.m_missionData.GetStarsInfo(0));
 		Assert.False(GameObject.Find(Buttons + "/Btn_point_1").collider.enabled);
 	}
+
+	// From begin to the result panel: the careful player (RunDriver) jumps the fences and rolls under the bars.
+	static void PlayStage()
+	{
+		Click("MissionExplainPanel/Btn_begin");
+		RunUntil(() => PlayerControl.Pc != null && Game.GetInstance().FnishStartRoad, 1200);
+		RunDriver.DriveUntil(() => Panel("MissionClearPanel") != null || Panel("MissionFailPanel") != null, 1500);
+		EngineLoop.Run(40);
+	}
+
+	// J31-J33 on the stages' own layouts: stage 2's fences give its 6 jumps to a player who jumps them, the win opens
+	// stage 3 on the map, and stage 3's bars give its 6 rolls to a player who rolls under them.
+	[Fact]
+	public void StageTwoIsWonByJumpsAndOpensStageThreeWonByRolls()
+	{
+		StartToHub(m_dir);
+		Data.m_missionData.SetStarsInfo(0, 1); // stage 1 won before
+		OpenMap();
+		Click(Buttons + "/Btn_point_1");
+		PlayStage();
+		Assert.Equal("MissionClearPanel", Top);
+		Assert.True(SceneControl.Instance.m_missionControl.GetMissionValueByType(EnMissionType.JumpObstacle) >= 6);
+		Assert.True(GameObject.Find("MissionClearPanel").transform.Find("Spr_bg/Spr_starBG_2").gameObject.activeSelf);
+
+		Click("MissionClearPanel/Btn_close");
+		Assert.True(GameObject.Find(Buttons + "/Btn_point_2").collider.enabled);
+		Click(Buttons + "/Btn_point_2");
+		PlayStage();
+		Assert.Equal("MissionClearPanel", Top);
+		Assert.True(SceneControl.Instance.m_missionControl.GetMissionValueByType(EnMissionType.RollObstacle) >= 6);
+		Assert.Equal(3, Data.m_missionData.GetStarsInfo(2));
+	}
 }

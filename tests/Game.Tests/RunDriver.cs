@@ -29,7 +29,7 @@ public static class RunDriver
 
 	static Vector3 Ahead(Transform t) { return PlayerControl.Pc.Player.InverseTransformPoint(t.position); }
 
-	/// <summary>One frame of a careful player: jumps the low fence, changes lanes around tall blocks; dodge false runs into them.</summary>
+	/// <summary>One frame of a careful player: jumps the low fence, rolls under the bar, changes lanes around tall blocks; dodge false runs into them.</summary>
 	public static void Drive(bool dodge)
 	{
 		PlayerControl pc = PlayerControl.Pc;
@@ -37,10 +37,11 @@ public static class RunDriver
 		{
 			float lane = pc.RelativeAxis;
 			bool[] blocked = new bool[3];
-			foreach (GameDeath block in UnityEngine.Object.FindObjectsOfType<GameDeath>())
+			foreach (ItemBase block in UnityEngine.Object.FindObjectsOfType<ItemBase>())
 			{
 				Vector3 p = Ahead(block.transform);
 				if (block.name == "block_low" && p.z > 0.5f && p.z < 2.5f && Run.ColState == SpecialColState.Ground) Input.EnqueueKeyDown(KeyCode.W);
+				if (block.name == "block_roll" && p.z > 0.5f && p.z < 2.5f && Run.ColState == SpecialColState.Ground) Input.EnqueueKeyDown(KeyCode.S);
 				if (block.name == "block_high" && p.z > 0f && p.z < 12f) blocked[Mathf.RoundToInt(p.x) + 1] = true;
 			}
 			if (blocked[Mathf.RoundToInt(lane) + 1])
