@@ -265,12 +265,13 @@ public class MissionTests : IDisposable
 		Assert.False(GameObject.Find(Buttons + "/Btn_point_1").collider.enabled);
 	}
 
-	// From begin to the result panel: the careful player (RunDriver) jumps the fences and rolls under the bars.
-	static void PlayStage()
+	// From begin to the result panel: the careful player (RunDriver) jumps the fences and rolls under the bars; dodge
+	// false runs straight on.
+	static void PlayStage(bool dodge = true)
 	{
 		Click("MissionExplainPanel/Btn_begin");
 		RunUntil(() => PlayerControl.Pc != null && Game.GetInstance().FnishStartRoad, 1200);
-		RunDriver.DriveUntil(() => Panel("MissionClearPanel") != null || Panel("MissionFailPanel") != null, 1500);
+		RunDriver.DriveUntil(() => Panel("MissionClearPanel") != null || Panel("MissionFailPanel") != null, 1500, dodge);
 		EngineLoop.Run(40);
 	}
 
@@ -295,5 +296,20 @@ public class MissionTests : IDisposable
 		Assert.Equal("MissionClearPanel", Top);
 		Assert.True(SceneControl.Instance.m_missionControl.GetMissionValueByType(EnMissionType.RollObstacle) >= 6);
 		Assert.Equal(3, Data.m_missionData.GetStarsInfo(2));
+	}
+
+	// J32: a dinosaur counts each obstacle it throws aside: on stage 11 a player who takes its dinosaur prop and runs
+	// straight on through the fences after it wins all 3 stars.
+	[Fact]
+	public void TheDinosaurThrowingFencesAsideWinsStageEleven()
+	{
+		StartToHub(m_dir);
+		for (int i = 0; i < 10; i++) Data.m_missionData.SetStarsInfo(i, 1); // stages 1 to 10 won before
+		DataManager.instance.SetToolsNovice(PropsState.SurperMan, false); // the dinosaur's tip seen before
+		OpenMap();
+		Click(Buttons + "/Btn_point_10");
+		PlayStage(false);
+		Assert.True(SceneControl.Instance.m_missionControl.GetMissionValueByType(EnMissionType.DinosaurHit) >= 3);
+		Assert.Equal(3, Data.m_missionData.GetStarsInfo(10));
 	}
 }
