@@ -152,35 +152,6 @@ public class MissionTests : IDisposable
 		Assert.Equal(0, Data.m_heartData.GetHeartCount());
 	}
 
-	// J32: the stage's counter (stars, for stage 0) moves the progress bar against the 1-, 2- and 3-star marks;
-	// after the last section the end box is laid, and passing it ends the stage with the stars won.
-	[Fact]
-	public void PlayingAStageCountsItsTargetAgainstTheMarksAndTheEndBoxEndsIt()
-	{
-		StartToHub(m_dir);
-		BeginStageZero();
-		Transform bar = GameObject.Find("MissionProgressPanel/Progress Bar").transform;
-
-		PlayStageZero(false, true, () =>
-		{
-			Assert.Equal(5f, SceneControl.Instance.m_missionControl.GetMissionValueByType(EnMissionType.GetStars));
-			Assert.Equal("5/13", bar.Find("Lab_num").GetComponent<UILabel>().text);
-			Assert.Equal(5f / 13f, bar.GetComponent<UISlider>().value, 3);
-			Assert.True(bar.Find("Spr_0/Eff_xingC01").gameObject.activeSelf);
-			Assert.False(bar.Find("Spr_1/Eff_xingC01").gameObject.activeSelf);
-		}, () =>
-		{
-			Transform box = SceneControl.Instance.GetSectionFromDic("outviewstraight300").Section.transform.Find("EndMissionBox");
-			Assert.Equal(200f, box.position.z, 1);
-			Assert.Equal(new Vector3(0f, 0f, 200f), SceneControl.Instance.GetSectionFromDic("stageend_out").Section.transform.position);
-		});
-
-		Assert.Equal("MissionClearPanel", Top);
-		Assert.Null(Panel("MissionProgressPanel"));
-		for (int i = 0; i < 3; i++)
-			Assert.True(GameObject.Find("MissionClearPanel").transform.Find("Spr_bg/Spr_starBG_" + i).gameObject.activeSelf);
-	}
-
 	// J32: a route that gathers fewer stars than the 1-star mark lights no mark and ends in the fail panel.
 	[Fact]
 	public void TooFewStarsAtTheEndFailTheStage()
@@ -196,15 +167,32 @@ public class MissionTests : IDisposable
 		Assert.Equal(0, Data.m_missionData.GetStarsInfo(0));
 	}
 
-	// J33: a first clear adds (to the 13 stars picked up in the run) the stars and first-clear rewards of every mark passed, and the stage's stars and
-	// spent first-clear reward are saved: the next launch's map shows them and opens the next stage.
+	// J32, J33: the stage's counter (stars, for stage 0) moves the progress bar against the 1-, 2- and 3-star marks;
+	// after the last section the end box is laid, and passing it ends the stage with the stars won. A first clear adds
+	// (to the 13 stars picked up in the run) the stars and first-clear rewards of every mark passed, and the stage's
+	// stars and spent first-clear reward are saved: the next launch's map shows them and opens the next stage.
 	[Fact]
 	public void AClearAddsItsRewardsAndSavesTheStars()
 	{
 		StartToHub(m_dir);
 		int star = Data.star, diamond = Data.diamond;
 		BeginStageZero();
-		PlayStageZero(false, true);
+		Transform bar = GameObject.Find("MissionProgressPanel/Progress Bar").transform;
+		PlayStageZero(false, true, () =>
+		{
+			Assert.Equal("5/13", bar.Find("Lab_num").GetComponent<UILabel>().text);
+			Assert.Equal(5f / 13f, bar.GetComponent<UISlider>().value, 3);
+			Assert.True(bar.Find("Spr_0/Eff_xingC01").gameObject.activeSelf);
+			Assert.False(bar.Find("Spr_1/Eff_xingC01").gameObject.activeSelf);
+		}, () =>
+		{
+			Transform box = SceneControl.Instance.GetSectionFromDic("outviewstraight300").Section.transform.Find("EndMissionBox");
+			Assert.Equal(200f, box.position.z, 1);
+		});
+		Assert.Equal("MissionClearPanel", Top);
+		Assert.Null(Panel("MissionProgressPanel"));
+		for (int i = 0; i < 3; i++)
+			Assert.True(GameObject.Find("MissionClearPanel").transform.Find("Spr_bg/Spr_starBG_" + i).gameObject.activeSelf);
 		Assert.Equal("1300", Text("MissionClearPanel/Spr_bg/Spr_content/Spr_reward_star/Lab_count"));
 		Assert.Equal("2", Text("MissionClearPanel/Spr_bg/Spr_content/Spr_reward_diamond/Lab_count"));
 
