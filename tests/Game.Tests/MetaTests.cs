@@ -188,6 +188,8 @@ public class MetaTests : IDisposable
 		Assert.Equal(cards + Prize(ten, "卡牌"), Data.m_nCartCount);
 	}
 
+	// J39: the rank list shows the server's boards, the player first on stars and second on score; a rename on either
+	// board writes the player's own row in each list, leaves the other player's, and is saved.
 	[Fact]
 	public void RankListShowsTheServersListsAndSavesTheNewName()
 	{
@@ -195,7 +197,7 @@ public class MetaTests : IDisposable
 		using (var http = new System.Net.Http.HttpClient())
 		{
 			Environment.SetEnvironmentVariable("RANK_SERVER_URL", server.Url);
-			http.GetStringAsync(server.Url + "/GetPlayerRank?uuid=other&uname=高手&score=5000&star=300").Wait();
+			http.GetStringAsync(server.Url + "/GetPlayerRank?uuid=other&uname=高手&score=5000&star=10").Wait();
 			ToHub(m_dir);
 			// The player's top score reaches the server as the end of a run sends it.
 			Data.topScore = 1234;
@@ -203,7 +205,7 @@ public class MetaTests : IDisposable
 			HttpData.GetInstance().GetHttpPlayerRank();
 			WaitFor(() => Data.scoreRank != 999);
 			Assert.Equal(2, Data.scoreRank);
-			Assert.Equal(2, Data.starRank);
+			Assert.Equal(1, Data.starRank);
 
 			Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
 			WaitFor(() => Shown("ScoreView/ScoreGrid/RankSprite1") && Shown("StarView/StarGrid/RankSprite1"));
@@ -214,15 +216,23 @@ public class MetaTests : IDisposable
 			Assert.False(Shown("RankListPanel/ConnectState"));
 			WaitFor(() => Data.uid == 2);
 
-			// Renaming: typed into the name field and submitted.
+			// Renaming on each board: typed into the name field and submitted.
 			UIInput input = GameObject.Find("PlayerRankSprite/PlayerName").GetComponent<UIInput>();
-			input.value = "新名字";
-			input.Submit();
+			foreach (var (board, name) in new[] { ("StarButton", "星星名"), ("ScoreButton", "新名字") })
+			{
+				Click("RankListPanel/SprListBg/" + board);
+				input.value = name;
+				input.Submit();
+				Assert.Equal(name, Data.StarRankList[0].uname);
+				Assert.Equal(name, Data.ScoreRankList[1].uname);
+			}
 			Assert.Equal("新名字", Text("ScoreView/ScoreGrid/RankSprite1/RankItem/PlayerName"));
 
 			Relaunch(m_dir);
 			Assert.Equal("新名字", Data.name);
 			Assert.Equal(2, Data.ScoreRankList.Count);
+			Assert.Equal("高手", Data.StarRankList[1].uname);
+			Assert.Equal("高手", Data.ScoreRankList[0].uname);
 		}
 	}
 
@@ -235,41 +245,6 @@ public class MetaTests : IDisposable
 		WaitFor(() => Shown("RankListPanel/ConnectState/Windows/ConnectOff"));
 		Assert.False(Shown("RankListPanel/ConnectState/Windows/InConnect"));
 		Assert.Empty(Data.ScoreRankList);
-	}
-
-	// J39 mistake: the player is first on the star board and second on the score board; a rename on either board
-	// writes the player's own row in each list and leaves Carol's.
-	[Fact]
-	public void RenameOnEitherBoardWritesThePlayersOwnRowInBothLists()
-	{
-		using (var server = new global::RankServer.RankServer(FreePort()))
-		using (var http = new System.Net.Http.HttpClient())
-		{
-			Environment.SetEnvironmentVariable("RANK_SERVER_URL", server.Url);
-			http.GetStringAsync(server.Url + "/GetPlayerRank?uuid=other&uname=Carol&score=5000&star=10").Wait();
-			ToHub(m_dir);
-			// The player's top score and stars reach the server as the end of a run sends them.
-			Data.topScore = 1234;
-			Data.star = 80;
-			HttpData.GetInstance().GetHttpPlayerRank();
-			WaitFor(() => Data.starRank == 1);
-			Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
-			WaitFor(() => Shown("ScoreView/ScoreGrid/RankSprite1") && Shown("StarView/StarGrid/RankSprite1"));
-
-			UIInput input = GameObject.Find("PlayerRankSprite/PlayerName").GetComponent<UIInput>();
-			foreach (var (board, name) in new[] { ("StarButton", "Dora"), ("ScoreButton", "Eve") })
-			{
-				Click("RankListPanel/SprListBg/" + board);
-				input.value = name;
-				input.Submit();
-				Assert.Equal(name, Data.StarRankList[0].uname);
-				Assert.Equal(name, Data.ScoreRankList[1].uname);
-			}
-
-			Relaunch(m_dir);
-			Assert.Equal("Carol", Data.StarRankList[1].uname);
-			Assert.Equal("Carol", Data.ScoreRankList[0].uname);
-		}
 	}
 
 	// J07: level 6 moves a character to the next tier of level effect: on the hub's model the old effect is gone and
