@@ -107,7 +107,8 @@ public class BossTests : IDisposable
 
 	// J25: at 2000 m the boss drives up behind and overtakes; it drops pillars and bombs, the player dodges the pillars
 	// and kicks the bombs back until its HP is gone. The beaten boss pays a reward (BossGiftPanel) and, when the player
-	// reaches its end, counts the win for the achievements, main task and the day quest of the scene.
+	// reaches its end, counts the win for the achievements, main task and the day quest of the scene. Its arrival stops
+	// the scene's music and plays the Boss channel's own clip on a loop (J41).
 	[Fact]
 	public void TheBossDropsPillarsAndBombsAndKickedBombsBeatIt()
 	{
@@ -117,14 +118,18 @@ public class BossTests : IDisposable
 		Assert.NotNull(GameObject.Find("player_boss_anjie"));
 		int wealth = Data.star + Data.diamond + Data.m_nCartCount;
 
-		bool pillars = false, hit = false;
+		Transform music = Music.GetInstance().transform;
+		AudioSource boss = music.Find("Boss").GetComponent<AudioSource>();
+		bool pillars = false, hit = false, bossMusic = false;
 		BossDriveUntil(() =>
 		{
+			bossMusic |= boss.isPlaying && !music.Find("Back").GetComponent<AudioSource>().isPlaying;
 			pillars |= UnityEngine.Object.FindObjectsOfType<BossObstacle>().Length > 0;
 			hit |= BossHp < 1f && BossHp > 0f;
 			return Open("BossGiftPanel");
 		}, 900);
-		Assert.True(pillars && hit);
+		Assert.True(pillars && hit && bossMusic);
+		Assert.Equal("voice_boss", boss.clip.name);
 		Assert.Equal(PlayerState.Alive, G.playerState);
 		Assert.True(BossControl.BC.m_bIsEnd);
 		Assert.Equal(0f, BossHp);
@@ -207,18 +212,6 @@ public class BossTests : IDisposable
 		Assert.Contains(gift.localPosition.x, new[] { -1f, 0f });
 		Assert.InRange(gift.localPosition.z, 50f, 180f);
 		Assert.Equal(0f, gift.position.y, 2);
-	}
-
-	// J25, J41: the boss's arrival stops the scene's music and plays the Boss channel's own clip on a loop.
-	[Fact]
-	public void TheBossFightPlaysItsOwnMusic()
-	{
-		RunToTheBoss();
-		Transform music = Music.GetInstance().transform;
-		AudioSource boss = music.Find("Boss").GetComponent<AudioSource>();
-		GameProcess.RunUntil(() => boss.isPlaying, 300);
-		Assert.Equal("voice_boss", boss.clip.name);
-		Assert.False(music.Find("Back").GetComponent<AudioSource>().isPlaying);
 	}
 
 	// J25 guide, a new save's first boss: each of the guide's four waves drops one thing and its landing freezes the game

@@ -16,7 +16,8 @@ public class HubTests : IDisposable
 		try { Directory.Delete(m_dir, true); } catch (IOException) { }
 	}
 
-	// J02: the first launch plays the video; a touch skips it and the hub opens with its money bar and hearts.
+	// J02, J41: the first launch plays the video; a touch skips it and the hub opens with its money bar and hearts, and
+	// its music: the Back channel plays voice_bgm on a loop, the run's channels wait.
 	[Fact]
 	public void FirstLaunchPlaysTheVideoThenOpensTheHub()
 	{
@@ -37,6 +38,11 @@ public class HubTests : IDisposable
 		Assert.Equal("6", Text("CharacterListPanel/MoneyPanel/TopLeftSprite0/MoneyEnergy"));
 		Assert.True(HeartPanel.GetInstance().gameObject.activeInHierarchy);
 		Assert.False(Data.isFirst);
+		AudioSource[] channels = Music.GetInstance().AudioSouces;
+		AudioSource back = Array.Find(channels, a => a.name == "Back");
+		Assert.True(back.isPlaying && back.loop);
+		Assert.Equal("voice_bgm", back.clip.name);
+		Assert.DoesNotContain(channels, a => a != back && a.isPlaying);
 	}
 
 	// J03 (+J40, J41): sound turned off in the settings is saved; the next launch reads it back, goes straight to
@@ -257,17 +263,5 @@ public class HubTests : IDisposable
 		Assert.Equal("CharacterListPanel", UIManager.getInstance().GetTopUiName());
 		Assert.False(Shown("LoginPanel"));
 		Assert.True(Shown("CharacterListPanel/Panel1/LoginPanelButton"));
-	}
-
-	// J41: the hub has its music from the launch on: the Back channel plays voice_bgm on a loop, the run's channels wait.
-	[Fact]
-	public void TheHubPlaysItsMusicFromTheLaunch()
-	{
-		ToHub(m_dir);
-		AudioSource[] channels = Music.GetInstance().AudioSouces;
-		AudioSource back = Array.Find(channels, a => a.name == "Back");
-		Assert.True(back.isPlaying && back.loop);
-		Assert.Equal("voice_bgm", back.clip.name);
-		Assert.DoesNotContain(channels, a => a != back && a.isPlaying);
 	}
 }
