@@ -208,7 +208,9 @@ public class MetaTests : IDisposable
 			Assert.Equal(1, Data.starRank);
 
 			Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
-			WaitFor(() => Shown("ScoreView/ScoreGrid/RankSprite1") && Shown("StarView/StarGrid/RankSprite1"));
+			// The rows are filled once the server's lists have come in.
+			WaitFor(() => Shown("ScoreView/ScoreGrid/RankSprite1") && Shown("StarView/StarGrid/RankSprite1")
+				&& Text("ScoreView/ScoreGrid/RankSprite0/RankItem/PlayerName") != "");
 			Assert.Equal("高手", Text("ScoreView/ScoreGrid/RankSprite0/RankItem/PlayerName"));
 			Assert.Equal("5000", Text("ScoreView/ScoreGrid/RankSprite0/RankItem/TopScore"));
 			Assert.Equal("1234", Text("ScoreView/ScoreGrid/RankSprite1/RankItem/TopScore"));
