@@ -111,10 +111,13 @@ public class MainScenePanel : PanelBase
 
     public void OnBeginFly()
     {
-        // Restores time before retrying the 2000-star payment; if it still fails, play resumes
-        // without the boost.
+        // Runs on the paid answer: restores time, adds the stars of the row the buy panel paid for
+        // (pay key star_0_2_6, the pay table's third star row; the table loads with the shop or here)
+        // and then takes the 2000 stars of the flight.
         Time.timeScale = 1;
         UIManager.getInstance().activePanel("BuyResourcePanel", false);
+        if (MallConfig.config == null) MallConfig.loadFromLocal();
+        MoneyPanel.instance.updateUIMoney(DataManager.MoneyType.star, MallConfig.getStarAll()[2].num);
         if(MoneyPanel.instance.updateUIMoney(DataManager.MoneyType.star, -2000f))
         {
             PropControler.GetInstance().OnBeginPropByType(PropsState.Fly);

@@ -299,15 +299,34 @@ public class RunExtrasTests : IDisposable
 		Assert.StartsWith("仅需4元", Label("PlayerDeathPanel/PauseBg/ResureBtn/Lab_tips"));
 	}
 
-	// J20: the fly button, shown as the start road ends, lifts the player to y 8 in its flying pose (block_1); the
-	// sections stream on under the flight, so the player comes down on the road and runs on. The save holds a fly
-	// prop, its tip already seen.
-	[Fact]
-	public void FlightLandsOnStreamedRoadAndTheRunGoesOn()
+	// Presses the fly button as the start road ends, on a save with 100 stars, no fly prop and its tip seen: the run
+	// freezes on the buy panel, whose buy button pays for the star table's third row (60000 stars).
+	static void BuyFlight(string dir, bool paid)
 	{
-		RunDriver.StartRun(m_dir, () => { Data.m_nPropFlyCount = 1; DataManager.instance.SetToolsNovice(PropsState.Fly, false); });
+		RunDriver.StartRun(dir, () => { Data.star = 100; Data.m_nPropFlyCount = 0; DataManager.instance.SetToolsNovice(PropsState.Fly, false); });
 		GameProcess.RunUntil(() => GameProcess.Shown("MainScenePanel/Btn_fly"), 600);
 		GameProcess.Click("MainScenePanel/Btn_fly");
+		Assert.True(Open("BuyResourcePanel"));
+		Assert.Equal(0f, Time.timeScale);
+		AndroidJavaObject.AnswerPaid = paid;
+		GameProcess.Click("BuyResourcePanel/Spr_bg/Btn_buy");
+		Assert.False(Open("BuyResourcePanel"));
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	// J20, J21: the fly button with neither a fly prop nor 2000 stars: unpaid, the run goes on as it was; paid, the
+	// bought stars come in, the flight's 2000 go out and the player is lifted to y 8 in its flying pose (block_1). The
+	// sections stream on under the flight, so the player comes down on the road and runs on; the menu saves the stars
+	// with the run's.
+	[Fact]
+	public void BoughtFlightLandsOnStreamedRoadAndTheRunGoesOn()
+	{
+		BuyFlight(m_dir, false);
+		Assert.Equal(100, Data.star);
+		Assert.Equal(PropsState.None, G.propsState);
+
+		BuyFlight(m_dir, true);
+		Assert.Equal(100 + 60000 - 2000, Data.star);
 		RunDriver.DriveUntil(() => PlayerControl.Pc.PlayerBody.position.y > 7.9f, 100);
 		Assert.True(PlayerControl.Pc.PlayerBody.GetComponent<Animation>().IsPlaying("block_1"));
 		Vector3 at = SceneControl.Instance.curView.Section.transform.position;
@@ -317,6 +336,12 @@ public class RunExtrasTests : IDisposable
 		float landed = G.MoveDistance;
 		RunDriver.DriveUntil(() => G.MoveDistance > landed + 300, 900);
 		Assert.Equal(PlayerState.Alive, G.playerState);
+		int stars = Data.star + (int)G.CurrantStar;
+		Input.EnqueueKeyDown(KeyCode.Escape);
+		EngineLoop.Run(2);
+		GameProcess.Click("InThePausePanel/PauseBg/MenuBtn");
+		GameProcess.StartToHub(m_dir);
+		Assert.Equal(stars, Data.star);
 	}
 
 	static int Multiplier { get { return int.Parse(Label("MainScenePanel/ScoreMultiBg/NaeDbLabel")); } }
