@@ -77,19 +77,25 @@ public class BossTests : IDisposable
 	}
 
 	// One frame of a player before the back boss, which chases from behind (the camera looks back, so the keys swap):
-	// swipes the way a guide tip's arrow shows, taps each dog that has landed (it flies back at the boss), keeps out of
-	// the lanes of the red dogs on the road (a tap does not stop them).
+	// swipes the way a guide tip's arrow shows, taps each dog that has landed once it has run up to within 5 m behind
+	// (it flies back at the boss), keeps out of the lanes of the red dogs on the road (a tap does not stop them). With
+	// the boss down to a fifth of its HP the player saves the taps for two dogs that come together, taps both at once,
+	// and keeps out of the lane of a dog that comes alone as of a red dog.
 	static void BackBossDrive()
 	{
 		PlayerControl pc = PlayerControl.Pc;
 		SwipeAsTheTipShows();
 		bool[] red = new bool[3];
+		var near = new System.Collections.Generic.List<Transform>();
 		foreach (BossAnJieDog dog in UnityEngine.Object.FindObjectsOfType<BossAnJieDog>())
 		{
 			Vector3 p = dog.transform.position;
 			if (dog is BossRedDog) red[LaneOf(dog.transform) + 1] |= p.z < pc.PlayerBody.position.z + 1f;
-			else if (p.y < 0.1f) Input.EnqueueClick(Camera.main.WorldToScreenPoint(p + Vector3.up * 0.5f));
+			else if (p.y < 0.1f && p.z > pc.PlayerBody.position.z - 5f && p.z < pc.PlayerBody.position.z) near.Add(dog.transform);
 		}
+		foreach (Transform dog in near)
+			if (BossHp > 0.25f || near.Count > 1) Input.EnqueueClick(Camera.main.WorldToScreenPoint(dog.position + Vector3.up * 0.5f));
+			else red[LaneOf(dog) + 1] = true;
 		int lane = Mathf.RoundToInt(pc.RelativeAxis);
 		if (red[lane + 1] && G.guideDirection == EnGuideDirection.None && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
 		{
@@ -243,24 +249,37 @@ public class BossTests : IDisposable
 
 	// J25, the back boss (Forest): it chases from behind and sends dogs after the player. A new save's first one is
 	// guided: a red dog (swipe right to dodge it), then a dog to tap ("点击小摄影狗"). Each dog tapped flies back and hits
-	// the boss for 1 of its 10; the player who taps them and keeps out of the red dogs' lanes beats it.
+	// the boss; the player who taps them and keeps out of the red dogs' lanes beats it. The last two dogs, tapped
+	// together, land at HP 0 and run its death three times (its speed x1.8 each): the boss, much faster, still ends the
+	// fight as it overtakes the player, pays its reward and counts the win, and the run goes on into the next scene.
 	[Fact]
 	public void TheBackBossIsBeatenByTappingItsDogs()
 	{
-		// The save: Forest open and picked on the map, the first run (which always goes to the first scene) behind.
-		RunDriver.StartRun(m_dir, () => { Data.unLock[1] = true; Data.SceneID = 1; DataManager.instance.SetIsFristRun(false); });
+		// The save: Forest and City open, Forest picked on the map, the first run (which always goes to the first scene)
+		// behind.
+		RunDriver.StartRun(m_dir, () => { Data.unLock[1] = Data.unLock[2] = true; Data.SceneID = 1; DataManager.instance.SetIsFristRun(false); });
 		Assert.Equal("Forest", SceneControl.Instance.CurSceneName);
 		SceneControl.Instance.SectionNumber = 9;
 		RunDriver.DriveUntil(() => BossControl.BC != null, 1200);
 		EngineLoop.Step();
 		Assert.IsType<BossViewAnJieBack>(BossControl.BC.GetBossView());
+		int wealth = Data.star + Data.diamond + Data.m_nCartCount;
 
 		string log = GameProcess.LogOf(() => BossDriveUntil(() => Open("BossGiftPanel") || G.playerState == PlayerState.Death, 1500, BackBossDrive));
 		Assert.Equal(PlayerState.Alive, G.playerState);
 		Assert.Equal(0f, BossHp);
-		Assert.True(G.BossDogSum >= 10);    // ten hits beat it; a dog still flying back at the last one counts too
+		Assert.True(G.BossDogSum >= 5);    // ten hits beat it; a dog that meets it with its body and its feet at once hits twice
 		Assert.False(GameProcess.Guide("Lab_tips").activeSelf);
 		Assert.False(Data.m_noviceData.GetBossNovice(EnBossKind.BossAnJieBack));
+		Assert.True(Data.star + Data.diamond + Data.m_nCartCount > wealth);
+
+		log += GameProcess.LogOf(() => BossDriveUntil(() => Data.beatAnJieNum == 1, 300, BackBossDrive));
+		Assert.Equal(1, Data.m_mainTaskData.winBossNum);
+		Assert.Equal(1, DayQuestData.GetInstance().forestWinBoss);
+		log += GameProcess.LogOf(() => GameProcess.RunUntil(() => SceneControl.Instance.CurSceneName == "City", 1500));
+		// Each run of its death leaves one such line (its explosion's removal is not on the back boss).
+		Assert.Equal(3, log.Split("BossItemAnJieBack.RemoveExplosionEffect couldn't be called").Length - 1);
+		Assert.Equal(PlayerState.Alive, G.playerState);
 		Assert.DoesNotContain("Exception", log);
 	}
 }
