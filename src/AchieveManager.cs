@@ -340,7 +340,9 @@ public class AchieveManager{
 						return;
 					}
 				}
-				achieveList[i].state=1;
+				if(achieveList[i].state!=2){
+					achieveList[i].state=1;
+				}
 			}
 		}
 	}
@@ -399,7 +401,9 @@ public class AchieveManager{
 						return;
 					}
 					}
-				achieveList[i].state=1;
+				if(achieveList[i].state!=2){
+					achieveList[i].state=1;
+				}
 				}
 			}
 	}
@@ -410,8 +414,8 @@ public class AchieveManager{
 		for(int i=0;i<count;i++){
 			if(achieveList[i].achieveConfigData.require.achieve_type==12){
 				for(int j=0;j<petCount;j++){
-					// A locked pet stops the method; every unlocked pet seen first sets state 1,
-					// so a claimed entry can be set back to 1.
+					// A locked pet stops the method; every unlocked pet seen first sets state 1
+					// unless the entry was already claimed.
 					if(!DataManager.instance.dataAI.petList[j].isLock){
 						PetXmlConfigData[] petArr = DataManager.instance.dataAI.petList.ToArray();
 						PetXmlConfigData[] levelFilterCharacter = System.Array.FindAll(petArr,
@@ -422,7 +426,7 @@ public class AchieveManager{
 						achieveList[i].finishScoll=levelFilterCharacter.Length;
 						achieveList[i].state=0;
 						return;
-					}else{
+					}else if(achieveList[i].state!=2){
 						achieveList[i].state=1;
 					}
 
@@ -470,8 +474,8 @@ public class AchieveManager{
 		for(int i =0;i<count;i++){
 			if(achieveList[i].achieveConfigData.require.achieve_type == 14){
 			for(int j = 0; j < petCount; j++){
-					// Like the pet-unlock check, a level-5 pet can set state back to 1 even after
-					// it was claimed.
+					// Like the pet-unlock check, a level-5 pet sets state 1 unless the entry was
+					// already claimed.
 					if(DataManager.instance.dataAI.petList[j].level!=5){//pet
 						PetXmlConfigData[] petArr = DataManager.instance.dataAI.petList.ToArray();
 						PetXmlConfigData[] levelFilterCharacter = System.Array.FindAll(petArr,
@@ -481,7 +485,7 @@ public class AchieveManager{
 						achieveList[i].finishScoll=levelFilterCharacter.Length;
 						achieveList[i].state=0;
 						return;
-					}else{
+					}else if(achieveList[i].state!=2){
 						achieveList[i].state=1;
 					}
 					
@@ -591,16 +595,19 @@ public class AchieveManager{
 				}
 
 				if(!DataManager.instance.dataAI.m_missionData.m_dicStarsInfo.ContainsKey(missionIndex))
-					return;
+					continue;
 				// Every level up to missionIndex must have exactly num stars; the first mismatch
-				// ends the whole method.
+				// ends this check.
+				bool allMatch = true;
 				for(int j=0;j< missionIndex;j++){
 
-					if(DataManager.instance.dataAI.m_missionData.m_dicStarsInfo[j] != AchieveConfig.config.AchieveAttr[i].require.num)
-						return;
-					if(achieveList[i].state != 2){
-						achieveList[i].state = 1;
+					if(DataManager.instance.dataAI.m_missionData.m_dicStarsInfo[j] != AchieveConfig.config.AchieveAttr[i].require.num){
+						allMatch = false;
+						break;
 					}
+				}
+				if(allMatch && achieveList[i].state != 2){
+					achieveList[i].state = 1;
 				}
 
 
