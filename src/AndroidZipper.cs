@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -22,6 +23,14 @@ public class AndroidZipper : MonoBehaviour {
                 obj = new GameObject("AndroidZipper");
                 zipper = obj.AddComponent<AndroidZipper>();
             }
+            else
+            {
+                zipper = obj.GetComponent<AndroidZipper>();
+                if (zipper == null)
+                {
+                    zipper = obj.AddComponent<AndroidZipper>();
+                }
+            }
         }
     }
 
@@ -45,9 +54,9 @@ public class AndroidZipper : MonoBehaviour {
         Debug.Log("UnzipProgress:" + param);
 
         // Expects "progress,decompressedSize,totalSize". Fewer fields or non-numeric text throws,
-        // and float.Parse uses the current culture.
+        // and float.Parse uses the invariant culture.
         string[] result = param.Split(',');
-        float progress = float.Parse(result[0]);
+        float progress = float.Parse(result[0], CultureInfo.InvariantCulture);
         int decompressionSize = int.Parse(result[1]);
         int totalSize = int.Parse(result[2]);
 
