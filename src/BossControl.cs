@@ -256,8 +256,8 @@ public class BossControl : MonoBehaviour {
                     groPos2 = new int[]{-1,0};
                 }
 
-                // Range(0,1) always returns 0, so the first entry of groPos2 is always used.
-                int nIndex = Random.Range(0,1);
+                // Range over the whole length picks either entry of groPos2 at random.
+                int nIndex = Random.Range(0,groPos2.Length);
                 groPosNum[1] = groPos2[nIndex];
             }else if ( nRandValue <= 70 ) {
                 nCreateNum = 2;
