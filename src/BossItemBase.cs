@@ -158,11 +158,11 @@ public class BossItemBase : MonoBehaviour {
 		ResourceHelper.Instantiate(str_pathDog, str_pathDog, (name, res) => {
 			GameObject gobj_obj = (GameObject)Instantiate (res);
 			gobj_obj.transform.name = str_dogName;
-			BossObstacleManager.GetIntance ().AddObstacleToDictionary (gobj_obj);
+			var n_id = BossObstacleManager.GetIntance ().AddObstacleToDictionary (gobj_obj);
 			BossObstacle obstacle = gobj_obj.AddComponent<BossObstacle> ();
 			obstacle.SetTargetUI (targer);
 			obstacle.SetBornPos (this.transform.position, v3_posInfo);
-			obstacle.m_nId = BossObstacleManager.GetIntance ().AddObstacleToDictionary (gobj_obj);
+			obstacle.m_nId = n_id;
 		}, true);
 	}
 
@@ -174,7 +174,7 @@ public class BossItemBase : MonoBehaviour {
 		ResourceHelper.Instantiate(str_pathDog, str_pathDog, (name, res) => {
 			GameObject gobj_obj = (GameObject)Instantiate (res);
 			gobj_obj.transform.name = str_boomName;
-			// Bombs are registered only once, unlike dogs and pillars.
+			// Bombs are registered only once.
 			BossAnJieBoom obstacle = gobj_obj.AddComponent<BossAnJieBoom> ();
 			obstacle.SetBornPos (this.transform.position, v3_posInfo);
 			obstacle.SetTargetUI (targer);
@@ -190,12 +190,12 @@ public class BossItemBase : MonoBehaviour {
 		ResourceHelper.Instantiate(str_pathDog, str_pathDog, (name, res) => {
 			GameObject gobj_obj = (GameObject)Instantiate (res);
 			gobj_obj.transform.name = str_dogName;
-			// Registered twice; only the second id is kept for removal.
-			BossObstacleManager.GetIntance ().AddObstacleToDictionary (gobj_obj);
+			// Registered once; the id is kept for removal.
+			var n_id = BossObstacleManager.GetIntance ().AddObstacleToDictionary (gobj_obj);
 			BossAnJieDog obstacle = gobj_obj.AddComponent<BossAnJieDog> ();
 			obstacle.SetBornPos (this.transform.position, v3_posInfo);
 			obstacle.SetTargetUI (targer);
-			obstacle.m_nId = BossObstacleManager.GetIntance().AddObstacleToDictionary(gobj_obj);
+			obstacle.m_nId = n_id;
 		}, true);
 	}
 
@@ -208,10 +208,10 @@ public class BossItemBase : MonoBehaviour {
 		ResourceHelper.Instantiate(str_pathDog, str_pathDog, (name, res) => {
 			GameObject gobj_obj = (GameObject)Instantiate (res);
 			gobj_obj.transform.name = str_dogName;
-			BossObstacleManager.GetIntance ().AddObstacleToDictionary (gobj_obj);
+			var n_id = BossObstacleManager.GetIntance ().AddObstacleToDictionary (gobj_obj);
 			BossRedDog obstacle = gobj_obj.AddComponent<BossRedDog> ();
 			obstacle.SetBornPos (this.transform.position, v3_posInfo);
-			obstacle.m_nId = BossObstacleManager.GetIntance ().AddObstacleToDictionary (gobj_obj);
+			obstacle.m_nId = n_id;
 		}, true);
 	}
 
