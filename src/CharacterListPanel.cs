@@ -121,7 +121,7 @@ public class CharacterListPanel : PanelBase {
         // Every centring of the carousel ends in onFinished, which is where the selected index and
         // all the details shown for it are refreshed.
         uiChi.onFinished = onFinished;
-        m_nCharacterCount = m_tfUiGrid.GetComponent<UIGrid>().GetChildList().size;
+        m_nCharacterCount = characterArr.Count;
         Transform tf_upArear = transform.Find("Panel1");
         m_tfLeftBtn = tf_upArear.Find("BtnLeft");
         m_tfRightBtn = tf_upArear.Find("BtnRight");
@@ -494,10 +494,10 @@ public class CharacterListPanel : PanelBase {
                 m_goBookFinger.SetActive(false);
         }
 	    
-        // Shadows follow the models by index, so shadowList must hold at least as many entries as
-        // characterList_Big.
-        for(int i=0;i<characterList_Big.Count;i++)
-            shadowList[i].transform.position = characterList_Big[i].transform.position;
+        // Shadows follow the models by index; a model or shadow that has not loaded yet is skipped.
+        for(int i=0;i<characterList_Big.Count && i<shadowList.Count;i++)
+            if (characterList_Big[i] != null)
+                shadowList[i].transform.position = characterList_Big[i].transform.position;
 	}
   
 	
@@ -599,9 +599,11 @@ public class CharacterListPanel : PanelBase {
                     r.gameObject.layer = 0;
                 }
             }
-            // Models are appended in load order, which is not necessarily their index.
+            // Models load in any order, so each is stored at its own character index.
             // OnUpdateLvEffect and OnUpdateLvSkin index this list by character index.
-            characterList_Big.Add(player_);
+            while (characterList_Big.Count <= i)
+                characterList_Big.Add(null);
+            characterList_Big[i] = player_;
             //等级特效
             OnUpdateLvEffect(i);
             //等级皮肤
@@ -616,7 +618,7 @@ public class CharacterListPanel : PanelBase {
     /// which sits slightly higher. Level 0 or -1 leaves any existing effect untouched.
     /// </summary>
     void OnUpdateLvEffect(int n_index) {
-        if (characterList_Big[n_index] == null)
+        if (n_index >= characterList_Big.Count || characterList_Big[n_index] == null)
             return;
 
         // A single space is used so the name never matches a real effect name when the slot is
@@ -670,6 +672,8 @@ public class CharacterListPanel : PanelBase {
 
     //等级换皮肤
     void OnUpdateLvSkin(int n_index) {
+        if (n_index >= characterList_Big.Count || characterList_Big[n_index] == null)
+            return;
         Transform tf_parent = characterList_Big[n_index].transform;
         int nLevel = characterArr[n_index].level;
 
@@ -1412,7 +1416,7 @@ public class CharacterListPanel : PanelBase {
         DataManager.instance.dataAI.character_id = CharacterManager.instance.nowID;
         //体力消耗
         DataManager.instance.dataAI.m_heartData.UseOneHeart();
-        if (HeartPanel.GetInstance().active)
+        if (HeartPanel.GetInstance() && HeartPanel.GetInstance().active)
             HeartPanel.GetInstance().gameObject.SetActive(false);
     }
     
