@@ -732,7 +732,7 @@ public class DataAI {
             }
             
 		}
-        catch (Exception e1) { }
+        catch (Exception e1) { Debug.LogException(e1); }
     }
    
 }
