@@ -366,8 +366,8 @@ public class DataManager{
             SceneControl.Instance.m_missionControl.SetMissionData(EnMissionType.GetDoubleStars, 1);
             return;
         }
-		// Each call adds 2 to the daily counter, while mission mode is given 1.
-		dataAI.m_dayQuestData.doubleStarNum += 2;
+		// Each call adds 1 to the daily counter, matching mission mode.
+		dataAI.m_dayQuestData.doubleStarNum ++;
 	}
 	
 	public void LitGameNum(){
