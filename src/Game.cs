@@ -497,7 +497,7 @@ public class Game
         }
         else
         {
-			if (null == SceneControl.Instance.CurSceneName)
+			if (null == SceneControl.Instance || null == SceneControl.Instance.CurSceneName)
 			{
 				FixedPetDbUp_n = 0;
 			}
