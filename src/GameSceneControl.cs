@@ -22,7 +22,11 @@ public class GameSceneControl : MonoBehaviour {
     {
         if (instance == null)
         {
-            instance = new GameSceneControl();
+            instance = (GameSceneControl)FindObjectOfType(typeof(GameSceneControl));
+            if (instance == null)
+            {
+                instance = new GameObject("GameSceneControl").AddComponent<GameSceneControl>();
+            }
         }
 
         return instance;
