@@ -67,6 +67,10 @@ public class HeartSaveData
             return;
         }
 
+        if (m_nHeartCount >= m_nInitCount)
+        {
+            m_dbLastTicks = GetTimeSpan();
+        }
         m_nHeartCount = m_nHeartCount - 1;
         if (DataManager.instance.dataAI.m_bIsInfiniteResource)
         {
@@ -128,6 +132,7 @@ public class HeartSaveData
         if (nCount >= m_nInitCount)
         {
             m_nHeartCount = m_nInitCount;
+            OnUpdateLeftSeconds();
         }
         else
         {
