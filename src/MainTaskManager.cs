@@ -163,7 +163,7 @@ public class MainTaskManager
 	private void RunNumTask(int task_id){
 		// With leave == 1 the counter is reset the first time the quest is checked, so only
 		// progress made after it became current counts. isStart keeps the reset to a single time.
-		if (DayQuestConfig.GetAll () [task_id].require.leave == 1 && mainTaskList [task_id].isStart == true) {
+		if (DayQuestConfig.GetAll () [task_id].require.task_type == 0 && DayQuestConfig.GetAll () [task_id].require.leave == 1 && mainTaskList [task_id].isStart == true) {
             MainTaskData.GetInstance().runNum = 0;
 			mainTaskList [task_id].isStart = false;
 		}
@@ -173,6 +173,7 @@ public class MainTaskManager
                 // finishNum is updated only for skip_type 1 and is used for display. Completion
                 // still compares the live counter.
                 mainTaskList[task_id].finishNum = DataManager.instance.dataAI.m_mainTaskData.runNum;
+            }
                 // The complete != 2 guard keeps an already claimed quest from going back to state
                 // 1. Every check below repeats it.
                 if (DataManager.instance.dataAI.m_mainTaskData.runNum >= DayQuestConfig.GetAll()[task_id].require.num && mainTaskList[task_id].complete != 2)
@@ -181,7 +182,6 @@ public class MainTaskManager
                     SetTaskState (task_id, 1);
                     DataEyeSDK.instance.TaskComplete(mainTaskList[task_id].mainTaskConfigData.explain);
 				}
-			}
 		}
 	}
 	private void CharacterUpLevelTask(int task_id){
