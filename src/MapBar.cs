@@ -124,7 +124,7 @@ public class MapBar : MonoBehaviour
 				btn_Explain.gameObject.SetActive(true);
 				explainFrame.gameObject.SetActive(false);
 
-				btn_start.gameObject.SetActive(true);
+				btn_start.gameObject.SetActive(curMapMsg.Loaded);
 			}
 
 			mapPic.color = Color.white;
