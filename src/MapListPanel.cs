@@ -34,8 +34,9 @@ public class MapListPanel : PanelBase
 
 		int[] temp_arr = ConfigGenetic.GetInstance().GetSceneIDs();
 
-		for (int i = 0; i < temp_arr.Length; i ++)
+		for (int n = 0; n < temp_arr.Length; n ++)
 		{
+			int i = n;
 			// Rows are created in the load callback; their order in mapList follows the order the
 			// callbacks run.
 			ResourceHelper.Instantiate(instace, instace, delegate(string name, Object res) {
