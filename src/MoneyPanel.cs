@@ -30,8 +30,8 @@ public class MoneyPanel : MonoBehaviour
     void Awake()
     {
         instance = this;
-        m_labDiamond = GameObject.Find("MoneyDiamond").GetComponent<UILabel>();
-        m_labStar = GameObject.Find("MoneyStar").GetComponent<UILabel>();
+        m_labDiamond = transform.Find("TopLeftSprite2/MoneyDiamond").GetComponent<UILabel>();
+        m_labStar = transform.Find("TopLeftSprite1/MoneyStar").GetComponent<UILabel>();
 
         m_btnBuyStar = transform.Find("TopLeftSprite1/Button1").GetComponent<UIButton>();
         m_btnBuyDiamond = transform.Find("TopLeftSprite2/Button2").GetComponent<UIButton>();
