@@ -184,9 +184,9 @@ public class Music : MonoBehaviour
 
 	public IEnumerator ChangeMusic(MusicType musicType, string targetName, float time)
 	{
-		// The time argument is passed as the target volume of the Back channel, then waits time
+		// The Back channel fades to silence over time seconds, then waits time
 		// seconds and fades the new track to 1 over time seconds.
-		ChangeVolume(MusicType.Back, time, 1, 0);
+		ChangeVolume(MusicType.Back, 0, time, 0);
 		yield return new WaitForSeconds(time);
 		Play(musicType, targetName, true, 1);
 		ChangeVolume(musicType, 1, time, 0);
