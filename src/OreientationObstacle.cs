@@ -134,15 +134,14 @@ public class OreientationObstacle : MonoBehaviour, IOptimize
                 }
                 if (star.IsCapture)
                 {
-                    ++i;
-                    if (i >= count)
-                        yield break;
+                    break;
                 }
 
                 dis = PlayerControl.Pc.GetAxisDis(star.Tranself);
                 yield return 0;
             }
-            star.gameObject.SetActive(false);
+            if (!star.IsCapture)
+                star.gameObject.SetActive(false);
             yield return new WaitForEndOfFrame();
         }
     } 
@@ -172,7 +171,7 @@ public class OreientationObstacle : MonoBehaviour, IOptimize
         // turning off, it stops after one full pass that restored every star.
         if (m_nStarIndex >= countstars)
         {
-            if (m_bIsDouble)
+            if (m_bIsDouble && countstars > 0)
             {
                 m_nStarIndex = 0;
             }
