@@ -114,7 +114,7 @@ public class ResourceLoader
 
     public Resource addObjResource(string name, string url, onLoaded cb, int version, bool needUnload)
     {
-        Resource res = this.resources.Find((Resource x) => { return x.name.ToLower() == name.ToLower(); });
+        Resource res = this.getResource(name);
         if (res != null)
         {
             res.reference++;
