@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -69,7 +70,11 @@ public class SDK : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new SDK();
+                _instance = FindObjectOfType<SDK>();
+                if (_instance == null)
+                {
+                    _instance = new GameObject("SDK").AddComponent<SDK>();
+                }
             }
             return _instance;
         }
@@ -338,7 +343,14 @@ public class SDK : MonoBehaviour
         // CaptureScreenshot writes the file at the end of the frame, into persistentDataPath on
         // Android.
         Application.CaptureScreenshot("Sceenshot.png");//截图  
-        // This path must use the same file name, spelling included, as the capture above.
+        StartCoroutine(OpenShareAfterCapture(platforms, shareDelegate));
+    }
+
+    private IEnumerator OpenShareAfterCapture(Platform[] platforms, Social.ShareDelegate shareDelegate)
+    {
+        yield return new WaitForEndOfFrame();
+        yield return null;
+        // This path must use the same file name, spelling included, as the capture in ShareToPlatform.
         Social.OpenShareWithImagePath(platforms, ShareText, Application.persistentDataPath + "/Sceenshot.png", shareDelegate);
     }
 }   

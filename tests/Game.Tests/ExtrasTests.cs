@@ -254,7 +254,8 @@ public class ExtrasTests : IDisposable
 		StartToHub(m_dir);
 		ShowResultScreen();
 
-		string log = LogOf(() => Click("ClearPagePanel/ButtonSprite/Button_Share"));
+		// The screenshot is written at the click frame's end; the share opens the frame after.
+		string log = LogOf(() => { Click("ClearPagePanel/ButtonSprite/Button_Share"); EngineLoop.Step(); });
 		Assert.True(File.Exists(Path.Combine(m_dir, "Sceenshot.png")));
 		Assert.Contains("nothing shared", log);
 
