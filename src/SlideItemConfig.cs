@@ -54,7 +54,7 @@ public class SlideItemConfig : MonoBehaviour
         {
             containerZ = items_trans[i].localPosition.z;
 
-            if (containerZ < myZ + forwardZ_f && containerZ > myZ - afterZ_f)
+            if (containerZ < myZ + forwardZ_f && containerZ > myZ + afterZ_f)
             {
                 isEnableItem(i, true);
             }
