@@ -42,7 +42,7 @@ public class TaskContent : MonoBehaviour {
 				{
 					level = FixedNeManager.instance.attrList[i].level;
 					nextlevel = level + 1;
-					curExp = (float)(DataManager.instance.dataAI.NE - FixedNeManager.instance.attrList[level-1].total)/FixedNeManager.instance.attrList[nextlevel].total;
+					curExp = (float)(DataManager.instance.dataAI.NE - FixedNeManager.instance.attrList[i].total)/(FixedNeManager.instance.attrList[i+1].total - FixedNeManager.instance.attrList[i].total);
 					break;
 				}
 			}else{
