@@ -469,7 +469,7 @@ public class UIManager : MonoBehaviour {
     {
         foreach (GameObject obj in panelsByName.Values)
         {
-            if (obj != null)
+            if (obj != null && obj.activeSelf)
             {
                 PanelBase basePanel = obj.GetComponent<PanelBase>();
                 if (basePanel != null)
