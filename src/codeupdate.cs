@@ -42,6 +42,9 @@ public class CodeUpdate : MonoBehaviour
             int version = 1;
             if (!string.IsNullOrEmpty(wwwVersion.error))
             {
+                Debug.LogError(wwwVersion.error);
+                SetFiledValue("Config", "AssetBundleEnable", AssetBundleEnable);
+                gameObject.AddComponent(GetType("Startup"));
                 yield break;
             }
 
@@ -55,6 +58,9 @@ public class CodeUpdate : MonoBehaviour
             }
             if (!string.IsNullOrEmpty(wwwCode.error))
             {
+                Debug.LogError(wwwCode.error);
+                SetFiledValue("Config", "AssetBundleEnable", AssetBundleEnable);
+                gameObject.AddComponent(GetType("Startup"));
                 yield break;
             }
             TextAsset assetCode = wwwCode.assetBundle.mainAsset as TextAsset;
