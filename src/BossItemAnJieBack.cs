@@ -68,9 +68,6 @@ public class BossItemAnJieBack : BossItemBase {
 		ResourceHelper.Instantiate(str_pathDog, str_pathDog, (name, res) => {
 			gobj_obj = (GameObject)Instantiate (res);
 			gobj_obj.transform.name = str_dogName;
-			// This registers the dog once and throws away the id; the id kept on the component
-			// comes from the second registration below, so each dog takes two dictionary entries.
-			BossObstacleManager.GetIntance ().AddObstacleToDictionary (gobj_obj);
 			obstacle = gobj_obj.AddComponent<BossAnJieDog> ();
 			obstacle.SetBornPos (this.transform.position, v3_posInfo);
 			obstacle.m_nId = BossObstacleManager.GetIntance().AddObstacleToDictionary(gobj_obj);
@@ -99,7 +96,6 @@ public class BossItemAnJieBack : BossItemBase {
 		ResourceHelper.Instantiate(str_pathDog, str_pathDog, (name, res) => {
 			GameObject gobj_obj = (GameObject)Instantiate (res);
 			gobj_obj.transform.name = str_dogName;
-			BossObstacleManager.GetIntance ().AddObstacleToDictionary (gobj_obj);
 			BossRedDog obstacle = gobj_obj.AddComponent<BossRedDog> ();
 			obstacle.SetBornPos (this.transform.position, v3_posInfo);
 			obstacle.m_nId = BossObstacleManager.GetIntance ().AddObstacleToDictionary (gobj_obj);
