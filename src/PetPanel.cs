@@ -837,11 +837,10 @@ public class PetPanel : PanelBase
 
     void Update()
     {
-        // Starts once any shadow exists, so every pet must already have its shadow or
-        // shadowList[i] runs past the end.
+        // A pet whose shadow has not loaded yet is skipped.
         if (shadowList.Count > 0)
         {
-            for (int i = 0; i < petList.Count; i++)
+            for (int i = 0; i < petList.Count && i < shadowList.Count; i++)
             {
                 shadowList[i].transform.position = petList[i].transform.position;
             }
