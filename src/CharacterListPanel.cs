@@ -732,7 +732,7 @@ public class CharacterListPanel : PanelBase {
             ResourceHelper.Instantiate("player/CShadow","player/CShadow", (string name,Object res) => {
                 GameObject go = (GameObject)Instantiate(res);
                 Transform cShadow = transform.Find("ShadowSprite/UIGrid").GetComponent<Transform>();
-                go.transform.name = "CShadow" + i;
+                go.transform.name = "CShadow" + shadowList.Count;
                 go.transform.parent = cShadow.transform;
                 go.transform.localScale = new Vector3(1.4f, 1f, 1f);
                 shadowList.Add(go);

@@ -827,7 +827,7 @@ public class PetPanel : PanelBase
             {
                 GameObject obj = Instantiate(res) as GameObject;
                 Transform uiGrid = transform.Find("CenterWindow/ShadowSprite/UIGrid").GetComponent<Transform>();
-                obj.name = "PShadow" + i;
+                obj.name = "PShadow" + shadowList.Count;
                 obj.transform.parent = uiGrid.transform;
                 obj.transform.localScale = new Vector3(1, 1, 1);
                 shadowList.Add(obj);
