@@ -163,6 +163,13 @@ public class HubTests : IDisposable
 		ToHub(m_dir);
 		Assert.Equal(6, Data.m_heartData.GetHeartCount());
 		Assert.Null(GameObject.Find("HeartPanel/Spr_timeBg/Lab_time"));
+
+		// Full for ten hours, then one heart used: it is not back on the next launch.
+		Data.m_heartData.m_dbLastTicks -= 600;
+		Data.m_heartData.UseOneHeart();
+		DataManager.instance.SaveData();
+		ToHub(m_dir);
+		Assert.Equal(5, Data.m_heartData.GetHeartCount());
 	}
 
 	// J40 (+J41): help and about open and close without saving anything; more games goes to SdkMgr; sound back on
