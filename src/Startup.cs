@@ -62,6 +62,11 @@ public class Startup : MonoBehaviour
 
 	private void onNotUpdate()
 	{
+		string localVersionfileName = Application.persistentDataPath + "/AssetBundles - version.txt";
+		if(File.Exists(localVersionfileName))
+		{
+			localVersion = File.ReadAllText(localVersionfileName).Trim();
+		}
 		StartCoroutine(UnzipThen());
 	}
 
