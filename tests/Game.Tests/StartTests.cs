@@ -60,6 +60,12 @@ public class StartTests : IDisposable
 		Assert.True(File.Exists(Path.Combine(persistent, "StreamingAssets", "dat", "ResourceDependencies.xml")));
 		Assert.Equal("1", File.ReadAllText(Path.Combine(persistent, "AssetBundles - version.txt")).Trim());
 		AssertMainSceneStarted();
+
+		// The next launch reads the recorded version and downloads nothing again.
+		GameProcess.Restart(persistent);
+		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
+		Assert.DoesNotContain("UPDATE RES TO", GameProcess.LogOf(RunToMainScene));
+		AssertMainSceneStarted();
 	}
 
 	[Fact]
