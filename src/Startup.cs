@@ -42,7 +42,7 @@ public class Startup : MonoBehaviour
 		}
 		else
 		{	
-			apkVersion = float.Parse(www.text);
+			apkVersion = float.Parse(www.text, System.Globalization.CultureInfo.InvariantCulture);
 
 			if(apkVersion > Config.version_value)
 			{
