@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -74,6 +75,15 @@ public class StartTests : IDisposable
 		RunToMainScene();
 
 		Assert.False(File.Exists(Path.Combine(persistent, "AssetBundles - version.txt")));
+		AssertMainSceneStarted();
+
+		// A phone whose language writes a decimal comma reads the server's apk_version.txt (1.0) alike.
+		GameProcess.Restart(persistent);
+		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { RunToMainScene(); }
+		finally { CultureInfo.CurrentCulture = culture; }
 		AssertMainSceneStarted();
 	}
 
