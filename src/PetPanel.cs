@@ -787,7 +787,7 @@ public class PetPanel : PanelBase
 
     /// <summary>
     /// Requests the same model twice: one copy for the main carousel, tracked in petList, and one
-    /// for the small carousel. petList order follows the order the loads finish in.
+    /// for the small carousel. Each main copy is stored in petList at its own pet index.
     /// </summary>
     void addPet(int i, string str)
     {
@@ -800,7 +800,9 @@ public class PetPanel : PanelBase
             obj.transform.localScale = Vector3.one;
             obj.AddComponent<PetValue>().index = i;
             obj.GetComponent<PetValue>().isSmallView = false;
-            petList.Add(obj);
+            while (petList.Count <= i)
+                petList.Add(null);
+            petList[i] = obj;
         }, true, false);
 
         ResourceHelper.Instantiate(str, str, (name, res) =>
@@ -837,12 +839,13 @@ public class PetPanel : PanelBase
 
     void Update()
     {
-        // A pet whose shadow has not loaded yet is skipped.
+        // A pet or shadow that has not loaded yet is skipped.
         if (shadowList.Count > 0)
         {
             for (int i = 0; i < petList.Count && i < shadowList.Count; i++)
             {
-                shadowList[i].transform.position = petList[i].transform.position;
+                if (petList[i] != null)
+                    shadowList[i].transform.position = petList[i].transform.position;
             }
         }
     }
