@@ -787,7 +787,7 @@ public class PetPanel : PanelBase
 
     /// <summary>
     /// Requests the same model twice: one copy for the main carousel, tracked in petList, and one
-    /// for the small carousel. petList order follows the order the loads finish in.
+    /// for the small carousel. Each main copy is stored in petList at its own pet index.
     /// </summary>
     void addPet(int i, string str)
     {
@@ -800,7 +800,9 @@ public class PetPanel : PanelBase
             obj.transform.localScale = Vector3.one;
             obj.AddComponent<PetValue>().index = i;
             obj.GetComponent<PetValue>().isSmallView = false;
-            petList.Add(obj);
+            while (petList.Count <= i)
+                petList.Add(null);
+            petList[i] = obj;
         }, true, false);
 
         ResourceHelper.Instantiate(str, str, (name, res) =>
@@ -827,7 +829,7 @@ public class PetPanel : PanelBase
             {
                 GameObject obj = Instantiate(res) as GameObject;
                 Transform uiGrid = transform.Find("CenterWindow/ShadowSprite/UIGrid").GetComponent<Transform>();
-                obj.name = "PShadow" + i;
+                obj.name = "PShadow" + shadowList.Count;
                 obj.transform.parent = uiGrid.transform;
                 obj.transform.localScale = new Vector3(1, 1, 1);
                 shadowList.Add(obj);
@@ -837,13 +839,13 @@ public class PetPanel : PanelBase
 
     void Update()
     {
-        // Starts once any shadow exists, so every pet must already have its shadow or
-        // shadowList[i] runs past the end.
+        // A pet or shadow that has not loaded yet is skipped.
         if (shadowList.Count > 0)
         {
-            for (int i = 0; i < petList.Count; i++)
+            for (int i = 0; i < petList.Count && i < shadowList.Count; i++)
             {
-                shadowList[i].transform.position = petList[i].transform.position;
+                if (petList[i] != null)
+                    shadowList[i].transform.position = petList[i].transform.position;
             }
         }
     }

@@ -42,7 +42,7 @@ public class Startup : MonoBehaviour
 		}
 		else
 		{	
-			apkVersion = float.Parse(www.text);
+			apkVersion = float.Parse(www.text, System.Globalization.CultureInfo.InvariantCulture);
 
 			if(apkVersion > Config.version_value)
 			{
@@ -62,6 +62,11 @@ public class Startup : MonoBehaviour
 
 	private void onNotUpdate()
 	{
+		string localVersionfileName = Application.persistentDataPath + "/AssetBundles - version.txt";
+		if(File.Exists(localVersionfileName))
+		{
+			localVersion = File.ReadAllText(localVersionfileName).Trim();
+		}
 		StartCoroutine(UnzipThen());
 	}
 

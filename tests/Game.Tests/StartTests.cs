@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -60,6 +61,12 @@ public class StartTests : IDisposable
 		Assert.True(File.Exists(Path.Combine(persistent, "StreamingAssets", "dat", "ResourceDependencies.xml")));
 		Assert.Equal("1", File.ReadAllText(Path.Combine(persistent, "AssetBundles - version.txt")).Trim());
 		AssertMainSceneStarted();
+
+		// The next launch reads the recorded version and downloads nothing again.
+		GameProcess.Restart(persistent);
+		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
+		Assert.DoesNotContain("UPDATE RES TO", GameProcess.LogOf(RunToMainScene));
+		AssertMainSceneStarted();
 	}
 
 	[Fact]
@@ -68,6 +75,15 @@ public class StartTests : IDisposable
 		RunToMainScene();
 
 		Assert.False(File.Exists(Path.Combine(persistent, "AssetBundles - version.txt")));
+		AssertMainSceneStarted();
+
+		// A phone whose language writes a decimal comma reads the server's apk_version.txt (1.0) alike.
+		GameProcess.Restart(persistent);
+		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { RunToMainScene(); }
+		finally { CultureInfo.CurrentCulture = culture; }
 		AssertMainSceneStarted();
 	}
 
