@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J25, J28, J29: the boss stage at 2000 m, the scene change at the fork after it, the gift box the track places every
+// The boss stage at 2000 m, the scene change at the fork after it, the gift box the track places every
 // 15 sections; each from the hub's start button through the game's own code, driven by frames and keys.
 public class BossTests : IDisposable
 {
@@ -111,10 +111,10 @@ public class BossTests : IDisposable
 		Assert.True(cond(), "not reached in " + maxFrames + " frames");
 	}
 
-	// J25: at 2000 m the boss drives up behind and overtakes; it drops pillars and bombs, the player dodges the pillars
+	// At 2000 m the boss drives up behind and overtakes; it drops pillars and bombs, the player dodges the pillars
 	// and kicks the bombs back until its HP is gone. The beaten boss pays a reward (BossGiftPanel) and, when the player
 	// reaches its end, counts the win for the achievements, main task and the day quest of the scene. Its arrival stops
-	// the scene's music and plays the Boss channel's own clip on a loop (J41).
+	// the scene's music and plays the Boss channel's own clip on a loop.
 	[Fact]
 	public void TheBossDropsPillarsAndBombsAndKickedBombsBeatIt()
 	{
@@ -150,7 +150,7 @@ public class BossTests : IDisposable
 		Assert.Equal(PlayerState.Alive, G.playerState);
 	}
 
-	// J25 mistake: a player who stays in the middle lane runs into the first pillar: the fight ends in death, unbeaten,
+	// Mistake: a player who stays in the middle lane runs into the first pillar: the fight ends in death, unbeaten,
 	// its obstacles cleared, and the death panel comes.
 	[Fact]
 	public void RunningIntoABossPillarEndsTheFightUnbeaten()
@@ -166,7 +166,7 @@ public class BossTests : IDisposable
 		Assert.Equal(0, Data.m_mainTaskData.winBossNum);
 	}
 
-	// J28: after the boss the road ends at the new-map arrow, the HUD announces the next open scene, the next section is
+	// After the boss the road ends at the new-map arrow, the HUD announces the next open scene, the next section is
 	// a fork, and its right branch (where the boss's end leaves the player) leads into the next scene, which loads, and
 	// the run goes on there.
 	[Fact]
@@ -198,7 +198,7 @@ public class BossTests : IDisposable
 		Assert.True(Open("MainScenePanel"));
 	}
 
-	// J29: the track keeps count of the sections passed; with 14 behind, the next one places no gift; the one after (the
+	// The track keeps count of the sections passed; with 14 behind, the next one places no gift; the one after (the
 	// 16th) places a gift box on the road of the next obstacle section, in the left or middle lane.
 	[Fact]
 	public void AGiftBoxIsPlacedOnTheRoadAfterFifteenSections()
@@ -220,7 +220,7 @@ public class BossTests : IDisposable
 		Assert.Equal(0f, gift.position.y, 2);
 	}
 
-	// J25 guide, a new save's first boss: each of the guide's four waves drops one thing and its landing freezes the game
+	// The guide, a new save's first boss: each of the guide's four waves drops one thing and its landing freezes the game
 	// with a tip: a pillar in the player's lane (swipe left), a pillar in the new lane (swipe right), a dog to the right
 	// (swipe right, kicked back), a bomb to the left (swipe left, kicked back), then a tap to go on. A player who follows
 	// each tip with its key lives through the guide and beats the boss; the guide is over for good.
@@ -247,7 +247,7 @@ public class BossTests : IDisposable
 		Assert.Equal(0f, BossHp);
 	}
 
-	// J25, the back boss (Forest): it chases from behind and sends dogs after the player. A new save's first one is
+	// The back boss (Forest): it chases from behind and sends dogs after the player. A new save's first one is
 	// guided: a red dog (swipe right to dodge it), then a dog to tap ("点击小摄影狗"). Each dog tapped flies back and hits
 	// the boss; the player who taps them and keeps out of the red dogs' lanes beats it. The last two dogs, tapped
 	// together, land at HP 0 and run its death three times (its speed x1.8 each): the boss, much faster, still ends the

@@ -37,7 +37,7 @@ public class ExtrasTests : IDisposable
 		return go;
 	}
 
-	// J47: NotYetPanel ("coming soon") from its action, GetItemPanel closed by its button, UIManager's LoadingUIPanel.
+	// NotYetPanel ("coming soon") from its action, GetItemPanel closed by its button, UIManager's LoadingUIPanel.
 	[Fact]
 	public void PlaceholderPanelsOpenFromTheirButtonsAndClose()
 	{
@@ -60,7 +60,7 @@ public class ExtrasTests : IDisposable
 		Assert.False(UIManager.getInstance().isPanelActive("LoadingUIPanel"));
 	}
 
-	// J47: InfosPanel, the toast: slides in, shows its sprite, slides out and removes itself.
+	// InfosPanel, the toast: slides in, shows its sprite, slides out and removes itself.
 	[Fact]
 	public void InfosPanelSlidesInShowsItsSpriteAndRemovesItself()
 	{
@@ -78,7 +78,7 @@ public class ExtrasTests : IDisposable
 		RunUntil(() => InfosPanel.instance == null, 200);
 	}
 
-	// J47: PushListPanel lists pushed items from prefab/ui/push/PushListPanelItem, spaced in a row, and renames them.
+	// PushListPanel lists pushed items from prefab/ui/push/PushListPanelItem, spaced in a row, and renames them.
 	[Fact]
 	public void PushListPanelListsItemsAndRenamesThem()
 	{
@@ -104,7 +104,7 @@ public class ExtrasTests : IDisposable
 		Assert.Equal(2, list.childCount);
 	}
 
-	// J47: QuestListPanel shows the money in the hub's MoneyPanel labels; its back button is the hub's.
+	// QuestListPanel shows the money in the hub's MoneyPanel labels; its back button is the hub's.
 	[Fact]
 	public void QuestListPanelShowsTheMoneyAndGoesBackToTheHub()
 	{
@@ -123,7 +123,7 @@ public class ExtrasTests : IDisposable
 		Assert.True(CharacterListPanel.instance.gameObject.activeSelf);
 	}
 
-	// J47: the old bottom bar switches the hub for the task list and back; the map is "coming soon".
+	// The old bottom bar switches the hub for the task list and back; the map is "coming soon".
 	[Fact]
 	public void BottomBarSwitchesBetweenTheHubAndItsScreens()
 	{
@@ -154,7 +154,7 @@ public class ExtrasTests : IDisposable
 		Assert.True(UIManager.getInstance().isPanelActive("NotYetPanel"));
 	}
 
-	// J47: ScrollBarButton, the old small carousel's arrows: one character either way, held at both ends.
+	// ScrollBarButton, the old small carousel's arrows: one character either way, held at both ends.
 	[Fact]
 	public void ScrollBarButtonsStepTheSmallCarouselWithinItsEnds()
 	{
@@ -196,7 +196,7 @@ public class ExtrasTests : IDisposable
 		Assert.Equal(last, ScrollBarButton.index);
 	}
 
-	// J47: CenterCamera(_Small) fit a camera between the SX/SX2 markers; UIViewport between two corners.
+	// CenterCamera(_Small) fit a camera between the SX/SX2 markers; UIViewport between two corners.
 	[Fact]
 	public void CenteredCamerasAndViewportFitTheirMarkers()
 	{
@@ -247,7 +247,7 @@ public class ExtrasTests : IDisposable
 		EngineLoop.Step();
 	}
 
-	// J45: the result screen's share button opens the UMeng share panel with a screenshot; the stand-in shares nothing.
+	// The result screen's share button opens the UMeng share panel with a screenshot; the stand-in shares nothing.
 	[Fact]
 	public void ShareButtonSharesAScreenshotAndHearsThatNothingWasShared()
 	{
@@ -273,7 +273,7 @@ public class ExtrasTests : IDisposable
 		Assert.False(File.Exists(Path.Combine(m_dir, "Sceenshot.png")));
 	}
 
-	// J46: the editor tool reads StreamingAssets/dat/ResourceDependencies.xml, and writes it back with the entries it was given.
+	// The editor tool reads StreamingAssets/dat/ResourceDependencies.xml, and writes it back with the entries it was given.
 	[Fact]
 	public void ResourceDependenciesToolWritesTheTableTheGameReads()
 	{
@@ -300,7 +300,7 @@ public class ExtrasTests : IDisposable
 		Assert.Null(ResourceDependenciesHandler.GetResourceDependencies("prefab/none"));
 	}
 
-	// J46: ConfigGenetic.SaveConfig writes the scene table it loaded to persistentDataPath/dat/SceneConfig.bin.
+	// ConfigGenetic.SaveConfig writes the scene table it loaded to persistentDataPath/dat/SceneConfig.bin.
 	[Fact]
 	public void SaveConfigWritesTheSceneTableAsBinary()
 	{
@@ -321,7 +321,7 @@ public class ExtrasTests : IDisposable
 		Assert.Equal(ConfigGenetic.GetInstance().GetSceneNames(), Array.ConvertAll(saved.Style, s => s.SceneName));
 		Assert.Equal(ConfigGenetic.GetInstance().GetGuideViewName(), saved.GuideViewName);
 	}
-	// J46: SaveSceneXML writes every layout under Resources/test_xmlScene/task as the binary the game reads: from the
+	// SaveSceneXML writes every layout under Resources/test_xmlScene/task as the binary the game reads: from the
 	// same prefabs it gives the files the repo ships in StreamingAssets/test_sceneInfo/task.
 	[Fact]
 	public void SaveSceneXmlWritesTheShippedLayouts()
@@ -346,7 +346,7 @@ public class ExtrasTests : IDisposable
 			Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(file.Replace(repo, assets)));
 	}
 
-	// ---- J43, the novice guides (GuideTests has a prop's first-use tip and the boss tip) ----
+	// ---- The novice guides (GuideTests has a prop's first-use tip and the boss tip) ----
 
 	// The prop-button guide: on a new player's first run the prop buttons come up with a finger on the shield, time
 	// stands still, and only the shield button goes on.

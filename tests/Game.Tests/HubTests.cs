@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static GameProcess;
 
-// J02-J06, J14, J40-J42, J44: from the start to the hub and what the hub offers, through the game's own
+// From the start to the hub and what the hub offers, through the game's own
 // code as host/ starts it (GameProcess), reading back the screen and the save.
 public class HubTests : IDisposable
 {
@@ -16,7 +16,7 @@ public class HubTests : IDisposable
 		try { Directory.Delete(m_dir, true); } catch (IOException) { }
 	}
 
-	// J02, J41: the first launch plays the video; a touch skips it and the hub opens with its money bar and hearts, and
+	// The first launch plays the video; a touch skips it and the hub opens with its money bar and hearts, and
 	// its music: the Back channel plays voice_bgm on a loop, the run's channels wait.
 	[Fact]
 	public void FirstLaunchPlaysTheVideoThenOpensTheHub()
@@ -45,7 +45,7 @@ public class HubTests : IDisposable
 		Assert.DoesNotContain(channels, a => a != back && a.isPlaying);
 	}
 
-	// J03 (+J40, J41): sound turned off in the settings is saved; the next launch reads it back, goes straight to
+	// Sound turned off in the settings is saved; the next launch reads it back, goes straight to
 	// the hub without the video, and starts with Music and Sound silenced.
 	[Fact]
 	public void SecondLaunchKeepsSoundOffAndSkipsTheVideo()
@@ -71,7 +71,7 @@ public class HubTests : IDisposable
 		Assert.Null(GameObject.Find("SettingPanel/bg/btnList_spr/closeSound_btn"));
 	}
 
-	// J06: the money bar's settings button opens the settings; the start view (classic run) stays locked until the
+	// The money bar's settings button opens the settings; the start view (classic run) stays locked until the
 	// first mission has a star, then opens with the button bar hidden, and its back button returns.
 	[Fact]
 	public void HubOpensSettingsAndTheStartViewOnceTheFirstMissionHasAStar()
@@ -102,7 +102,7 @@ public class HubTests : IDisposable
 		Assert.NotNull(GameObject.Find("CharacterListPanel/MoneyPanel/Sprite/SettingButton"));
 	}
 
-	// J05: after the rank server login (the rank list), back on the hub the day's award opens; GetAward adds its
+	// After the rank server login (the rank list), back on the hub the day's award opens; GetAward adds its
 	// stars once (a second press on the closing panel does nothing), saves, and does not reopen on the next return.
 	[Fact]
 	public void LoginAwardOpensAfterTheServerLoginAndPaysOnce()
@@ -145,7 +145,7 @@ public class HubTests : IDisposable
 		}
 	}
 
-	// J14: hearts come back while the program is closed, ten minutes each, but never above 6.
+	// Hearts come back while the program is closed, ten minutes each, but never above 6.
 	[Fact]
 	public void HeartsRefillWhileClosedUpToSix()
 	{
@@ -172,7 +172,7 @@ public class HubTests : IDisposable
 		Assert.Equal(5, Data.m_heartData.GetHeartCount());
 	}
 
-	// J40 (+J41): help and about open and close without saving anything; more games goes to SdkMgr; sound back on
+	// Help and about open and close without saving anything; more games goes to SdkMgr; sound back on
 	// is saved and lets the hub's clicks sound again.
 	[Fact]
 	public void SettingsHelpAboutMoreGamesAndSoundOn()
@@ -205,7 +205,7 @@ public class HubTests : IDisposable
 		Assert.Contains(Sound.getInstance().AudioSouces, a => a.isPlaying && a.clip.name == "voice_click");
 	}
 
-	// J41: each sound takes the first idle source of Sound's four; a fifth at once is dropped without harm.
+	// Each sound takes the first idle source of Sound's four; a fifth at once is dropped without harm.
 	[Fact]
 	public void SoundsTakeIdleSourcesAndDropWhenAllAreBusy()
 	{
@@ -218,7 +218,7 @@ public class HubTests : IDisposable
 		Assert.All(Sound.getInstance().AudioSouces, a => Assert.True(a.isPlaying));
 	}
 
-	// J42 (+J44): Escape on the hub opens the exit dialog; continue closes it; exit goes through SdkMgr.Exit, closes
+	// Escape on the hub opens the exit dialog; continue closes it; exit goes through SdkMgr.Exit, closes
 	// the DataEye session and quits, writing no save.
 	[Fact]
 	public void EscapeOnTheHubOpensTheExitDialogAndExitQuitsThroughTheSdk()
@@ -242,7 +242,7 @@ public class HubTests : IDisposable
 		Assert.Equal(version, Data.data_version);
 	}
 
-	// J44: the launch opens the DataEye session with the pay channel; going to the background and back is reported.
+	// The launch opens the DataEye session with the pay channel; going to the background and back is reported.
 	[Fact]
 	public void LaunchOpensTheDataEyeSessionAndPausesAreReported()
 	{
@@ -256,7 +256,7 @@ public class HubTests : IDisposable
 		Assert.Equal(new[] { "DCAgent.onPause()", "DCAgent.onResume()" }, DCRecord.Calls.Skip(DCRecord.Calls.Count - 2));
 	}
 
-	// J04: the hub's login-screen button shows LoginPanel and hides the hub; LoginButton brings the hub back and
+	// The hub's login-screen button shows LoginPanel and hides the hub; LoginButton brings the hub back and
 	// closes LoginPanel.
 	[Fact]
 	public void TheHubsLoginButtonOpensTheLoginScreenWhoseLoginButtonReturnsToTheHub()

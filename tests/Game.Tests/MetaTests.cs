@@ -188,7 +188,7 @@ public class MetaTests : IDisposable
 		Assert.Equal(cards + Prize(ten, "卡牌"), Data.m_nCartCount);
 	}
 
-	// J39: the rank list shows the server's boards, the player first on stars and second on score; a rename on either
+	// The rank list shows the server's boards, the player first on stars and second on score; a rename on either
 	// board writes the player's own row in each list, leaves the other player's, and is saved.
 	[Fact]
 	public void RankListShowsTheServersListsAndSavesTheNewName()
@@ -249,7 +249,7 @@ public class MetaTests : IDisposable
 		Assert.Empty(Data.ScoreRankList);
 	}
 
-	// J07: level 6 moves a character to the next tier of level effect: on the hub's model the old effect is gone and
+	// Level 6 moves a character to the next tier of level effect: on the hub's model the old effect is gone and
 	// the new one is the only one left.
 	[Fact]
 	public void LevelSixSwapsTheModelsLevelEffect()

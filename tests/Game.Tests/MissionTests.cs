@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static GameProcess;
 
-// J30-J33: the 30-stage mission mode from the hub's mission button, through the game's own panels and run.
+// The 30-stage mission mode from the hub's mission button, through the game's own panels and run.
 public class MissionTests : IDisposable
 {
 	const string Buttons = "MainMissionPanel/Container/Scroll View/Spr_Item/Spr_CharacterBtn";
@@ -63,7 +63,7 @@ public class MissionTests : IDisposable
 		EngineLoop.Run(40);
 	}
 
-	// J30: each open stage carries the stars won so far, the stage after a cleared one opens, and a chosen
+	// Each open stage carries the stars won so far, the stage after a cleared one opens, and a chosen
 	// stage opens its explanation.
 	[Fact]
 	public void MapShowsWonStarsAndAChosenStageOpensItsExplanation()
@@ -87,7 +87,7 @@ public class MissionTests : IDisposable
 		Assert.Equal("2", Text("MissionExplainPanel/Lab_level"));
 	}
 
-	// J30: a stage whose previous stage has no star yet is locked: a tap on it opens nothing.
+	// A stage whose previous stage has no star yet is locked: a tap on it opens nothing.
 	[Fact]
 	public void ALockedStageIgnoresATap()
 	{
@@ -101,7 +101,7 @@ public class MissionTests : IDisposable
 		Assert.Equal(-1, SceneControl.Instance.GetSelectMissionIndex());
 	}
 
-	// J31: the explanation shows the 3-star target and the summed first-clear rewards; starting a stage
+	// The explanation shows the 3-star target and the summed first-clear rewards; starting a stage
 	// cleared before spends a heart and lays the stage's first section.
 	[Fact]
 	public void ExplainShowsTargetAndRewardsAndBeginSpendsAHeartAndBuildsTheStage()
@@ -131,7 +131,7 @@ public class MissionTests : IDisposable
 		Assert.NotNull(PlayerControl.Pc);
 	}
 
-	// J31: with no heart left, begin starts nothing: the buy-heart panel passes back to the map and the
+	// With no heart left, begin starts nothing: the buy-heart panel passes back to the map and the
 	// resource pack is offered.
 	[Fact]
 	public void BeginWithNoHeartStartsNothingAndOffersHearts()
@@ -152,7 +152,7 @@ public class MissionTests : IDisposable
 		Assert.Equal(0, Data.m_heartData.GetHeartCount());
 	}
 
-	// J32: a route that gathers fewer stars than the 1-star mark lights no mark and ends in the fail panel.
+	// A route that gathers fewer stars than the 1-star mark lights no mark and ends in the fail panel.
 	[Fact]
 	public void TooFewStarsAtTheEndFailTheStage()
 	{
@@ -167,7 +167,7 @@ public class MissionTests : IDisposable
 		Assert.Equal(0, Data.m_missionData.GetStarsInfo(0));
 	}
 
-	// J32, J33: the stage's counter (stars, for stage 0) moves the progress bar against the 1-, 2- and 3-star marks;
+	// The stage's counter (stars, for stage 0) moves the progress bar against the 1-, 2- and 3-star marks;
 	// after the last section the end box is laid, and passing it ends the stage with the stars won. A first clear adds
 	// (to the 13 stars picked up in the run) the stars and first-clear rewards of every mark passed, and the stage's
 	// stars and spent first-clear reward are saved: the next launch's map shows them and opens the next stage.
@@ -210,7 +210,7 @@ public class MissionTests : IDisposable
 		Assert.True(GameObject.Find(Buttons + "/Btn_point_1").collider.enabled);
 	}
 
-	// J33: clearing a 3-star stage again with 1 star keeps the 3 stars and pays the plain reward (with the 9
+	// Clearing a 3-star stage again with 1 star keeps the 3 stars and pays the plain reward (with the 9
 	// stars picked up), not the first-clear one.
 	[Fact]
 	public void AClearWithFewerStarsKeepsTheBestAndPaysThePlainReward()
@@ -232,7 +232,7 @@ public class MissionTests : IDisposable
 		Assert.Equal(star + 9 + 200, Data.star);
 	}
 
-	// J33: a crash into the fence ends the stage through the death panel's menu button in the fail panel, which
+	// A crash into the fence ends the stage through the death panel's menu button in the fail panel, which
 	// goes back to the map; the stage keeps no star.
 	[Fact]
 	public void ACrashFailsTheStageAndTheFailPanelGoesBackToTheMap()
@@ -263,7 +263,7 @@ public class MissionTests : IDisposable
 		EngineLoop.Run(40);
 	}
 
-	// J31-J33 on the stages' own layouts: stage 2's fences give its 6 jumps to a player who jumps them, the win opens
+	// On the stages' own layouts: stage 2's fences give its 6 jumps to a player who jumps them, the win opens
 	// stage 3 on the map, and stage 3's bars give its 6 rolls to a player who rolls under them.
 	[Fact]
 	public void StageTwoIsWonByJumpsAndOpensStageThreeWonByRolls()
@@ -286,7 +286,7 @@ public class MissionTests : IDisposable
 		Assert.Equal(3, Data.m_missionData.GetStarsInfo(2));
 	}
 
-	// J32: a dinosaur counts each obstacle it throws aside: on stage 11 a player who takes its dinosaur prop and runs
+	// A dinosaur counts each obstacle it throws aside: on stage 11 a player who takes its dinosaur prop and runs
 	// straight on through the fences after it wins all 3 stars.
 	[Fact]
 	public void TheDinosaurThrowingFencesAsideWinsStageEleven()

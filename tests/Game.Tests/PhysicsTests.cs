@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J18: the track's triggers reach the game when the player's collider (on playerBody, whose parent holds the
+// The track's triggers reach the game when the player's collider (on playerBody, whose parent holds the
 // Rigidbody) passes them; the run's animations (standby, then the queued run) keep time.
 public class PhysicsTests : IDisposable
 {

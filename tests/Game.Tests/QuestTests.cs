@@ -7,7 +7,7 @@ using Xunit;
 using static GameProcess;
 
 /// <summary>
-/// J34 daily quests, J35 main quest line, J36 achievements, J37 the NE multiplier level: each from the hub's own
+/// Daily quests, the main quest line, achievements, the NE multiplier level: each from the hub's own
 /// buttons, with the end of a run counted as the result page does it (DataManager.OnSaveEndPage, then OnSaveEndGameData).
 /// </summary>
 public class QuestTests : IDisposable
@@ -200,7 +200,7 @@ public class QuestTests : IDisposable
 		Assert.Equal(2, Relaunch(folder).NE_DB);
 	}
 
-	// J35: the reward popup that Get opens over the quest book closes by its own button, leaving the book open.
+	// The reward popup that Get opens over the quest book closes by its own button, leaving the book open.
 	[Fact]
 	public void MainTaskRewardPopupClosesByItsButton()
 	{

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J17, J19, J20, J22, J23, J26, J29, J34: what a run offers beside the running itself, each from the hub's start button
+// What a run offers beside the running itself, each from the hub's start button
 // through the game's own code, driven by frames, clicks and the Input queue.
 public class RunExtrasTests : IDisposable
 {
@@ -25,7 +25,7 @@ public class RunExtrasTests : IDisposable
 
 	static bool PayCalled() { return AndroidJavaObject.Calls.Exists(c => c.Method == "MobilePay"); }
 
-	// J17: a score board owned before the run is offered on the start road; using it adds 5 to the multiplier on the
+	// A score board owned before the run is offered on the start road; using it adds 5 to the multiplier on the
 	// HUD and is spent for good. An item the player has none of is not offered at all.
 	[Fact]
 	public void PreRunBoardRaisesTheMultiplierAndIsSpent()
@@ -46,7 +46,7 @@ public class RunExtrasTests : IDisposable
 		Assert.Equal(1, Data.usedAutoList[1]);
 	}
 
-	// J20, J21: the HUD's shield button spends an owned shield; with none left the press freezes the run and opens the
+	// The HUD's shield button spends an owned shield; with none left the press freezes the run and opens the
 	// buy panel, which refuses 3 shields for 3000 stars the player hasn't got and closes without spending anything.
 	// Under the shield, running into obstacles costs no life.
 	[Fact]
@@ -93,7 +93,7 @@ public class RunExtrasTests : IDisposable
 		Input.EnqueueKeyDown(KeyCode.D);
 	}
 
-	// J20: a prop on the track, touched for the first time, freezes the run on its tip; continue starts it with its
+	// A prop on the track, touched for the first time, freezes the run on its tip; continue starts it with its
 	// mount or effect, clears its first-use flag and counts the pickup.
 	[Fact]
 	public void TrackPropShowsItsFirstTipThenStarts()
@@ -114,7 +114,7 @@ public class RunExtrasTests : IDisposable
 		Assert.Equal(1, System.Linq.Enumerable.Sum(Data.ItemGetNum));
 	}
 
-	// J22: a crash opens the death panel; a saved free revive is spent first and the run goes on with one heart and
+	// A crash opens the death panel; a saved free revive is spent first and the run goes on with one heart and
 	// no pay call. The next crash has no free revive left: the revive asks billing, which answers unpaid, so the
 	// player stays dead and the menu button ends the run on the result screen.
 	[Fact]
@@ -150,7 +150,7 @@ public class RunExtrasTests : IDisposable
 		Assert.True(Open("ClearPagePanel"));
 	}
 
-	// J23: the HUD's pause button freezes the run; the Android back key pressed while paused changes nothing; continue
+	// The HUD's pause button freezes the run; the Android back key pressed while paused changes nothing; continue
 	// runs the 3-2-1 countdown (the back key is ignored during it) and the run goes on.
 	[Fact]
 	public void PauseThenBackKeyWhilePausedThenCountdownResumes()
@@ -182,7 +182,7 @@ public class RunExtrasTests : IDisposable
 		Assert.True(G.MoveDistance > dist);
 	}
 
-	// J23: the Android back key pauses a run; the pause panel's menu button saves the run and goes back to the hub.
+	// The Android back key pauses a run; the pause panel's menu button saves the run and goes back to the hub.
 	[Fact]
 	public void BackKeyPausesAndMenuGoesBackToTheHubWithTheRunSaved()
 	{
@@ -209,7 +209,7 @@ public class RunExtrasTests : IDisposable
 		item.transform.position = PlayerControl.Pc.PlayerBody.position + Vector3.forward * dz;
 	}
 
-	// J26: the mini-game item sends the player up into the star sky (first time with its tip); stars are collected on
+	// The mini-game item sends the player up into the star sky (first time with its tip); stars are collected on
 	// the way up, the dog comes into sight, and the run goes on afterwards. Touching another entry while up there
 	// starts nothing more; the next entry climbs through another layout.
 	[Fact]
@@ -251,7 +251,7 @@ public class RunExtrasTests : IDisposable
 		return seen;
 	}
 
-	// J29: a gift box on the track flies to the HUD when touched; at the run's end the gift panel lists it and its Get
+	// A gift box on the track flies to the HUD when touched; at the run's end the gift panel lists it and its Get
 	// button pays it out and empties the list.
 	[Fact]
 	public void TrackGiftIsListedAtTheEndAndPaidOutOnce()
@@ -275,7 +275,7 @@ public class RunExtrasTests : IDisposable
 		Assert.False(Open("GameGiftPanel"));
 	}
 
-	// J19, J22, J23: the run's screens show their start text: the HUD's star count 0 from the first frame, the 3-2-1
+	// The run's screens show their start text: the HUD's star count 0 from the first frame, the 3-2-1
 	// countdown after a pause (each number with its voice), and the paid revive's price tip on the death panel.
 	[Fact]
 	public void StarCountCountdownAndReviveTipShowTheirText()
@@ -314,7 +314,7 @@ public class RunExtrasTests : IDisposable
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	// J20, J21: the fly button with neither a fly prop nor 2000 stars: unpaid, the run goes on as it was; paid, the
+	// The fly button with neither a fly prop nor 2000 stars: unpaid, the run goes on as it was; paid, the
 	// bought stars come in, the flight's 2000 go out and the player is lifted to y 8 in its flying pose (block_1). The
 	// sections stream on under the flight, so the player comes down on the road and runs on; the menu saves the stars
 	// with the run's.
@@ -346,7 +346,7 @@ public class RunExtrasTests : IDisposable
 
 	static int Multiplier { get { return int.Parse(Label("MainScenePanel/ScoreMultiBg/NaeDbLabel")); } }
 
-	// J19: the first obstacle section has Naers in rows; the careful player knocks one away per row, each counted for the
+	// The first obstacle section has Naers in rows; the careful player knocks one away per row, each counted for the
 	// run, and the fifth reaches the first tier and raises the HUD's multiplier by one (the four before leave it as it was).
 	[Fact]
 	public void NaerHitsRaiseTheMultiplierAtTheFirstTier()
@@ -359,7 +359,7 @@ public class RunExtrasTests : IDisposable
 		Assert.Equal(multiplier + 1, Multiplier);
 	}
 
-	// J34: the first obstacle section ends with a bar across the road; the careful player rolls under it (the roll key)
+	// The first obstacle section ends with a bar across the road; the careful player rolls under it (the roll key)
 	// and runs on, and leaving it counts a crossed obstacle for the roll quest (type 2) and the achievements.
 	[Fact]
 	public void RollingUnderTheBarCountsForTheRollQuest()

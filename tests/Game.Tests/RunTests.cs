@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J16, J18, J19, J21, J24: the endless run from the hub's start button to the result screen, through the game's own
+// The endless run from the hub's start button to the result screen, through the game's own
 // code, driven by frames and the Input queue (keys W/S/A/D, swipes).
 public class RunTests : IDisposable
 {
@@ -23,7 +23,7 @@ public class RunTests : IDisposable
 
 	static bool Open(string panel) { return UIManager.getInstance().isPanelActive(panel); }
 
-	// J16, J14: the start button spends a heart (and reports the day's quests as begun, J44), loads the scene's sections
+	// The start button spends a heart (and reports the day's quests as begun), loads the scene's sections
 	// (from the layout binaries), places the player on the start road. The next launch shows 5 hearts and the heart
 	// panel counting down from 10:00 by the clock.
 	[Fact]
@@ -54,7 +54,7 @@ public class RunTests : IDisposable
 		Assert.Matches("^09:5[89]$", Label("HeartPanel/Spr_timeBg/Lab_time"));    // whole seconds of the clock
 	}
 
-	// J16 mistake: with no heart left the start button opens the heart offer and starts nothing.
+	// Mistake: with no heart left the start button opens the heart offer and starts nothing.
 	[Fact]
 	public void NoHeartLeftStartsNoRun()
 	{
@@ -71,7 +71,7 @@ public class RunTests : IDisposable
 		Assert.True(Open("CharacterListPanel"));
 	}
 
-	// J18: keys and swipes move between lanes, jump and roll once the start road is behind.
+	// Keys and swipes move between lanes, jump and roll once the start road is behind.
 	[Fact]
 	public void KeysAndSwipesChangeLanesJumpAndRoll()
 	{
@@ -97,7 +97,7 @@ public class RunTests : IDisposable
 		Assert.True(PlayerControl.Pc.PlayerBody.GetComponent<Animation>().IsPlaying("roll_1"));
 	}
 
-	// J19: stars and candies on the track; the HUD shows stars, score and multiplier. Candies fill the candy bar, not the stars.
+	// Stars and candies on the track; the HUD shows stars, score and multiplier. Candies fill the candy bar, not the stars.
 	[Fact]
 	public void StarsAndCandiesShowOnTheHud()
 	{
@@ -110,7 +110,7 @@ public class RunTests : IDisposable
 		Assert.Equal((Run.FixedNaeDb + Run.CasualNaeDb + Run.FixedNaeDbUp_n + Run.FixedPetDbUp_n).ToString(), Label("MainScenePanel/ScoreMultiBg/NaeDbLabel"));
 	}
 
-	// J21: running into the low fence costs the only life; the death panel comes 3 s later.
+	// Running into the low fence costs the only life; the death panel comes 3 s later.
 	[Fact]
 	public void AnObstacleHitKillsAndOpensTheDeathPanel()
 	{
@@ -158,7 +158,7 @@ public class RunTests : IDisposable
 		Assert.Equal(1, Data.m_mainTaskData.runNum);
 	}
 
-	// J24 mistake: a shorter run after a better one saves its score but leaves the top score.
+	// Mistake: a shorter run after a better one saves its score but leaves the top score.
 	[Fact]
 	public void AWorseRunKeepsTheTopScore()
 	{
@@ -175,7 +175,7 @@ public class RunTests : IDisposable
 		Assert.Equal(1000000, Data.topScore);
 	}
 
-	// J24 mistakes: "once more" on the result page opens the start view and counts no run of its own (the run
+	// Mistakes: "once more" on the result page opens the start view and counts no run of its own (the run
 	// started from there counts one); the main button goes back to the hub, where the back key opens the exit dialog.
 	[Fact]
 	public void ResultPageRestartCountsOneRunAndMainGoesBackToTheHub()

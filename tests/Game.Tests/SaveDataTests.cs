@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J03 save / restore through gamedb.dat, and the daily quests judged at the end of a run (J24, J34).
+/// Save / restore through gamedb.dat, and the daily quests judged at the end of a run.
 /// Each "start" is what a new launch of the program does up to the save being read.
 /// </summary>
 public class SaveDataTests : IDisposable
@@ -158,7 +158,7 @@ public class SaveDataTests : IDisposable
 		Assert.Equal(1, dataAI.taskFinishedNum);
 	}
 
-	// J36 mistake: the obstacle totals over all runs are read back at the next launch: the fences the careful player
+	// Mistake: the obstacle totals over all runs are read back at the next launch: the fences the careful player
 	// jumps in a run, left by the pause menu, and the rolled-under obstacles of earlier runs (no track of the first
 	// scene has one), written into the save before the run.
 	[Fact]

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J01/J02: the start scene's CodeUpdate adds Startup, which checks the update server stand-in, loads
+// The start scene's CodeUpdate adds Startup, which checks the update server stand-in, loads
 // ResourceDependencies and loads MainScene, whose SceneControl.Awake reads SceneConfig.
 public class StartTests : IDisposable
 {
