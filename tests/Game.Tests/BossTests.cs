@@ -18,7 +18,7 @@ public class BossTests : IDisposable
 
 	static DataAI Data { get { return DataManager.instance.dataAI; } }
 
-	static Game G { get { return Game.GetInstance(); } }
+	static Game Run { get { return Game.GetInstance(); } }
 
 	static bool Open(string panel) { return UIManager.getInstance().isPanelActive(panel); }
 
@@ -40,7 +40,7 @@ public class BossTests : IDisposable
 	// A guide tip's arrow (left or right): the swipe it shows. False when no arrow shows.
 	static bool SwipeAsTheTipShows()
 	{
-		EnGuideDirection tip = G.guideDirection;
+		EnGuideDirection tip = Run.guideDirection;
 		if (tip != EnGuideDirection.GuideLeft && tip != EnGuideDirection.GuideRight) return false;
 		Input.EnqueueKeyDown(tip == EnGuideDirection.GuideLeft ? KeyCode.A : KeyCode.D);
 		return true;
@@ -56,7 +56,7 @@ public class BossTests : IDisposable
 			GameProcess.Click("GuidePanel/Btn_continue");
 			return;
 		}
-		if (!SwipeAsTheTipShows() && G.playerState == PlayerState.Alive && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
+		if (!SwipeAsTheTipShows() && Run.playerState == PlayerState.Alive && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
 		{
 			float z = pc.PlayerBody.position.z;
 			int lane = Mathf.RoundToInt(pc.RelativeAxis), target = lane;
@@ -97,7 +97,7 @@ public class BossTests : IDisposable
 			if (BossHp > 0.25f || near.Count > 1) Input.EnqueueClick(Camera.main.WorldToScreenPoint(dog.position + Vector3.up * 0.5f));
 			else red[LaneOf(dog) + 1] = true;
 		int lane = Mathf.RoundToInt(pc.RelativeAxis);
-		if (red[lane + 1] && G.guideDirection == EnGuideDirection.None && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
+		if (red[lane + 1] && Run.guideDirection == EnGuideDirection.None && pc.GetPlayerCurveState() == PlayerControl.CurveState.None && BossControl.IsPlayerCanContorl())
 		{
 			int target = Array.IndexOf(red, false) - 1;
 			Input.EnqueueKeyDown((target < lane) != MainCameControl.Mc.GetIsFront() ? KeyCode.A : KeyCode.D);
@@ -136,7 +136,7 @@ public class BossTests : IDisposable
 		}, 900);
 		Assert.True(pillars && hit && bossMusic);
 		Assert.Equal("voice_boss", boss.clip.name);
-		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
 		Assert.True(BossControl.BC.m_bIsEnd);
 		Assert.Equal(0f, BossHp);
 		Assert.True(Data.star + Data.diamond + Data.m_nCartCount > wealth);
@@ -147,7 +147,7 @@ public class BossTests : IDisposable
 		Assert.Equal(1, DayQuestData.GetInstance().outWinBoss);
 		GameProcess.RunUntil(() => BossControl.BC == null, 120);
 		Assert.False(PlayerControl.Pc.m_bIsPlayingBoss);
-		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
 	}
 
 	// Mistake: a player who stays in the middle lane runs into the first pillar: the fight ends in death, unbeaten,
@@ -156,7 +156,7 @@ public class BossTests : IDisposable
 	public void RunningIntoABossPillarEndsTheFightUnbeaten()
 	{
 		RunToTheBoss();
-		GameProcess.RunUntil(() => G.playerState == PlayerState.Death, 600);
+		GameProcess.RunUntil(() => Run.playerState == PlayerState.Death, 600);
 		Assert.True(PlayerControl.Pc.m_bIsPlayingBoss);
 		Assert.Equal(1f, BossHp);
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType<BossObstacleBase>());
@@ -185,7 +185,7 @@ public class BossTests : IDisposable
 		Assert.True(Open("LoadingPanel"));
 		// Out's sections give way to Forest's own (its straights carry its obstacle sections), its music plays, and the
 		// player runs on over its first obstacle section: its stars taken, its low fence jumped.
-		float stars = G.CurrantStar;
+		float stars = Run.CurrantStar;
 		RunDriver.DriveUntil(() => !Open("LoadingPanel") && SceneControl.Instance.curView != null, 120);
 		Assert.StartsWith("forestviewstraight30", SceneControl.Instance.curView.Section.name);
 		Transform obstacles = SceneControl.Instance.curObstacle.Section.transform;
@@ -193,8 +193,8 @@ public class BossTests : IDisposable
 		Assert.Null(GameObject.Find("outviewfork"));
 		Assert.Contains(GameObject.Find("Music").GetComponentsInChildren<AudioSource>(), a => a.isPlaying && a.clip.name == "voice_forestbgm");
 		RunDriver.DriveUntil(() => obstacles.InverseTransformPoint(PlayerControl.Pc.PlayerBody.position).z > 80f, 300);
-		Assert.Equal(PlayerState.Alive, G.playerState);
-		Assert.True(G.CurrantStar > stars);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
+		Assert.True(Run.CurrantStar > stars);
 		Assert.True(Open("MainScenePanel"));
 	}
 
@@ -232,18 +232,18 @@ public class BossTests : IDisposable
 		var tips = new System.Collections.Generic.List<EnGuideDirection>();
 		BossDriveUntil(() =>
 		{
-			if (G.guideDirection != EnGuideDirection.None) tips.Add(G.guideDirection);
-			return !BossControl.BC.m_bossNoviceControl.GetIsNovice() || G.playerState == PlayerState.Death;
+			if (Run.guideDirection != EnGuideDirection.None) tips.Add(Run.guideDirection);
+			return !BossControl.BC.m_bossNoviceControl.GetIsNovice() || Run.playerState == PlayerState.Death;
 		}, 900);
 		Assert.Equal(new[] { EnGuideDirection.GuideLeft, EnGuideDirection.GuideRight, EnGuideDirection.GuideRight, EnGuideDirection.GuideLeft }, tips);
-		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
 		// The kicked dog and bomb have hit the boss for 1 and 3 of its 12.
-		Assert.Equal(1, G.BossDogSum);
+		Assert.Equal(1, Run.BossDogSum);
 		Assert.Equal(8f / 12f, BossHp, 3);
 		Assert.False(Data.m_noviceData.GetBossNovice(EnBossKind.BossAnJieFront));
 
 		BossDriveUntil(() => Open("BossGiftPanel"), 900);
-		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
 		Assert.Equal(0f, BossHp);
 	}
 
@@ -265,10 +265,10 @@ public class BossTests : IDisposable
 		Assert.IsType<BossViewAnJieBack>(BossControl.BC.GetBossView());
 		int wealth = Data.star + Data.diamond + Data.m_nCartCount;
 
-		string log = GameProcess.LogOf(() => BossDriveUntil(() => Open("BossGiftPanel") || G.playerState == PlayerState.Death, 1500, BackBossDrive));
-		Assert.Equal(PlayerState.Alive, G.playerState);
+		string log = GameProcess.LogOf(() => BossDriveUntil(() => Open("BossGiftPanel") || Run.playerState == PlayerState.Death, 1500, BackBossDrive));
+		Assert.Equal(PlayerState.Alive, Run.playerState);
 		Assert.Equal(0f, BossHp);
-		Assert.True(G.BossDogSum >= 5);    // ten hits beat it; a dog that meets it with its body and its feet at once hits twice
+		Assert.True(Run.BossDogSum >= 5);    // ten hits beat it; a dog that meets it with its body and its feet at once hits twice
 		Assert.False(GameProcess.Guide("Lab_tips").activeSelf);
 		Assert.False(Data.m_noviceData.GetBossNovice(EnBossKind.BossAnJieBack));
 		Assert.True(Data.star + Data.diamond + Data.m_nCartCount > wealth);
@@ -279,7 +279,7 @@ public class BossTests : IDisposable
 		log += GameProcess.LogOf(() => GameProcess.RunUntil(() => SceneControl.Instance.CurSceneName == "City", 1500));
 		// Each run of its death leaves one such line (its explosion's removal is not on the back boss).
 		Assert.Equal(3, log.Split("BossItemAnJieBack.RemoveExplosionEffect couldn't be called").Length - 1);
-		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
 		Assert.DoesNotContain("Exception", log);
 	}
 }

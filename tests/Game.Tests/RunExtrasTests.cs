@@ -21,7 +21,7 @@ public class RunExtrasTests : IDisposable
 
 	static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
-	static Game G { get { return Game.GetInstance(); } }
+	static Game Run { get { return Game.GetInstance(); } }
 
 	static bool PayCalled() { return AndroidJavaObject.Calls.Exists(c => c.Method == "MobilePay"); }
 
@@ -38,7 +38,7 @@ public class RunExtrasTests : IDisposable
 
 		GameProcess.Click("StartUseItemsPanel/item1");
 
-		Assert.True(G.isUseBroad_b);
+		Assert.True(Run.isUseBroad_b);
 		Assert.Equal((multiplier + 5).ToString(), Label("MainScenePanel/ScoreMultiBg/NaeDbLabel"));
 		Assert.Null(GameObject.Find("StartUseItemsPanel/item1"));
 		GameProcess.StartToHub(m_dir);
@@ -53,10 +53,10 @@ public class RunExtrasTests : IDisposable
 	public void HudShieldIsSpentThenTheBuyPanelRefusesWhatTheStarsDontCover()
 	{
 		RunDriver.StartRun(m_dir, () => { Data.m_nPropShieldCount = 1; Data.star = 100; });
-		GameProcess.RunUntil(() => Open("PropPanel") && G.FnishStartRoad, 400);
+		GameProcess.RunUntil(() => Open("PropPanel") && Run.FnishStartRoad, 400);
 
 		GameProcess.Click("PropPanel/wid_btns/Btn_shield");
-		Assert.Equal(PropsState.Resist, G.propsState);
+		Assert.Equal(PropsState.Resist, Run.propsState);
 		Assert.Equal(0, Data.m_nPropShieldCount);
 		Assert.Equal("0", Label("PropPanel/wid_btns/Btn_shield/Spr_num/Lab_num"));
 
@@ -74,9 +74,9 @@ public class RunExtrasTests : IDisposable
 		Assert.Equal(0, Data.m_nPropShieldCount);
 
 		// Under the shield a hit costs no life.
-		RunDriver.DriveUntil(() => G.propsState != PropsState.Resist, 900, false);
-		Assert.Equal(PlayerState.Alive, G.playerState);
-		Assert.Equal(1, G.m_nHp);
+		RunDriver.DriveUntil(() => Run.propsState != PropsState.Resist, 900, false);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
+		Assert.Equal(1, Run.m_nHp);
 	}
 
 	static float Z { get { return PlayerControl.Pc.PlayerBody.position.z; } }
@@ -101,16 +101,16 @@ public class RunExtrasTests : IDisposable
 		RunDriver.StartRun(m_dir);
 		PlayToThePropSpot();
 		GameProcess.RunUntil(() => Time.timeScale == 0f, 300);
-		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
 		Assert.True(GuidePanel.GetInstance().gameObject.activeInHierarchy);
-		Assert.Equal(PropsState.None, G.propsState);
+		Assert.Equal(PropsState.None, Run.propsState);
 
 		Assert.True(GameObject.Find("GuidePanel/Lab_tips") != null && Label("GuidePanel/Lab_tips") != "");
 
 		GameProcess.Click("GuidePanel/Btn_continue");
 		Assert.Equal(1f, Time.timeScale);
-		Assert.NotEqual(PropsState.None, G.propsState);
-		Assert.False(Data.m_noviceData.GetToolsNovice(G.propsState));
+		Assert.NotEqual(PropsState.None, Run.propsState);
+		Assert.False(Data.m_noviceData.GetToolsNovice(Run.propsState));
 		Assert.Equal(1, System.Linq.Enumerable.Sum(Data.ItemGetNum));
 	}
 
@@ -128,13 +128,13 @@ public class RunExtrasTests : IDisposable
 		});
 		GameProcess.RunUntil(() => Open("PlayerDeathPanel"), 900);
 		EngineLoop.Run(2);
-		Assert.Equal(PlayerState.Death, G.playerState);
+		Assert.Equal(PlayerState.Death, Run.playerState);
 
 		GameProcess.Click("PlayerDeathPanel/PauseBg/ResureBtn");
-		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
 		Assert.Equal(0, Data.m_nFreeRelive);
 		Assert.Equal(1, Data.resurrectionNum);
-		Assert.Equal(1, G.m_nHp);
+		Assert.Equal(1, Run.m_nHp);
 		Assert.True(Open("MainScenePanel"));
 		Assert.False(Open("PlayerDeathPanel"));
 		Assert.False(PayCalled());
@@ -144,7 +144,7 @@ public class RunExtrasTests : IDisposable
 		GameProcess.Click("PlayerDeathPanel/PauseBg/ResureBtn");
 		EngineLoop.Run(30);
 		Assert.True(PayCalled());
-		Assert.Equal(PlayerState.Death, G.playerState);
+		Assert.Equal(PlayerState.Death, Run.playerState);
 		Assert.Equal(1, Data.resurrectionNum);
 		GameProcess.Click("PlayerDeathPanel/PauseBg/MenuBtn");
 		Assert.True(Open("ClearPagePanel"));
@@ -161,13 +161,13 @@ public class RunExtrasTests : IDisposable
 		Assert.True(Open("InThePausePanel"));
 		Assert.False(Open("MainScenePanel"));
 		Assert.Equal(0f, Time.timeScale);
-		float dist = G.MoveDistance;
+		float dist = Run.MoveDistance;
 
 		Input.EnqueueKeyDown(KeyCode.Escape);
 		EngineLoop.Run(5);
 		Assert.True(Open("InThePausePanel"));
 		Assert.Equal(0f, Time.timeScale);
-		Assert.Equal(dist, G.MoveDistance);
+		Assert.Equal(dist, Run.MoveDistance);
 
 		GameProcess.Click("InThePausePanel/PauseBg/ContinueBtn");
 		Assert.True(Open("TimerPanel"));
@@ -179,7 +179,7 @@ public class RunExtrasTests : IDisposable
 		Assert.True(Open("MainScenePanel"));
 		Assert.Equal(1f, Time.timeScale);
 		EngineLoop.Run(10);
-		Assert.True(G.MoveDistance > dist);
+		Assert.True(Run.MoveDistance > dist);
 	}
 
 	// The Android back key pauses a run; the pause panel's menu button saves the run and goes back to the hub.
@@ -216,26 +216,26 @@ public class RunExtrasTests : IDisposable
 	public void CandyMiniGameFliesUpCollectsStarsAndComesBack()
 	{
 		RunDriver.StartRun(m_dir);
-		GameProcess.RunUntil(() => G.FnishStartRoad, 400);
+		GameProcess.RunUntil(() => Run.FnishStartRoad, 400);
 		PlaceAhead("item_minigame", 8);
 		GameProcess.RunUntil(() => PlayerControl.Pc.PlayerRigid.GetComponent<FlyUpGetStarControl>() != null, 200);
-		Assert.Equal(FunnyGame.AbsorbStarsGame, G.funnyGameType);
+		Assert.Equal(FunnyGame.AbsorbStarsGame, Run.funnyGameType);
 		GameProcess.RunUntil(() => Time.timeScale == 0f, 100);
 		Assert.Equal(1, Data.litGameNum);
 		GameProcess.Click("GuidePanel/Btn_continue");
-		float stars = G.CurrantStar;
+		float stars = Run.CurrantStar;
 
 		PlaceAhead("item_minigame", 0);
 		System.Collections.Generic.HashSet<string> first = Climb();
-		Assert.True(G.CurrantStar > stars);
+		Assert.True(Run.CurrantStar > stars);
 		Assert.Equal(1, Data.litGameNum);
-		Assert.Equal(RunState.Run, G.runState);
-		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(RunState.Run, Run.runState);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
 		Assert.Contains(first, s => s.StartsWith("xyx_DOG"));
 
 		// The next entry climbs through the next of the six layouts, placed its own way.
 		PlaceAhead("item_minigame", 8);
-		GameProcess.RunUntil(() => G.funnyGameType == FunnyGame.AbsorbStarsGame, 200);
+		GameProcess.RunUntil(() => Run.funnyGameType == FunnyGame.AbsorbStarsGame, 200);
 		Assert.False(first.SetEquals(Climb()));
 	}
 
@@ -246,7 +246,7 @@ public class RunExtrasTests : IDisposable
 		GameProcess.RunUntil(() =>
 		{
 			foreach (StarGameItem item in UnityEngine.Object.FindObjectsOfType<StarGameItem>()) seen.Add(item.name + item.transform.localPosition);
-			return G.funnyGameType == FunnyGame.None;
+			return Run.funnyGameType == FunnyGame.None;
 		}, 900);
 		return seen;
 	}
@@ -257,7 +257,7 @@ public class RunExtrasTests : IDisposable
 	public void TrackGiftIsListedAtTheEndAndPaidOutOnce()
 	{
 		RunDriver.StartRun(m_dir);
-		GameProcess.RunUntil(() => G.FnishStartRoad, 400);
+		GameProcess.RunUntil(() => Run.FnishStartRoad, 400);
 		GameObject box = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("prefab/item_libao"));
 		box.transform.position = PlayerControl.Pc.PlayerBody.position + Vector3.forward * 8;
 		GameProcess.RunUntil(() => GameGiftControl.GetInstance().GetGameGift().Count == 1, 100);
@@ -323,7 +323,7 @@ public class RunExtrasTests : IDisposable
 	{
 		BuyFlight(m_dir, false);
 		Assert.Equal(100, Data.star);
-		Assert.Equal(PropsState.None, G.propsState);
+		Assert.Equal(PropsState.None, Run.propsState);
 
 		BuyFlight(m_dir, true);
 		Assert.Equal(100 + 60000 - 2000, Data.star);
@@ -331,12 +331,12 @@ public class RunExtrasTests : IDisposable
 		Assert.True(PlayerControl.Pc.PlayerBody.GetComponent<Animation>().IsPlaying("block_1"));
 		Vector3 at = SceneControl.Instance.curView.Section.transform.position;
 
-		RunDriver.DriveUntil(() => G.propsState == PropsState.None && PlayerControl.Pc.PlayerBody.position.y < 0.1f, 600);
+		RunDriver.DriveUntil(() => Run.propsState == PropsState.None && PlayerControl.Pc.PlayerBody.position.y < 0.1f, 600);
 		Assert.NotEqual(at, SceneControl.Instance.curView.Section.transform.position);
-		float landed = G.MoveDistance;
-		RunDriver.DriveUntil(() => G.MoveDistance > landed + 300, 900);
-		Assert.Equal(PlayerState.Alive, G.playerState);
-		int stars = Data.star + (int)G.CurrantStar;
+		float landed = Run.MoveDistance;
+		RunDriver.DriveUntil(() => Run.MoveDistance > landed + 300, 900);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
+		int stars = Data.star + (int)Run.CurrantStar;
 		Input.EnqueueKeyDown(KeyCode.Escape);
 		EngineLoop.Run(2);
 		GameProcess.Click("InThePausePanel/PauseBg/MenuBtn");
@@ -353,9 +353,9 @@ public class RunExtrasTests : IDisposable
 	{
 		RunDriver.StartRun(m_dir);
 		int multiplier = Multiplier;
-		RunDriver.DriveUntil(() => G.CasualNae == 4, 900);
+		RunDriver.DriveUntil(() => Run.CasualNae == 4, 900);
 		Assert.Equal(multiplier, Multiplier);
-		RunDriver.DriveUntil(() => G.CasualNae == 5, 60);
+		RunDriver.DriveUntil(() => Run.CasualNae == 5, 60);
 		Assert.Equal(multiplier + 1, Multiplier);
 	}
 
@@ -367,7 +367,7 @@ public class RunExtrasTests : IDisposable
 		RunDriver.StartRun(m_dir);
 		RunDriver.DriveUntil(() => DayQuestData.GetInstance().crossObscleOnce == 1, 900);
 		EngineLoop.Run(10);
-		Assert.Equal(PlayerState.Alive, G.playerState);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
 		Assert.Equal(1, AchievementData.GetInstance().crossObsNum);
 	}
 }
