@@ -18,7 +18,7 @@ public class TablesTests : IDisposable
 		GameProcess.Restart(persistentDir);
 		// SceneControl.Awake loads SceneConfig; the first step of SceneControl.OnStart loads the save
 		// (none here) and the Character, Pet, Achieve, DayQuest and LoginAward tables.
-		new GameObject("SdkMgr").AddComponent<SdkMgr>();
+		new GameObject(SdkMgr.ObjectName).AddComponent<SdkMgr>();
 		new GameObject("SceneControl").AddComponent<SceneControl>();
 		new GameObject("DataEyeSDK").AddComponent<DataEyeSDK>();
 		GameDataManager.getInstance().Load();
