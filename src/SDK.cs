@@ -108,7 +108,7 @@ public class SDK : MonoBehaviour
     private string Dianxincode12name = "哪鹅乔巴";
     private string Dianxincode30name = "哪鹅海盗";
 
-    string jkjk = "null";
+    string shareResult = "null";
 
     /// <summary>
     /// Stores the carrier name the PayN methods switch on. It must match one of their three strings
@@ -329,15 +329,15 @@ public class SDK : MonoBehaviour
 
         Social.ShareDelegate shareDelegate = delegate(Platform platform, int stCode, string errorMsg)
         {
-            // Status 200 means shared. Either outcome is only appended to jkjk.
+            // Status 200 means shared. Either outcome is only appended to shareResult.
             if (stCode == 200)
             {
                 Debug.Log("分享成功");
-                jkjk = jkjk + "分享成功";
+                shareResult = shareResult + "分享成功";
             }
             else
             {
-                jkjk = jkjk + "分享失败" + errorMsg;
+                shareResult = shareResult + "分享失败" + errorMsg;
             }
         };
         // CaptureScreenshot writes the file at the end of the frame, into persistentDataPath on
