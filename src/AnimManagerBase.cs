@@ -268,7 +268,7 @@ public class AnimManagerBase : MonoBehaviour
 
     public void StopAndCrossFade(EnAnimState en_state)
     {
-        bool hrew = true;
+        bool notPlayed = true;
         if (animation && dic_animInfo.ContainsKey(en_state))
         {
             AnimInfo info = dic_animInfo[en_state];
@@ -279,10 +279,10 @@ public class AnimManagerBase : MonoBehaviour
                 // instead of blending from where it was.
                 animation.Stop(str_name);
 				CrossFade(en_state);
-                hrew = false;
+                notPlayed = false;
             }
         }
-        if (hrew)
+        if (notPlayed)
         {
             // Logged only when the component, entry or clip is absent.
             Debug.Log("StopAndCrossFade can not work !");
@@ -325,7 +325,7 @@ public class AnimManagerBase : MonoBehaviour
     /// </summary>
     public void Play(EnAnimState en_state, float timeScale_f = 0)
     {
-        bool hrew = true;
+        bool notPlayed = true;
         if (animation && dic_animInfo.ContainsKey(en_state))
         {
             AnimInfo info = dic_animInfo[en_state];
@@ -336,10 +336,10 @@ public class AnimManagerBase : MonoBehaviour
 					animation[str_name].speed = timeScale_f;
 				}
                 animation.Play(str_name);
-                hrew = false;
+                notPlayed = false;
             }
         }
-        if (hrew)
+        if (notPlayed)
         {
             Debug.Log("Play can not work !");
         }
@@ -351,7 +351,7 @@ public class AnimManagerBase : MonoBehaviour
     /// </summary>
     public void CrossFadeQueue(EnAnimState en_frist = EnAnimState.None, EnAnimState en_second = EnAnimState.None, float aniSpeed = 1f)
     {
-        bool hrew = true;
+        bool notPlayed = true;
         if (animation)
         {
             if (en_frist != EnAnimState.None)
@@ -359,7 +359,7 @@ public class AnimManagerBase : MonoBehaviour
                 CrossFade(en_frist);
                 // Set even if CrossFade did nothing for a missing clip, so in that case no message
                 // is logged.
-                hrew = false;
+                notPlayed = false;
             }
             if (en_second != EnAnimState.None && dic_animInfo.ContainsKey(en_second))
             {
@@ -371,11 +371,11 @@ public class AnimManagerBase : MonoBehaviour
                     // A zero fade length makes the queued clip start without blending; speed is
                     // set on the queued copy that is returned.
                     animation.CrossFadeQueued(str_name, 0, QueueMode.CompleteOthers).speed = aniSpeed;
-                    hrew = false;
+                    notPlayed = false;
                 }
             }
         }
-        if (hrew)
+        if (notPlayed)
         {
             Debug.Log("CrossFadeQueue1 can not work !");
         }
@@ -387,13 +387,13 @@ public class AnimManagerBase : MonoBehaviour
 	/// </summary>
 	public void PlayFadeQueue(EnAnimState en_frist = EnAnimState.None, EnAnimState en_second = EnAnimState.None, float aniSpeed = 1f)
 	{
-		bool hrew = true;
+		bool notPlayed = true;
 		if (animation)
 		{
 			if (en_frist != EnAnimState.None)
 			{
 				Play(en_frist);
-				hrew = false;
+				notPlayed = false;
 			}
 			if (en_second != EnAnimState.None && dic_animInfo.ContainsKey(en_second))
 			{
@@ -403,11 +403,11 @@ public class AnimManagerBase : MonoBehaviour
 				if (null != animation[str_name])
 				{
 					animation.CrossFadeQueued(str_name, 0, QueueMode.CompleteOthers).speed = aniSpeed;
-					hrew = false;
+					notPlayed = false;
 				}
 			}
 		}
-		if (hrew)
+		if (notPlayed)
 		{
 			Debug.Log("CrossFadeQueue1 can not work !");
 		}
@@ -419,7 +419,7 @@ public class AnimManagerBase : MonoBehaviour
     /// </summary>
     public void CrossFadeQueue(float normTime, EnAnimState en_frist = EnAnimState.None, EnAnimState en_second = EnAnimState.None, float aniSpeed = 1)
     {
-        bool hrew = true;
+        bool notPlayed = true;
         if (animation)
         {
             if (en_frist != EnAnimState.None)
@@ -436,7 +436,7 @@ public class AnimManagerBase : MonoBehaviour
                 {
                     CrossFade(en_frist);
                 }
-                hrew = false;
+                notPlayed = false;
             }
             if (en_second != EnAnimState.None && dic_animInfo.ContainsKey(en_second))
             {
@@ -446,11 +446,11 @@ public class AnimManagerBase : MonoBehaviour
                 if (null != animation[str_name])
                 {
                     animation.CrossFadeQueued(str_name, 0, QueueMode.CompleteOthers).speed = aniSpeed;
-                    hrew = false;
+                    notPlayed = false;
                 }
             }
         }
-        if (hrew)
+        if (notPlayed)
         {
             Debug.Log("CrossFadeQueue2 can not work !");
         }
