@@ -35,7 +35,7 @@ public class HeartPanel : PanelBase
 		
 		if(!DataManager.instance.dataAI.m_bIsInfiniteResource)
 		{
-			m_lgTime = GetCurTimeTick();
+			m_lgTime = GetCurTimeSeconds();
 			InvokeRepeating("OnEachSecond",1,1);
 		}
 		else
@@ -45,13 +45,13 @@ public class HeartPanel : PanelBase
 	}
 
 	/// <summary>
-	/// Whole seconds since the Unix epoch in UTC, despite the local name.
+	/// Whole seconds since the Unix epoch in UTC.
 	/// </summary>
-	public static long GetCurTimeTick()
+	public static long GetCurTimeSeconds()
 	{
 		TimeSpan ts = DateTime.UtcNow - new DateTime (1970, 1, 1, 0, 0, 0, 0);
-		long milliseconds = Convert.ToInt64(ts.TotalSeconds);
-		return milliseconds;
+		long seconds = Convert.ToInt64(ts.TotalSeconds);
+		return seconds;
 	}
 
 	/// <summary>
@@ -86,7 +86,7 @@ public class HeartPanel : PanelBase
 		{
 			m_labTime.gameObject.SetActive(b_showLeft);
 		}
-		long lg_cur = GetCurTimeTick();
+		long lg_cur = GetCurTimeSeconds();
 		if(b_showLeft)
 		{
 			int n_leftSec = DataManager.instance.dataAI.m_heartData.GetLeftSeconds();
