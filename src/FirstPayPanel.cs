@@ -50,23 +50,21 @@ public class FirstPayPanel : PanelBase {
         DataEyeSDK.instance.onChargeOnlySuccess(10, "手机充值");
 
         #region 数据变更
-        int _i = 3;
+        int characterIndex = 3;
         // Unlocks character 3 only while its level is below zero; a second call adds no level.
-        if (CharacterManager.instance.characterList[_i].level < 0) {
-            CharacterManager.instance.upLevel(_i, (CharacterManager.instance.characterList[_i].level + 1));
+        if (CharacterManager.instance.characterList[characterIndex].level < 0) {
+            CharacterManager.instance.upLevel(characterIndex, (CharacterManager.instance.characterList[characterIndex].level + 1));
         }
 
-        int _i1 = 3;
+        int petIndex = 3;
         // Pet 3 is levelled up only when already unlocked, so a repeat purchase raises its level
         // again.
-        if (!PetManager.instance.petList[_i1].isLock) {
-            PetManager.instance.upLevel(_i1, (PetManager.instance.petList[_i1].petConfigData_Ability.level + 1));
+        if (!PetManager.instance.petList[petIndex].isLock) {
+            PetManager.instance.upLevel(petIndex, (PetManager.instance.petList[petIndex].petConfigData_Ability.level + 1));
         }
 
-        int _i2 = ItemMannger.instance.starlessItem_constId;
-        DataManager.instance.upDataToolAoto(_i2, 5);
-        int _i3 = ItemMannger.instance.naeBroadItem_constId;
-        DataManager.instance.upDataToolAoto(_i3, 5);
+        DataManager.instance.upDataToolAoto(ItemMannger.instance.starlessItem_constId, 5);
+        DataManager.instance.upDataToolAoto(ItemMannger.instance.naeBroadItem_constId, 5);
 
         DataManager.instance.dataAI.diamond += 50;
         DataManager.instance.dataAI.star += 20000;
@@ -79,7 +77,7 @@ public class FirstPayPanel : PanelBase {
         DataManager.instance.SaveData();
 
         //UI变更
-        CharacterListPanel.instance.UpdateFirstPayBtn(_i);
+        CharacterListPanel.instance.UpdateFirstPayBtn(characterIndex);
         MoneyPanel.UpdateCurrentShow();
 
         Close();
