@@ -49,11 +49,11 @@ public class ShopPanel : PanelBase {
         switch (page)
         {
             case 0:
-                this.transform.Find("Page1/ScrollView/ShopGrid").GetComponent<MyGrid>().ShopGridfunc1();
+                this.transform.Find("Page1/ScrollView/ShopGrid").GetComponent<MyGrid>().ShowStarItems();
                     
                 break;
             case 1:
-                this.transform.Find("Page1/ScrollView/ShopGrid").GetComponent<MyGrid>().ShopGridfunc2();
+                this.transform.Find("Page1/ScrollView/ShopGrid").GetComponent<MyGrid>().ShowStarDiamondItems();
                  
                 break;
             case 2:
@@ -63,7 +63,7 @@ public class ShopPanel : PanelBase {
                 OpenPetPanel();
                  break;
             case 4:
-                this.transform.Find("Page1/ScrollView/ShopGrid").GetComponent<MyGrid>().ShopGridfunc3();
+                this.transform.Find("Page1/ScrollView/ShopGrid").GetComponent<MyGrid>().ShowPropItems();
                 break;
         }
 

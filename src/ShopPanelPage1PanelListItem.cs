@@ -10,67 +10,67 @@ public class ShopPanelPage1PanelListItem : MonoBehaviour
     public int Count;
     static Dictionary<string, int> lr;
     
-    public void SetItem(int i)
+    public void SetStarItem(int i)
     {
-		Schemas.ShopConfigProps ab = ShopConfig.findAttrById (i);
+		Schemas.ShopConfigProps props = ShopConfig.findAttrById (i);
         
-            transform.Find("PriceButton/PriceIcon").GetComponent<UISprite>().spriteName = ab.Staritem.ButtonIcon;
-            transform.Find("Icon").GetComponent<UISprite>().spriteName = ab.Staritem.Icon;
-            transform.Find("Name").GetComponent<UILabel>().text = ab.Staritem.Name;
-            transform.Find("PriceButton/Price").GetComponent<UILabel>().text = ab.Staritem.Price.ToString();
-            transform.Find("Count").GetComponent<UILabel>().text = ab.Staritem.count.ToString();
+            transform.Find("PriceButton/PriceIcon").GetComponent<UISprite>().spriteName = props.Staritem.ButtonIcon;
+            transform.Find("Icon").GetComponent<UISprite>().spriteName = props.Staritem.Icon;
+            transform.Find("Name").GetComponent<UILabel>().text = props.Staritem.Name;
+            transform.Find("PriceButton/Price").GetComponent<UILabel>().text = props.Staritem.Price.ToString();
+            transform.Find("Count").GetComponent<UILabel>().text = props.Staritem.count.ToString();
             transform.Find("PriceButton").GetComponent<StarCountButton>().jiemianChangeState(StarCountButton.jiemian.xingxing);
-            Price = ab.Staritem.Price;
-            Count = ab.Staritem.count;
+            Price = props.Staritem.Price;
+            Count = props.Staritem.count;
           
     }
 
-    public void SetItem2(int i)
+    public void SetStarDiamondItem(int i)
     {
-        Schemas.ShopConfigProps ab = ShopConfig.findAttrById(i);
+        Schemas.ShopConfigProps props = ShopConfig.findAttrById(i);
 
-        transform.Find("PriceButton/PriceIcon").GetComponent<UISprite>().spriteName = ab.Starzuanitem.ButtonIcon;
-        transform.Find("Icon").GetComponent<UISprite>().spriteName = ab.Starzuanitem.Icon;
-        transform.Find("Name").GetComponent<UILabel>().text = ab.Starzuanitem.Name;
-        transform.Find("PriceButton/Price").GetComponent<UILabel>().text = ab.Starzuanitem.Price.ToString();
+        transform.Find("PriceButton/PriceIcon").GetComponent<UISprite>().spriteName = props.Starzuanitem.ButtonIcon;
+        transform.Find("Icon").GetComponent<UISprite>().spriteName = props.Starzuanitem.Icon;
+        transform.Find("Name").GetComponent<UILabel>().text = props.Starzuanitem.Name;
+        transform.Find("PriceButton/Price").GetComponent<UILabel>().text = props.Starzuanitem.Price.ToString();
         // In this tab, the Count label shows PriceState text rather than the count.
-        transform.Find("Count").GetComponent<UILabel>().text = ab.Starzuanitem.PriceState;
+        transform.Find("Count").GetComponent<UILabel>().text = props.Starzuanitem.PriceState;
         transform.Find("PriceButton").GetComponent<StarCountButton>().jiemianChangeState(StarCountButton.jiemian.xingzuan);
-        Price = ab.Starzuanitem.Price;
-        Count = ab.Starzuanitem.count;
+        Price = props.Starzuanitem.Price;
+        Count = props.Starzuanitem.count;
 
     }
 
-    public void SetItem3(int i)
+    public void SetPropItem(int i)
     {
-        Schemas.ShopConfigProps ab = ShopConfig.findAttrById(i);
+        Schemas.ShopConfigProps props = ShopConfig.findAttrById(i);
 
-        transform.Find("PriceButton/PriceIcon").GetComponent<UISprite>().spriteName = ab.Item.ButtonIcon;
-        transform.Find("Icon").GetComponent<UISprite>().spriteName = ab.Item.Icon;
-        transform.Find("Name").GetComponent<UILabel>().text = ab.Item.Name;
-        transform.Find("PriceButton/Price").GetComponent<UILabel>().text = ab.Item.Price.ToString();
+        transform.Find("PriceButton/PriceIcon").GetComponent<UISprite>().spriteName = props.Item.ButtonIcon;
+        transform.Find("Icon").GetComponent<UISprite>().spriteName = props.Item.Icon;
+        transform.Find("Name").GetComponent<UILabel>().text = props.Item.Name;
+        transform.Find("PriceButton/Price").GetComponent<UILabel>().text = props.Item.Price.ToString();
         // Tool rows show intro text in the Count label, and the currency comes from PriceState.
-        transform.Find("Count").GetComponent<UILabel>().text = ab.Item.intro; 
+        transform.Find("Count").GetComponent<UILabel>().text = props.Item.intro; 
         transform.Find("PriceButton").GetComponent<StarCountButton>().jiemianChangeState(StarCountButton.jiemian.daoju);
 
         // PriceState is compared as an exact string. Any other value leaves the button's state
         // unchanged.
-        if (ab.Item.PriceState == "start")
+        if (props.Item.PriceState == "start")
         {
            transform.Find("PriceButton").GetComponent<StarCountButton>().ChangeState(StarCountButton.State.Star);
         }
-        else if (ab.Item.PriceState == "diamond")
+        else if (props.Item.PriceState == "diamond")
         {
             transform.Find("PriceButton").GetComponent<StarCountButton>().ChangeState(StarCountButton.State.diamond);
         }
-        else if (ab.Item.PriceState == "RMB")
+        else if (props.Item.PriceState == "RMB")
         {
             transform.Find("PriceButton").GetComponent<StarCountButton>().ChangeState(StarCountButton.State.RMB);
         }
 
 
-        Price = ab.Item.Price;
-        Count = ab.Item.count;
+        Price = props.Item.Price;
+        Count = props.Item.count;
 
     }
     
