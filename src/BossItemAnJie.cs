@@ -32,15 +32,15 @@ public class BossItemAnJie : BossItemBase {
         Music.GetInstance().Stop(Music.MusicType.Bossrun);
         Sound.getInstance ().Play ( "voice_bosscar_broke");
         OnDieDo();
-        Invoke("PlaySound1", 1);
+        Invoke("PlayCarStopSound", 1);
     }
 
-    public void PlaySound1()
+    public void PlayCarStopSound()
     {
         Sound.getInstance().Play("voice_bosscar_stop");
-        Invoke("PlaySound2", 1);
+        Invoke("PlayDeathVoice", 1);
     }
-    public void PlaySound2()
+    public void PlayDeathVoice()
     {
         Sound.getInstance().Play("voice_anjie_die");
         Invoke("PlayBackMusic", 3);

@@ -117,16 +117,16 @@ public class BossItemAnJieBack : BossItemBase {
 		// Sound chain: car-broke now, stop at 1.0 s, death voice at 1.5 s, back music at 4.5 s;
 		// smoke and explosion start at 1.5 s.
 		Invoke("OnAddSpeedMove", 1.5f);
-		Invoke("PlaySound1", 1.0f);
+		Invoke("PlayCarStopSound", 1.0f);
 	}
 
-	public void PlaySound1()
+	public void PlayCarStopSound()
 	{
 		Sound.getInstance().Play("voice_bosscar_stop", 1.0f, false, true);
-		Invoke("PlaySound2", 0.5f);
+		Invoke("PlayDeathVoice", 0.5f);
 	}
 
-	public void PlaySound2()
+	public void PlayDeathVoice()
 	{
 		Sound.getInstance().Play("voice_anjie_die", 1.0f, false, true);
 		Invoke("PlayBackMusic", 3.0f);
