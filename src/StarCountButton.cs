@@ -25,7 +25,7 @@ public class StarCountButton : MonoBehaviour
     }
 
     private jiemian jiemianstate;
-    private State statep;
+    private State currencyState;
 
     /// <summary>
     /// Sets the tab; OnClick branches on this value.
@@ -40,7 +40,7 @@ public class StarCountButton : MonoBehaviour
     /// </summary>
     public void ChangeState(State type)
     {
-        statep = type;
+        currencyState = type;
 
     }
 
@@ -83,7 +83,7 @@ public class StarCountButton : MonoBehaviour
                 break;
             case jiemian.daoju:
 
-                if (statep == State.Star)
+                if (currencyState == State.Star)
                 {
                     if (DataManager.instance.upDataMoney(DataManager.MoneyType.star, -(price)))
                     {
@@ -98,7 +98,7 @@ public class StarCountButton : MonoBehaviour
                     }
 
                 }
-                else if (statep == State.diamond)
+                else if (currencyState == State.diamond)
                 {
                     if (DataManager.instance.upDataMoney(DataManager.MoneyType.diamond, -(price)))
                     {
@@ -111,7 +111,7 @@ public class StarCountButton : MonoBehaviour
                     }
 
                 }
-                else if (statep == State.RMB)
+                else if (currencyState == State.RMB)
                 {
                     if (DataManager.instance.upDataMoney(DataManager.MoneyType.RMB, -(price)))
                     {
