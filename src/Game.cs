@@ -322,26 +322,26 @@ public class Game
 			
 		get
 		{
-			int costZS = 0;
+			int reviveCost = 0;
 			// Free revives cost 0 and each paid one costs 10 times the count over the free
 			// allowance; at exactly equal the cost is 5.
 			int tempSub_n = ResureNumber - ResureFreeNumber;
 			
 			if (tempSub_n < 0)
 			{
-				costZS = 0;
+				reviveCost = 0;
 			}
 			else if (tempSub_n > 0)
 			{
-				costZS = tempSub_n * 10;
+				reviveCost = tempSub_n * 10;
 			}
 			else
 			{
-				costZS = 5;
+				reviveCost = 5;
 			}
 			
 			
-			return costZS;
+			return reviveCost;
 			
 		}
 	}
