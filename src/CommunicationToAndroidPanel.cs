@@ -37,15 +37,15 @@ public class CommunicationToAndroidPanel : MonoBehaviour
 			Debug.Log ("unity order operator");
 
 			//获取Android层的UnityPlayer
-			AndroidJavaClass jc0 = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 
 			Debug.Log("unity order operator1");
 			//通过UnityPlayer.currentActivity获取到当前activity
-			AndroidJavaObject jo0 = jc0.GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
 			Debug.Log("unity order operator2");
 			//使用call调用Android java中的order方法
-			jo0.Call("order");
+			activity.Call("order");
 		}
 	}
 
