@@ -47,30 +47,30 @@ public class LoginAwardManager{
     /// <returns></returns>
     public int LoginDay()
     {
-        LoginXmlConfigData[] re2 = DataManager.instance.dataAI.loginAwardList.ToArray();
-        LoginXmlConfigData[] re = System.Array.FindAll(re2,  delegate(LoginXmlConfigData re1) {
+        LoginXmlConfigData[] awards = DataManager.instance.dataAI.loginAwardList.ToArray();
+        LoginXmlConfigData[] loggedIn = System.Array.FindAll(awards,  delegate(LoginXmlConfigData award) {
                     bool islogin = true;
-                    return re1.islogined == islogin;
+                    return award.islogined == islogin;
         });
         // Once every entry is logged in, all flags are cleared to start a new cycle. An empty list
         // also matches, since 0 >= 0. For example, 7 of 7 logged in resets to 0.
-        if (re.Length >= re2.Length)
+        if (loggedIn.Length >= awards.Length)
         {
-            for (int i = 0; i < re2.Length; i++)
+            for (int i = 0; i < awards.Length; i++)
             {
                 DataManager.instance.dataAI.loginAwardList[i].islogined = false;
                 DataManager.instance.dataAI.loginAwardList[i].received = false;
             }
         }
 
-        // re2 holds references to the same entries, so this recount sees the reset above. The
+        // awards holds references to the same entries, so this recount sees the reset above. The
         // result ranges from 0 to Count - 1, or is 0 when the list is empty.
-        re = System.Array.FindAll(re2, delegate(LoginXmlConfigData re1)
+        loggedIn = System.Array.FindAll(awards, delegate(LoginXmlConfigData award)
          {
              bool islogin = true;
-             return re1.islogined == islogin;
+             return award.islogined == islogin;
          });
-        return re.Length;
+        return loggedIn.Length;
     }
 }
 
