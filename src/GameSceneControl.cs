@@ -22,7 +22,7 @@ public class GameSceneControl : MonoBehaviour {
     {
         if (instance == null)
         {
-            instance = (GameSceneControl)FindObjectOfType(typeof(GameSceneControl));
+            instance = FindObjectOfType<GameSceneControl>();
             if (instance == null)
             {
                 instance = new GameObject("GameSceneControl").AddComponent<GameSceneControl>();

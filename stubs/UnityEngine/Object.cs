@@ -183,7 +183,6 @@ namespace UnityEngine
 			}
 			return r.ToArray();
 		}
-		public static Object FindObjectOfType(Type type) { Object[] a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
 		public static T FindObjectOfType<T>() where T : Object { T[] a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
 	}
 }
