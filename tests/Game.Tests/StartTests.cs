@@ -13,6 +13,12 @@ public class StartTests : IDisposable
 
 	public StartTests()
 	{
+		Launch();
+	}
+
+	// A launch of the program on this save folder, MainScene's root objects registered as the host does.
+	void Launch()
+	{
 		GameProcess.Restart(persistent);
 		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
 	}
@@ -63,8 +69,7 @@ public class StartTests : IDisposable
 		AssertMainSceneStarted();
 
 		// The next launch reads the recorded version and downloads nothing again.
-		GameProcess.Restart(persistent);
-		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
+		Launch();
 		Assert.DoesNotContain("UPDATE RES TO", GameProcess.LogOf(RunToMainScene));
 		AssertMainSceneStarted();
 	}
@@ -78,8 +83,7 @@ public class StartTests : IDisposable
 		AssertMainSceneStarted();
 
 		// A phone whose language writes a decimal comma reads the server's apk_version.txt (1.0) alike.
-		GameProcess.Restart(persistent);
-		EngineLoop.RegisterScene("MainScene", HostScenes.BuildMainScene);
+		Launch();
 		CultureInfo culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		try { RunToMainScene(); }
