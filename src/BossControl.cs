@@ -24,9 +24,7 @@ public class BossControl : MonoBehaviour {
         // The static handle is set only after InitBossData, so statics that read BC never see this
         // instance before its fields are reset.
         BC = this;
-        // Passes layer masks, not layer indices, so this targets layer 16 against itself rather
-        // than layer 4.
-        Physics.IgnoreLayerCollision ( (1 << 4),  (1 << 4));
+        Physics.IgnoreLayerCollision ( 4,  4);
     }
 
     void Start() {
