@@ -15,9 +15,8 @@ public class ItemGift : MonoBehaviour
                 m_fLastTime = time;
                 GameGiftControl.GetInstance().AddGameGift();
             }
+            StarMoveTrack();
         }
-
-        StarMoveTrack();
     }
 
     void StarMoveTrack()
