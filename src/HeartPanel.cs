@@ -92,13 +92,9 @@ public class HeartPanel : PanelBase
 			int n_leftSec = DataManager.instance.dataAI.m_heartData.GetLeftSeconds();
 			// Elapsed wall seconds since the last tick are taken from the stored countdown.
 			n_leftSec -= (int)(lg_cur-m_lgTime);
-			// The countdown is saved and the reference time advanced only while at least one heart
-			// is held.
-			if(n_heartCount > 0)
-			{
-				DataManager.instance.dataAI.m_heartData.SetLeftSeconds(n_leftSec);
-				m_lgTime = lg_cur;
-			}
+			// The countdown is saved and the reference time advanced on every tick, with no heart left too.
+			DataManager.instance.dataAI.m_heartData.SetLeftSeconds(n_leftSec);
+			m_lgTime = lg_cur;
 			// At zero or below one heart is added.
 			if(n_leftSec <= 0)
 			{

@@ -172,6 +172,22 @@ public class HubTests : IDisposable
 		Assert.Equal(5, Data.m_heartData.GetHeartCount());
 	}
 
+	// With no heart left the hub's countdown still runs: at its end one heart comes back and it restarts from 10:00.
+	[Fact]
+	public void TheCountdownAddsOneHeartWithNoHeartLeftAndRestarts()
+	{
+		ToHub(m_dir);
+		while (Data.m_heartData.GetHeartCount() > 0) Data.m_heartData.UseOneHeart();
+		Data.m_heartData.SetLeftSeconds(1);    // the countdown one second from its end
+		System.Threading.Thread.Sleep(1100);   // the panel counts wall-clock seconds
+		EngineLoop.Run(31);
+		Assert.Equal(1, Data.m_heartData.GetHeartCount());
+		Assert.Matches("^(10:00|09:5[89])$", Text("HeartPanel/Spr_timeBg/Lab_time"));
+
+		EngineLoop.Run(31);
+		Assert.Equal(1, Data.m_heartData.GetHeartCount());
+	}
+
 	// Help and about open and close without saving anything; more games goes to SdkMgr; sound back on
 	// is saved and lets the hub's clicks sound again.
 	[Fact]
