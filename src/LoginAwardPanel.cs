@@ -48,7 +48,7 @@ public class LoginAwardPanel : PanelBase
 
 	/// <summary>
 	/// Adds all three reward kinds of day n, marks it received and saves before closing, so
-	/// reopening closes at once.
+	/// reopening closes at once until the next server login.
 	/// </summary>
 	public void GetAward()
 	{
@@ -69,7 +69,7 @@ public class LoginAwardPanel : PanelBase
 		logindata.received = true;
 		DataManager.instance.SaveData();
 
-		// Clearing this flag after the reward is granted.
+		// Clearing this flag after the reward is granted; the next day starts with the next server login.
 		HttpData.GetInstance().isLoginSuccess = false;
         PackageControl.GetInstance().OpenPackageView(EnPackageViewType.ResourcePackage, false);
 
@@ -78,12 +78,12 @@ public class LoginAwardPanel : PanelBase
 	}
 
 	/// <summary>
-	/// Days before n get the collected mark; n of 7 or more means all days are done and the panel
-	/// closes.
+	/// Closes when the day before n was received and no server login came since (the day's reward
+	/// is claimed); else days before n get the collected mark, and n of 7 or more closes the panel.
 	/// </summary>
 	public void updateAward(int n)
 	{
-		bool res = DataManager.instance.dataAI.loginAwardList[n].received;
+		bool res = n > 0 && DataManager.instance.dataAI.loginAwardList[n - 1].received && !HttpData.GetInstance().isLoginSuccess;
 		if(res == true)
 		{
 			Close();

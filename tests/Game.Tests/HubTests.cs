@@ -103,7 +103,8 @@ public class HubTests : IDisposable
 	}
 
 	// After the rank server login (the rank list), back on the hub the day's award opens; GetAward adds its
-	// stars once (a second press on the closing panel does nothing), saves, and does not reopen on the next return.
+	// stars once (a second press on the closing panel does nothing), saves, and does not reopen on the next return;
+	// the hub's award button then closes it at once. The next launch's server login opens day 2 and pays it.
 	[Fact]
 	public void LoginAwardOpensAfterTheServerLoginAndPaysOnce()
 	{
@@ -138,10 +139,20 @@ public class HubTests : IDisposable
 			Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
 			Click("RankListPanel/MoneyPanel/Btn_Back");
 			Assert.False(UIManager.getInstance().isPanelActive("LoginAwardPanel"));
+			Click("CharacterListPanel/Panel1/LoginAwardButton");
+			Assert.False(UIManager.getInstance().isPanelActive("LoginAwardPanel"));
+			Assert.Equal(stars + award, Data.star);
 
-			StartToHub(m_dir);
+			ToHub(m_dir);
 			Assert.True(Data.loginAwardList[0].islogined);
 			Assert.Equal(stars + award, Data.star);
+			HttpData.GetInstance().url = server.Url;
+			Click("CharacterListPanel/MoneyPanel/Sprite/RankButton");
+			WaitFor(() => HttpData.GetInstance().isLoginSuccess);
+			Click("RankListPanel/MoneyPanel/Btn_Back");
+			Assert.True(Obj("LoginAwardPanel/GetSpr2").activeSelf);
+			Click("LoginAwardPanel/GetButton");
+			Assert.Equal(stars + award + LoginAwardConfig.GetAll()[1].award.star, Data.star);
 		}
 	}
 
