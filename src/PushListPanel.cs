@@ -73,16 +73,15 @@ public class PushListPanel : PanelBase {
         Transform listTran = transform.Find("List");
         PushListPanelItem[] items = listTran.GetComponentsInChildren<PushListPanelItem>();
         float firstPos;
-        // Entries are spaced 200 apart starting from firstPos. The even and odd branches use
-        // different formulas; for example 2 items with width 200 start at -100, and 3 start at
-        // -400.
+        // Entries are spaced 200 apart starting from firstPos, the same formula for either parity;
+        // for example 2 items with width 200 start at -100, and 3 start at -200.
         if (items.Length % 2 == 0)
         {
             firstPos = (1 - items.Length) * width / 2;
         }
         else
         {
-            firstPos = (1 - items.Length) * width;
+            firstPos = (1 - items.Length) * width / 2;
         }
 
         for (int i = 0; i < items.Length; i++)
