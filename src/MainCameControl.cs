@@ -262,8 +262,8 @@ public class MainCameControl : MonoBehaviour
 		}
 		else
 		{	
-			iTween.MoveTo(cameraAnchor.gameObject, iTween.Hash("position", resetPos, "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
 			ResetCamAnchor(1.0f, 1.0f, 0.5f);
+			iTween.MoveTo(cameraAnchor.gameObject, iTween.Hash("position", resetPos, "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
 		}
 	}
 	

@@ -201,6 +201,21 @@ public class RunExtrasTests : IDisposable
 		Assert.Equal(1, Data.all_runNum);
 	}
 
+	// The second straight's layout (outobstacle004) has speed strips across the road; running over them lowers the
+	// camera 1 and pulls it back 2 from its running pose, and a second later it eases back.
+	[Fact]
+	public void SpeedStripsLowerTheCameraThenItComesBack()
+	{
+		RunDriver.StartRun(m_dir);
+		RunDriver.DriveUntil(() => SceneControl.Instance.curView != null && SceneControl.Instance.curView.Section.name == "outviewstraight302", 1200);
+		Transform anchor = PlayerControl.Pc.GetCameraAnchor();
+		Vector3 rest = anchor.localPosition;
+		RunDriver.DriveUntil(() => Run.moveSpeedState.isGoHighWay_b, 600);
+		RunDriver.DriveUntil(() => Vector3.Distance(anchor.localPosition, rest + new Vector3(0f, -1f, -2f)) < 0.01f, 90);
+		RunDriver.DriveUntil(() => Vector3.Distance(anchor.localPosition, rest) < 0.01f, 120);
+		Assert.Equal(PlayerState.Alive, Run.playerState);
+	}
+
 	// A track item of the given Prefab/<model>, placed ahead of the player as a layout places it.
 	static void PlaceAhead(string model, float dz)
 	{
