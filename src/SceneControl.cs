@@ -841,9 +841,6 @@ void InitSpeedLevels()
                         break;
                     }
                 }
-                // This second draw replaces the filtered name, so the result can equal the current
-                // view again.
-                nextViewName = viewDic[type].GetName();
                 //随机新赛道的难度 end
                 nextObstacleName = GetNameFromObstacleDic(nextViewName, MaxSpeedLevel);
             }
